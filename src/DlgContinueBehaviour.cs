@@ -1,11 +1,9 @@
 using UnityEngine;
-using UILib.AniEvent;
 using Common;
 using Client;
 using Client.GameMain;
 using Client.UI.UICommon;
 using UILib;
-using UILib.Handler;
 using UILib.Export;
 
 /// <summary>

@@ -1,5 +1,4 @@
 using Client.UI.UICommon;
-using UILib.BaseInterface;
 using UILib.Export;
 using UnityAssetEx;
 using UnityEngine;

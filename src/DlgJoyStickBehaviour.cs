@@ -1,11 +1,9 @@
 using UnityEngine;
 
 using UILib.Export;
-using UILib.Export.Effect;
 using Client.UI.UICommon;
 using Client;
 using Utility.Export;
-using GameData.Export;
 
 public class DlgJoyStickBehaviour : DlgBehaviourBase
 {

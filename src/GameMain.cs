@@ -5,20 +5,15 @@ using Utility.Export;
 using Client;
 using Client.UI;
 using Common;
-using Client.Audio;
 using Client.Data;
 using Client.Data.User;
 using Client.GameMain;
 using Client.Game.LogicMoudle.PeripheralSystem.FreeCoin;
-using Client.Network;
-using Client.Pool;
-using Client.Resource;
 using Client.Scene;
 
 using norleTia.Audio;
 
 
-using norleTia.Network;
 using Config;
 using norleTia.Platform;
 using Utility;

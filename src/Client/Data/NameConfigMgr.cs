@@ -3,7 +3,6 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using UnityEngine;
-using XLog = Utility.XLog;
 
 namespace Client.Data
 {

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using UnityEngine;
 using Utility.Export;
 using Common;
-using Client.Pool;
 namespace Client.GameMain
 {
     /// <summary>

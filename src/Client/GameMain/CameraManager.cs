@@ -1,12 +1,11 @@
 using UnityEngine;
 using Utility.Export;
 
-using Common.Utility;
 using CameraShake = Effect.CameraShake;
 using CameraFollow = Effect.CameraFollow;
 namespace Client.GameMain
 {
-    public class CameraManager : Common.Singleton<CameraManager>
+    public class CameraManager : global::Common.Singleton<CameraManager>
     {
         public CameraShake Shake
         {

@@ -9,14 +9,12 @@ using Client.GameMain;
 using Config;
 using Common;
 using norleTia.Audio;
-using Shared;
 using LitJson;
 using Client.StateMachine;
 using Client.Data.User;
 using Client.Game.LogicMoudle.ReplayKit;
 using Client.Tutorial;
 using Client.BattleTip;
-using XmlTable;
 using Client.Game;
 
 

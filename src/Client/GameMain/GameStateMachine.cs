@@ -1,5 +1,4 @@
 using Client.StateMachine;
-using Game.GameMode.GameState;
 using UnityEngine;
 
 namespace Client.GameMain

@@ -41,6 +41,11 @@ namespace Client.GameMain
             return labelData.English;
         }
 
+        public string GetLabelById(uint labelId)
+        {
+            return GetLabelById((int)labelId);
+        }
+
         /// <summary>
         /// 通过描述ID得到其内容
         /// </summary>

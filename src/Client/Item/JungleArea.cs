@@ -1,6 +1,7 @@
 using UnityEngine;
 using Client.Player;
 using Common;
+using Config;
 using norleTia.Audio;
 
 namespace Client.Item

@@ -82,7 +82,7 @@ namespace Client.Pack
         {
             // The id must exist in the goods table. An unknown id is logged and rejected before
             // the stored list is touched.
-            var goodsData = Game.DataGoodsManager.Instance.GetDataByGoodsId(goodsId);
+            var goodsData = global::Game.DataGoodsManager.Instance.GetDataByGoodsId(goodsId);
 
             if (null == goodsData)
             {

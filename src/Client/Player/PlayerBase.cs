@@ -2367,7 +2367,7 @@ namespace Client.Player
         int m_skinId = 0;
         #endregion
 
-        private Utility.Export.IXLog m_log = Utility.Export.XLog.GetLog<PlayerBase>();
+        private Utility.Export.IXLog m_log = global::XLog.GetLog<PlayerBase>();
 
         public const int PLAYER_TYPE_WUDI = 9;
         public const int PLAYER_TYPE_RANDOM = 4;

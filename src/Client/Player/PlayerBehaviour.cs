@@ -323,7 +323,7 @@ namespace Client.Player
                 return;
             }
             float speed = 1f;
-            speed *= Game.DataLevelManager.Instance.GetDataById(m_player.Level).AnimationSpeed;
+            speed *= global::Game.DataLevelManager.Instance.GetDataById(m_player.Level).AnimationSpeed;
             AnimationState state = null;
             state = m_anim["MOVE01"];
             if (state != null)
@@ -344,7 +344,7 @@ namespace Client.Player
                 AnimationState state = null;
                 // Only the move clips use the level-scaled speed; the hit, idle, death and skill
                 // clips are forced to 1.
-                speed *= Game.DataLevelManager.Instance.GetDataById(m_player.Level).AnimationSpeed;
+                speed *= global::Game.DataLevelManager.Instance.GetDataById(m_player.Level).AnimationSpeed;
                 switch (eAnimType)
                 {
                     case EnumAnimType.eAnimType_Run:
@@ -439,7 +439,7 @@ namespace Client.Player
             try
             {
                 AnimationState state = null;
-                speed *= Game.DataLevelManager.Instance.GetDataById(m_player.Level).AnimationSpeed;
+                speed *= global::Game.DataLevelManager.Instance.GetDataById(m_player.Level).AnimationSpeed;
                 switch (eAnimType)
                 {
                     case EnumAnimType.eAnimType_Run:
@@ -564,7 +564,7 @@ namespace Client.Player
                 {
                     m_log.Debug("碰撞到墙体");
                     Singleton<norleTia.Audio.AudioManager>.singleton.Play("hit_block");
-                    Singleton<Effect.EffectManager>.singleton.PlayEffect(3, PlayerBase, 1.0f);
+                    Singleton<global::Effect.EffectManager>.singleton.PlayEffect(3, PlayerBase, 1.0f);
                 }
             }
             else

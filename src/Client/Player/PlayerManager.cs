@@ -1,4 +1,3 @@
-using Client.Properties;
 using Client.UI;
 using Client.UI.UICommon;
 using Common;
@@ -7,7 +6,6 @@ using Effect;
 using Game;
 using Client.Data;
 using System.Collections.Generic;
-using Utility.Dispatcher;
 using System;
 using System.Linq;
 
@@ -102,7 +100,7 @@ namespace Client.Player
             // Ids come from one counter shared with human players, so ids are never reused while
             // the manager lives.
             PlayerAI player = new PlayerAI(m_unAllocEnmeyId++, nPlayerTypeId, skinType);
-            Singleton<Effect.EffectManager>.singleton.PlayEffect(2, player, 0.0f);
+            Singleton<global::Effect.EffectManager>.singleton.PlayEffect(2, player, 0.0f);
             player.SetActive(true);
 
             if (IsAllowAIProtect)
@@ -127,7 +125,7 @@ namespace Client.Player
 
         public PlayerBase CreatePlayer(int nPlayerTypeId, int nSkinId){
             PlayerBase player = new PlayerBase(m_unAllocEnmeyId++, nPlayerTypeId, nSkinId);
-            Singleton<Effect.EffectManager>.singleton.PlayEffect(2, player, 0.0f);
+            Singleton<global::Effect.EffectManager>.singleton.PlayEffect(2, player, 0.0f);
             player.SetActive(true);
             m_dicAllPlayers.Add(player.Id, player);
             m_bHasChanged = true;

@@ -140,7 +140,7 @@ namespace Client.Player
             if (PlayerPrefs.HasKey("nation"))
             {
                 Debug.Log(PlayerPrefs.GetString("nation"));
-                Game.DataNational nation = Game.DataNationalManager.Instance.GetDataByNationName(PlayerPrefs.GetString("nation"));
+                global::Game.DataNational nation = global::Game.DataNationalManager.Instance.GetDataByNationName(PlayerPrefs.GetString("nation"));
                 m_playerBase.NationalName = nation.BannerSpriteName;
             }
             m_fBornTime = Time.time;

@@ -172,7 +172,7 @@ namespace Client.Player
             m_stateManager.Enemy.SetSpeed(0);
             // Effect 3 is started on entry and stopped in OnLeave with the same id and the
             // returned object.
-            attackedEffect = Effect.EffectManager.singleton.PlayEffect(3, m_stateManager.Enemy, 0f);
+            attackedEffect = global::Effect.EffectManager.singleton.PlayEffect(3, m_stateManager.Enemy, 0f);
         }
         public override void OnLeave()
         {
@@ -180,7 +180,7 @@ namespace Client.Player
 
             if (attackedEffect != null)
             {
-                Effect.EffectManager.singleton.StopEffect(3, attackedEffect);
+                global::Effect.EffectManager.singleton.StopEffect(3, attackedEffect);
             }
         }
 

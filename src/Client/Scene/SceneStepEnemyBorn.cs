@@ -73,7 +73,7 @@ namespace Client.Scene
             base.Start();
 
             // The AI is spawned every time the step starts, including after a Reset.
-            Player.PlayerBase enemy = global::Common.Singleton<Player.PlayerManager>.singleton.CreatePlayerAI(this.EnemyTypeId);
+            Player.PlayerBase enemy = global::Common.Singleton<Player.PlayerManager>.singleton.CreatePlayerAI(this.EnemyTypeId, 0);
             if (null == enemy)
             {
                 // If the spawn fails, the step stays started and still ends when its timer runs

@@ -25,7 +25,7 @@ namespace Client.Tutorial
         {
             base.OnEnter();
 
-            Common.Singleton<PlayerRole>.singleton.PlayerBase.SetSpeed(0);
+            global::Common.Singleton<PlayerRole>.singleton.PlayerBase.SetSpeed(0);
             DlgJoyStick.singleton.SetVisible(true);
             DlgControl.singleton.SetVisible(true);
             DlgControl.singleton.SetFireSkillVisible(false);
@@ -41,16 +41,16 @@ namespace Client.Tutorial
 
             if (Input.GetMouseButtonDown(0))
             {
-                Common.Singleton<PlayerRole>.singleton.PlayerBase.ResetSpeed();
+                global::Common.Singleton<PlayerRole>.singleton.PlayerBase.ResetSpeed();
             }
 
             if (m_bIsTiggerChangeCor)
             {
                 // Treated as "the boost has been used" once the remaining boost time drops to 0.98
                 // or below.
-                if (Common.Singleton<PlayerRole>.singleton.PlayerBase.AddedSpeedSkillTime <= 0.98f)
+                if (global::Common.Singleton<PlayerRole>.singleton.PlayerBase.AddedSpeedSkillTime <= 0.98f)
                 {
-                    Common.Singleton<PluginToolWrapper>.singleton.ToggleUMEvent("t_run_pass");
+                    global::Common.Singleton<PluginToolWrapper>.singleton.ToggleUMEvent("t_run_pass");
                     // Runs on GameBehaviour because this class is not a MonoBehaviour; the state
                     // change comes three seconds later.
                     GameBehaviour.Instance.StartCoroutine(ChangeToFireSkillTutorial());
@@ -62,7 +62,7 @@ namespace Client.Tutorial
         IEnumerator ChangeToFireSkillTutorial()
         {
             yield return new WaitForSeconds(3f);
-            Common.Singleton<TutorialManager>.singleton.ChangeTutorialState(EnumTutorialState.eState_FireSkillTutorial);
+            global::Common.Singleton<TutorialManager>.singleton.ChangeTutorialState(EnumTutorialState.eState_FireSkillTutorial);
         }
 
         public override void OnLeave()
@@ -72,8 +72,8 @@ namespace Client.Tutorial
             // The fire-skill button is shown again here, ready for the next step.
             DlgControl.singleton.SetFireSkillVisible(true);
             //销毁特效
-            Common.Singleton<EffectManager>.singleton.StopEffect((int)EnumUIEffect.eTips_Button, m_addSpeedbuttonTipEffect);
-            Common.Singleton<PluginToolWrapper>.singleton.ToggleUMEvent("taddSpeed");
+            global::Common.Singleton<EffectManager>.singleton.StopEffect((int)EnumUIEffect.eTips_Button, m_addSpeedbuttonTipEffect);
+            global::Common.Singleton<PluginToolWrapper>.singleton.ToggleUMEvent("taddSpeed");
         }
     }
 }

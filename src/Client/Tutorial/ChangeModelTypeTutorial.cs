@@ -28,9 +28,9 @@ namespace Client.Tutorial
             }
 
             DlgTutorial.singleton.uiBehaviour.m_Sprite_BlackMask.SetVisible(true);
-            Common.Singleton<PlayerRole>.singleton.PlayerBase.SetSpeed(0);
-            Common.Singleton<PlayerRole>.singleton.PlayerBase.IsAllowMove = true;
-            Common.Singleton<PlayerRole>.singleton.PlayerBase.ChangeState(EnumState.eState_Idle);
+            global::Common.Singleton<PlayerRole>.singleton.PlayerBase.SetSpeed(0);
+            global::Common.Singleton<PlayerRole>.singleton.PlayerBase.IsAllowMove = true;
+            global::Common.Singleton<PlayerRole>.singleton.PlayerBase.ChangeState(EnumState.eState_Idle);
         }
 
         private void OnBlackMaskTweenFinished()
@@ -48,14 +48,14 @@ namespace Client.Tutorial
             base.Update();
             // Speed is forced to zero every frame, so the player stays in place for this whole
             // step.
-            Common.Singleton<PlayerRole>.singleton.PlayerBase.SetSpeed(0);
+            global::Common.Singleton<PlayerRole>.singleton.PlayerBase.SetSpeed(0);
         }
 
         public override void OnLeave()
         {
             base.OnLeave();
-            Common.Singleton<EffectManager>.singleton.StopEffect((int)EnumUIEffect.eTips_Button, m_fireSkillbuttonTipEffect);
-            Common.Singleton<PluginToolWrapper>.singleton.ToggleUMEvent("tchangeType");
+            global::Common.Singleton<EffectManager>.singleton.StopEffect((int)EnumUIEffect.eTips_Button, m_fireSkillbuttonTipEffect);
+            global::Common.Singleton<PluginToolWrapper>.singleton.ToggleUMEvent("tchangeType");
         }
     }
 }

@@ -22,7 +22,7 @@ namespace Client.Tutorial
             DlgTutorial.singleton.RefreshTopGuidContent(LanguageManager.singleton.GetLabelById(41));
             DlgTutorial.singleton.uiBehaviour.m_Label_continue.SetVisible(true);
 
-            Common.Singleton<PlayerRole>.singleton.PlayerBase.SetSpeed(0);
+            global::Common.Singleton<PlayerRole>.singleton.PlayerBase.SetSpeed(0);
         }
 
         public override void Update()
@@ -49,32 +49,32 @@ namespace Client.Tutorial
             base.OnLeave();
 
             // Cleared first, so later ChangeTutorialState and Update calls become no-ops.
-            Common.Singleton<TutorialManager>.singleton.IsTutorialState = false;
+            global::Common.Singleton<TutorialManager>.singleton.IsTutorialState = false;
 
             //销毁安全区气墙的特效
-            Common.Singleton<EffectManager>.singleton.StopEffect((int)Common.EnumUIEffect.eTips_Airwall, Common.Singleton<TutorialManager>.singleton.AirWallEffect);
+            global::Common.Singleton<EffectManager>.singleton.StopEffect((int)Common.EnumUIEffect.eTips_Airwall, global::Common.Singleton<TutorialManager>.singleton.AirWallEffect);
 
             // The player manager is reinitialised before the AI flags are set, so the flags apply
             // to the fresh state.
-            Common.Singleton<PlayerManager>.singleton.Init();
-            Common.Singleton<PlayerManager>.singleton.IsAllowAIProtect = true;
-            Common.Singleton<PlayerManager>.singleton.IsAllowUpdateAI = true;
-            Common.Singleton<PlayerRole>.singleton.PlayerBase.ResetSpeed();
+            global::Common.Singleton<PlayerManager>.singleton.Init();
+            global::Common.Singleton<PlayerManager>.singleton.IsAllowAIProtect = true;
+            global::Common.Singleton<PlayerManager>.singleton.IsAllowUpdateAI = true;
+            global::Common.Singleton<PlayerRole>.singleton.PlayerBase.ResetSpeed();
 
-            Common.Singleton<PlayerRole>.singleton.PlayerBase.LastKillCount = 0;
-            Common.Singleton<PlayerRole>.singleton.PlayerBase.KillCount = 0;
+            global::Common.Singleton<PlayerRole>.singleton.PlayerBase.LastKillCount = 0;
+            global::Common.Singleton<PlayerRole>.singleton.PlayerBase.KillCount = 0;
             DlgBattleInfo.singleton.SetVisible(true);
             DlgHeadInfo.singleton.SetVisible(true);
             DlgMiniMap.singleton.SetVisible(true);
             DlgKillShow.singleton.SetVisible(true);
 
-            Common.Singleton<Item.ItemManager>.singleton.IsAllowUpdateItem = true;
-            Common.Singleton<Item.ItemManager>.singleton.Init();
+            global::Common.Singleton<Item.ItemManager>.singleton.IsAllowUpdateItem = true;
+            global::Common.Singleton<Item.ItemManager>.singleton.Init();
 
             // 进入正式逻辑的时候, 打日志: SHOW_come
-            Common.Singleton<PluginToolWrapper>.singleton.ToggleUMEvent("SHOW_come");
+            global::Common.Singleton<PluginToolWrapper>.singleton.ToggleUMEvent("SHOW_come");
             //新手引导已完成
-            Common.Singleton<UserDataCenter>.singleton.BaseData.isTutorialFinish = true;
+            global::Common.Singleton<UserDataCenter>.singleton.BaseData.isTutorialFinish = true;
         }
     }
 }

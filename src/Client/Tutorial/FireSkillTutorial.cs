@@ -25,19 +25,19 @@ namespace Client.Tutorial
             DlgTutorial.singleton.RefreshTopGuidContent(LanguageManager.singleton.GetLabelById(39));
 
             // AI protection stays off until FinishTutorial switches it back on.
-            Common.Singleton<PlayerManager>.singleton.IsAllowAIProtect = false;
+            global::Common.Singleton<PlayerManager>.singleton.IsAllowAIProtect = false;
 
             // Same point as the air-wall effect placed in MoveTutorial.
             Vector2 endPos = new Vector2(3f, -13f);
-            Vector2 startPos = new Vector2(Common.Singleton<PlayerRole>.singleton.PlayerBase.Pos.x, Common.Singleton<PlayerRole>.singleton.PlayerBase.Pos.z);
-            Common.Singleton<PlayerRole>.singleton.PlayerBase.SetSpeed(0);
-            Common.Singleton<PlayerRole>.singleton.PlayerBase.SetDirection((endPos - startPos).normalized);
+            Vector2 startPos = new Vector2(global::Common.Singleton<PlayerRole>.singleton.PlayerBase.Pos.x, global::Common.Singleton<PlayerRole>.singleton.PlayerBase.Pos.z);
+            global::Common.Singleton<PlayerRole>.singleton.PlayerBase.SetSpeed(0);
+            global::Common.Singleton<PlayerRole>.singleton.PlayerBase.SetDirection((endPos - startPos).normalized);
 
             // The AI is placed two units ahead along the player's facing direction and faces the
             // same way, so a skill fired forward reaches it.
-            Vector2 aiDirection = Common.Singleton<PlayerRole>.singleton.PlayerBase.GetDirection().normalized * 2;
-            Vector3 aiPos = new Vector3(aiDirection.x, 0, aiDirection.y) + Common.Singleton<PlayerRole>.singleton.PlayerBase.Pos;
-            PlayerAI tempAI = Common.Singleton<PlayerManager>.singleton.CreatePlayerAI(2, 0) as PlayerAI;
+            Vector2 aiDirection = global::Common.Singleton<PlayerRole>.singleton.PlayerBase.GetDirection().normalized * 2;
+            Vector3 aiPos = new Vector3(aiDirection.x, 0, aiDirection.y) + global::Common.Singleton<PlayerRole>.singleton.PlayerBase.Pos;
+            PlayerAI tempAI = global::Common.Singleton<PlayerManager>.singleton.CreatePlayerAI(2, 0) as PlayerAI;
             // The AI is made stationary and barred from using its own fire skill, so it cannot
             // strike back.
             tempAI.Point = 600;
@@ -53,8 +53,8 @@ namespace Client.Tutorial
         {
             base.OnLeave();
 
-            Common.Singleton<EffectManager>.singleton.StopEffect((int)EnumUIEffect.eTips_Button, m_fireSkillbuttonTipEffect);
-            Common.Singleton<PluginToolWrapper>.singleton.ToggleUMEvent("tfireSkill");
+            global::Common.Singleton<EffectManager>.singleton.StopEffect((int)EnumUIEffect.eTips_Button, m_fireSkillbuttonTipEffect);
+            global::Common.Singleton<PluginToolWrapper>.singleton.ToggleUMEvent("tfireSkill");
         }
     }
 }

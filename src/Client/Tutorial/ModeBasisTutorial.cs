@@ -9,10 +9,10 @@ namespace Client.Tutorial
         {
             base.OnEnter();
             //显示提示框
-            UICommon.DlgBase<DlgTutorial, DlgTutorialBehaviour>.singleton.SetVisible(true);
-            if (UICommon.DlgBase<DlgTutorial, DlgTutorialBehaviour>.singleton.uiBehaviour.m_Sprite_modeBasis != null)
+            Client.UI.UICommon.DlgBase<DlgTutorial, DlgTutorialBehaviour>.singleton.SetVisible(true);
+            if (Client.UI.UICommon.DlgBase<DlgTutorial, DlgTutorialBehaviour>.singleton.uiBehaviour.m_Sprite_modeBasis != null)
             {
-                UICommon.DlgBase<DlgTutorial, DlgTutorialBehaviour>.singleton.uiBehaviour.m_Sprite_modeBasis.CachedTransform.parent.gameObject.SetActive(true);
+                Client.UI.UICommon.DlgBase<DlgTutorial, DlgTutorialBehaviour>.singleton.uiBehaviour.m_Sprite_modeBasis.CachedTransform.parent.gameObject.SetActive(true);
             }
 
             // Records an analytics event when the tip opens.
@@ -44,11 +44,11 @@ namespace Client.Tutorial
         {
             base.OnLeave();
             //隐藏提示框
-            UICommon.DlgBase<DlgTutorial, DlgTutorialBehaviour>.singleton.uiBehaviour.m_Sprite_modeBasis.CachedTransform.parent.gameObject.SetActive(false);
+            Client.UI.UICommon.DlgBase<DlgTutorial, DlgTutorialBehaviour>.singleton.uiBehaviour.m_Sprite_modeBasis.CachedTransform.parent.gameObject.SetActive(false);
             //显示弹出下一个对话框
             global::Common.Singleton<norleTia.Platform.PluginToolWrapper>.singleton.ToggleUMEvent("t_tips_pass");
             // The rule tip is shown right after the basics tip closes.
-            UICommon.DlgBase<DlgRuleTip, DlgRuleTipBehaviour>.singleton.SetVisible(true);
+            Client.UI.UICommon.DlgBase<DlgRuleTip, DlgRuleTipBehaviour>.singleton.SetVisible(true);
         }
     }
 }

@@ -43,26 +43,26 @@ namespace Client.Tutorial
             DlgJoyStick.singleton.SetVisible(true);
             DlgTutorial.singleton.RefreshTopGuidContent(LanguageManager.singleton.GetLabelById(37));
 
-            Common.Singleton<Item.ItemManager>.singleton.CreateCoinItemInPosition(m_coinPostion);
-            Common.Singleton<Item.ItemManager>.singleton.CreateCoinItemInPosition(m_coinPostion + 1f * Vector3.forward);
-            Common.Singleton<Item.ItemManager>.singleton.CreateCoinItemInPosition(m_coinPostion - 1f * Vector3.forward);
-            Common.Singleton<Item.ItemManager>.singleton.CreateCoinItemInPosition(m_coinPostion + 1f * Vector3.right);
-            Common.Singleton<Item.ItemManager>.singleton.CreateCoinItemInPosition(m_coinPostion - 1f * Vector3.right);
-            Common.Singleton<PlayerRole>.singleton.Born(1);
+            global::Common.Singleton<Item.ItemManager>.singleton.CreateCoinItemInPosition(m_coinPostion);
+            global::Common.Singleton<Item.ItemManager>.singleton.CreateCoinItemInPosition(m_coinPostion + 1f * Vector3.forward);
+            global::Common.Singleton<Item.ItemManager>.singleton.CreateCoinItemInPosition(m_coinPostion - 1f * Vector3.forward);
+            global::Common.Singleton<Item.ItemManager>.singleton.CreateCoinItemInPosition(m_coinPostion + 1f * Vector3.right);
+            global::Common.Singleton<Item.ItemManager>.singleton.CreateCoinItemInPosition(m_coinPostion - 1f * Vector3.right);
+            global::Common.Singleton<PlayerRole>.singleton.Born(1);
             // Player starts at world (0, 1, -15), five units from the coin centre along both x and
             // z.
-            Common.Singleton<PlayerRole>.singleton.PlayerBase.SetPosition(new Vector3(0f, 1f, -15f));
+            global::Common.Singleton<PlayerRole>.singleton.PlayerBase.SetPosition(new Vector3(0f, 1f, -15f));
             // Speed stays zero until the first touch in Update calls ResetSpeed, so the player
             // cannot drift before reading the guide.
-            Common.Singleton<PlayerRole>.singleton.PlayerBase.SetSpeed(0);
+            global::Common.Singleton<PlayerRole>.singleton.PlayerBase.SetSpeed(0);
 
-            Common.Singleton<TutorialManager>.singleton.AirWallEffect = Common.Singleton<EffectManager>.singleton.GetEffectGameObject((int)Common.EnumUIEffect.eTips_Airwall);
-            Common.Singleton<TutorialManager>.singleton.AirWallEffect.transform.position = new Vector3(3f, 0f, -13f);
+            global::Common.Singleton<TutorialManager>.singleton.AirWallEffect = global::Common.Singleton<EffectManager>.singleton.GetEffectGameObject((int)Common.EnumUIEffect.eTips_Airwall);
+            global::Common.Singleton<TutorialManager>.singleton.AirWallEffect.transform.position = new Vector3(3f, 0f, -13f);
 
-            m_moveNodeTipEffect = Common.Singleton<EffectManager>.singleton.GetEffectGameObject((int)Common.EnumUIEffect.eTips_Node);
-            m_endArrowTipEffect = Common.Singleton<EffectManager>.singleton.GetEffectGameObject((int)Common.EnumUIEffect.eTips_Arrow);
-            m_enArrowRoundEffect = Common.Singleton<EffectManager>.singleton.GetEffectGameObject((int)Common.EnumUIEffect.eTips_ArrowRound);
-            m_gestureTipEffect = Common.Singleton<EffectManager>.singleton.GetEffectGameObject((int)Common.EnumUIEffect.eTips_Gesture);
+            m_moveNodeTipEffect = global::Common.Singleton<EffectManager>.singleton.GetEffectGameObject((int)Common.EnumUIEffect.eTips_Node);
+            m_endArrowTipEffect = global::Common.Singleton<EffectManager>.singleton.GetEffectGameObject((int)Common.EnumUIEffect.eTips_Arrow);
+            m_enArrowRoundEffect = global::Common.Singleton<EffectManager>.singleton.GetEffectGameObject((int)Common.EnumUIEffect.eTips_ArrowRound);
+            m_gestureTipEffect = global::Common.Singleton<EffectManager>.singleton.GetEffectGameObject((int)Common.EnumUIEffect.eTips_Gesture);
             // The gesture hint is placed over the joystick mask and is moved each frame in Update
             // to follow it.
             m_gestureTipEffect.transform.position = DlgJoyStick.singleton.uiBehaviour.m_Sprite_Mask.CachedTransform.position;
@@ -80,8 +80,8 @@ namespace Client.Tutorial
             // again on every later touch.
             if (Input.GetMouseButtonDown(0))
             {
-                Common.Singleton<EffectManager>.singleton.StopEffect((int)Common.EnumUIEffect.eTips_Gesture, m_gestureTipEffect);
-                Common.Singleton<PlayerRole>.singleton.PlayerBase.ResetSpeed();
+                global::Common.Singleton<EffectManager>.singleton.StopEffect((int)Common.EnumUIEffect.eTips_Gesture, m_gestureTipEffect);
+                global::Common.Singleton<PlayerRole>.singleton.PlayerBase.ResetSpeed();
             }
 
             if (m_gestureTipEffect != null)
@@ -96,7 +96,7 @@ namespace Client.Tutorial
                 return;
             }
 
-            m_startPostion = Common.Singleton<PlayerRole>.singleton.PlayerBase.Pos + new Vector3(0,0.1f,0);
+            m_startPostion = global::Common.Singleton<PlayerRole>.singleton.PlayerBase.Pos + new Vector3(0,0.1f,0);
             // Direction from the player to a point 1.4 units above the end position; every trail
             // node is laid along it.
             Vector3 dis = (new Vector3(s_mEndPosition.x, 1.4f, s_mEndPosition.y) - m_startPostion).normalized;
@@ -139,13 +139,13 @@ namespace Client.Tutorial
                 UnityEngine.GameObject.Destroy(go);
             }
 
-            Common.Singleton<EffectManager>.singleton.StopEffect((int)Common.EnumUIEffect.eTips_Node, m_moveNodeTipEffect);
-            Common.Singleton<EffectManager>.singleton.StopEffect((int)Common.EnumUIEffect.eTips_Arrow, m_endArrowTipEffect);
-            Common.Singleton<EffectManager>.singleton.StopEffect((int)Common.EnumUIEffect.eTips_ArrowRound, m_enArrowRoundEffect);
+            global::Common.Singleton<EffectManager>.singleton.StopEffect((int)Common.EnumUIEffect.eTips_Node, m_moveNodeTipEffect);
+            global::Common.Singleton<EffectManager>.singleton.StopEffect((int)Common.EnumUIEffect.eTips_Arrow, m_endArrowTipEffect);
+            global::Common.Singleton<EffectManager>.singleton.StopEffect((int)Common.EnumUIEffect.eTips_ArrowRound, m_enArrowRoundEffect);
 
             // Two analytics events are sent on leaving, whether or not any coin was collected.
-            Common.Singleton<PluginToolWrapper>.singleton.ToggleUMEvent("tmoveTouch");
-            Common.Singleton<PluginToolWrapper>.singleton.ToggleUMEvent("tmoveCoin");
+            global::Common.Singleton<PluginToolWrapper>.singleton.ToggleUMEvent("tmoveTouch");
+            global::Common.Singleton<PluginToolWrapper>.singleton.ToggleUMEvent("tmoveCoin");
         }
     }
 }

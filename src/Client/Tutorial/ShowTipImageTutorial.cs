@@ -22,7 +22,7 @@ namespace Client.Tutorial
             {
                 DlgTutorial.singleton.uiBehaviour.m_Sprite_popTip.CachedTransform.parent.gameObject.SetActive(true);
             }
-            Common.Singleton<PluginToolWrapper>.singleton.ToggleUMEvent("t_changepic_open");
+            global::Common.Singleton<PluginToolWrapper>.singleton.ToggleUMEvent("t_changepic_open");
 
             // After a 0.5 second wait, input is accepted, so the touch that caused this state
             // cannot skip the picture at once.
@@ -43,7 +43,7 @@ namespace Client.Tutorial
             {
                 if (Input.GetMouseButtonDown(0))
                 {
-                    Common.Singleton<TutorialManager>.singleton.ChangeTutorialState(EnumTutorialState.eState_Finish);
+                    global::Common.Singleton<TutorialManager>.singleton.ChangeTutorialState(EnumTutorialState.eState_Finish);
                 }
             }
         }
@@ -53,10 +53,10 @@ namespace Client.Tutorial
             base.OnLeave();
             // Unlike OnEnter, this does not check whether the parent is null.
             DlgTutorial.singleton.uiBehaviour.m_Sprite_popTip.CachedTransform.parent.gameObject.SetActive(false);
-            Common.Singleton<PluginToolWrapper>.singleton.ToggleUMEvent("t_changepic_pass");
+            global::Common.Singleton<PluginToolWrapper>.singleton.ToggleUMEvent("t_changepic_pass");
 
             // Starts the timed practice battle, using the configured tutorial battle length.
-            Common.Singleton<Player.PlayerRole>.singleton.GameStart(Config.ConfigManager.singleton.MyConfigData.TutorialBattleTime);
+            global::Common.Singleton<Player.PlayerRole>.singleton.GameStart(Config.ConfigManager.singleton.MyConfigData.TutorialBattleTime);
         }
     }
 }

@@ -11,7 +11,7 @@ namespace Client.Tutorial
     /// Finite state machine for the tutorial; each state is a single shared instance, reused
     /// whenever that state is entered again.
     /// </summary>
-    class TutorialManager : Common.Singleton<TutorialManager>
+    class TutorialManager : global::Common.Singleton<TutorialManager>
     {
         public EnumTutorialState ETutorialState
         { get { return m_eTutorialState; } }

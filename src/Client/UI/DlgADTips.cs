@@ -4,7 +4,6 @@ using Common;
 using norleTia.Platform;
 using Client.GameMain;
 using Client.Data.User;
-using XmlTable;
 using Client.Player;
 using Config;
 using LitJson;

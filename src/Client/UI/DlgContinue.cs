@@ -1,16 +1,12 @@
 using UnityEngine;
-using UILib.AniEvent;
 using System.Text;
 using Common;
 using Client.UI.UICommon;
 using Client.GameMain;
 using Client;
 using Client.Player;
-using Client.Weapon;
 using Client.Effect;
-using Client.Map;
 using Client.Scene;
-using Client.Bullet;
 using norleTia.Audio;
 using norleTia.Platform;
 using Client.Data.User;

@@ -1,16 +1,12 @@
 using UnityEngine;
-using UILib.AniEvent;
 using Common;
 using Config;
 using Client.UI.UICommon;
 using Client.GameMain;
 using Client;
 using Client.Player;
-using Client.Weapon;
 using Client.Effect;
-using Client.Map;
 using Client.Scene;
-using Client.Bullet;
 using Client.Tutorial;
 
 namespace Client.UI

@@ -5,7 +5,6 @@ using Config;
 using UnityEngine;
 using Client.Player;
 using System;
-using Client.Map;
 using Client.Item;
 using Client.Scene;
 using Client.Game.LogicMoudle.ReplayKit;

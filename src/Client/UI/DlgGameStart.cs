@@ -291,7 +291,7 @@ namespace Client.UI
         {
             // The start button applies the same 50 kill rule. The chosen level number is compared
             // directly with the battle_2 scene value.
-            if (CurrentLevelChoose==(uint)Scene.EnumScene.battle_2&&PlayerPrefs.GetInt("killtotal")<50)
+            if (CurrentLevelChoose==(uint)Scene.EnumScene.BattleLevel2&&PlayerPrefs.GetInt("killtotal")<50)
             {
                 uiBehaviour.m_Label_Locked.SetText(Singleton<LanguageManager>.singleton.GetLabelById((uint)ELanguageId.CanNotSwich));
                 GameObject.Find("Sprite_lock").GetComponent<UnityEngine.Animation>().Play();

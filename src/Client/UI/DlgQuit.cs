@@ -4,14 +4,7 @@ using Common;
 using Client.GameMain;
 using LitJson;
 using Client.Game.LogicMoudle.ReplayKit;
-using LogicMoudle.Login;
-using LogicMoudle.Shop;
 using Client.Common;
-using Client.UIStates;
-using LogicMoudle.GuideManager;
-using LogicMoudle.ChinaPlatform;
-using LogicMoudle.Rank;
-using Client.GameLogic.LogicMoudle.SoundMoudle;
 
 namespace Client.UI
 {

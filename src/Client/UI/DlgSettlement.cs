@@ -10,7 +10,6 @@ using Game;
 using norleTia.Platform;
 using UILib.Export;
 using UnityEngine;
-using UnityPlugin.Hotfix;
 using Utility;
 using Object = System.Object;
 

@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using Client.Data.User;
 using Client.GameMain;
 using Client.UI.UICommon;
-using Client.UI.Tips;
 using Common;
 using norleTia.Platform;
 using UnityEngine;

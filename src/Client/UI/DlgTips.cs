@@ -4,7 +4,6 @@ using Common;
 using norleTia.Platform;
 using UILib.Export;
 using UnityEngine;
-using UnityPlugin.Hotfix;
 
 namespace Client.UI
 {

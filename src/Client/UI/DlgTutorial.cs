@@ -9,12 +9,10 @@ using Client.Data.User;
 using Client.GameMain;
 using Client.Skill;
 using Client.Item;
-using Client.Item.CollectItem;
 using Client.Player;
 using Client.Scene;
 using Client.Tutorial;
 using Client.Common;
-using NativePlugin;
 using norleTia.Platform;
 namespace Client.UI
 {

@@ -2,7 +2,6 @@ using Common;
 using System;
 using System.Xml;
 using Utility;
-using XLog = Utility.XLog;
 
 namespace Game.Data
 {

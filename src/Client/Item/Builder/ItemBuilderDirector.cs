@@ -1,5 +1,4 @@
 using UnityEngine;
-using XLog = Utility.XLog;
 
 namespace Client.Item.Builder
 {

@@ -1,5 +1,4 @@
 using System.Collections;
-using BestHTTP;
 using Client.Common;
 using Common;
 using norleTia.Platform;

@@ -4,7 +4,6 @@ using Client.Common;
 using Client.Data.User;
 using Client.Game.BaseMoudle.Data.@dynamic;
 using Common;
-using CustomAd;
 using UnityEngine;
 
 namespace Client.Game.LogicMoudle.PeripheralSystem.FreeCoin
@@ -83,7 +82,7 @@ namespace Client.Game.LogicMoudle.PeripheralSystem.FreeCoin
             // Store the time before incrementing the count, so the next refresh pairs this time
             // with the new count's cooldown.
             var now = DateTime.Now;
-            var time = new UserData.ReceiveTimeStruc();
+            var time = new BaseMoudle.Data.@dynamic.UserData.ReceiveTimeStruc();
             time.year = now.Year;
             time.month = now.Month;
             time.day = now.Day;

@@ -1,6 +1,5 @@
 using Common;
 using Game;
-using Game.UI;
 using System;
 using UnityEngine;
 

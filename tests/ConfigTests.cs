@@ -1,0 +1,79 @@
+using System;
+using System.Globalization;
+using System.IO;
+using System.Xml;
+using Config;
+using UnityAssetEx.Export;
+using Xunit;
+
+namespace Tests
+{
+    /// <summary>
+    /// ConfigManager reads config/config.xml into MyConfigData.
+    /// </summary>
+    public class ConfigTests
+    {
+        private static readonly string s_configFile = ResourceManager.GetFullPath("config/config.xml");
+
+        [Fact]
+        public void InitReadsEachKindOfValue()
+        {
+            ConfigManager.singleton.Init();
+            ConfigData data = ConfigManager.singleton.MyConfigData;
+            XmlNode config = LoadConfig(s_configFile);
+
+            Assert.Equal(uint.Parse(config["playeraicount"].InnerText), data.PlayerAICount);
+            Assert.Equal(int.Parse(config["gametime"].InnerText), data.GameTime);
+            Assert.Equal(float.Parse(config["attackturndurarion"].InnerText, CultureInfo.InvariantCulture), data.AttackTurnDuration);
+            Assert.Equal(float.Parse(config["recovervalue"].InnerText, CultureInfo.InvariantCulture), data.RecoverAddSpeedValue);
+            Assert.Equal(config["watchadcoinduration"].InnerText, data.WatchADCoinDuration);
+            Assert.Equal(config["winnamecolor"].InnerText, data.winNameColor);
+        }
+
+        [Fact]
+        public void MalformedNumberIsLoggedAndStopsTheLoad()
+        {
+            XmlDocument doc = new XmlDocument();
+            doc.Load(s_configFile);
+            doc.SelectSingleNode("Root/Config/flyduration").InnerText = "fast";
+            string file = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName() + ".xml");
+            doc.Save(file);
+
+            ConfigManager manager = new ConfigManager();
+            string output = CaptureOutput(() => manager.LoadXml(file));
+            File.Delete(file);
+
+            Assert.Contains("ERROR ConfigManager: System.FormatException", output);
+            Assert.Equal(int.Parse(doc.SelectSingleNode("Root/Config/gametime").InnerText), manager.MyConfigData.GameTime);
+            Assert.Equal(0f, manager.MyConfigData.FlyDuration);
+            Assert.Equal(0f, manager.MyConfigData.AfterFlyDuration);
+            Assert.Null(manager.MyConfigData.WatchADCoinDuration);
+        }
+
+        private static XmlNode LoadConfig(string file)
+        {
+            XmlDocument doc = new XmlDocument();
+            doc.Load(file);
+            return doc.SelectSingleNode("Root/Config");
+        }
+
+        /// <summary>
+        /// What the action writes to standard output, where XLog writes.
+        /// </summary>
+        internal static string CaptureOutput(Action action)
+        {
+            TextWriter stdout = Console.Out;
+            StringWriter output = new StringWriter();
+            Console.SetOut(output);
+            try
+            {
+                action();
+            }
+            finally
+            {
+                Console.SetOut(stdout);
+            }
+            return output.ToString();
+        }
+    }
+}
