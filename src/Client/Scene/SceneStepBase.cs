@@ -25,8 +25,8 @@ namespace Client.Scene
         /// </summary>
         public Scene Scene
         {
-            get { return scene; }
-            set { scene = value; }
+            get { return m_scene; }
+            set { m_scene = value; }
         }
 
         private float time;

@@ -84,6 +84,7 @@ namespace Client.UI
         private bool OnCheckboxSoundCheck(IXUICheckBox uiCheckbox)
         {
             AudioManager.singleton.IsMuted = uiCheckbox.bChecked;
+            UserOptions.Singleton.MuteSound = uiCheckbox.bChecked;
             return true;
         }
 

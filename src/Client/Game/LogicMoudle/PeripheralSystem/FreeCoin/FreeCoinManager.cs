@@ -36,7 +36,7 @@ namespace Client.Game.LogicMoudle.PeripheralSystem.FreeCoin
                 // lookup.
                 m_TodayFreeCoinState = FreeCoinState.Defective;              //每日次数达到上限
             }
-            else if (!UserDataCenter.singleton.FreeCoinData.IsReceiveRecord)
+            else if (!UserDataCenter.singleton.FreeCoinData.IsReceiveRecord || UserDataCenter.singleton.FreeCoinData.TodayReceiveTime == 0)
             {
                 m_TodayFreeCoinState = FreeCoinState.canReceive;               //符合免广告领取条件可以领取
             }
@@ -54,8 +54,7 @@ namespace Client.Game.LogicMoudle.PeripheralSystem.FreeCoin
                 var min = TimeTool.DateDiff(lastReceiveTime, DateTime.Now);
                 // The cooldown comes from the comma-separated duration list, indexed by claims
                 // already made today. With "5,10,30" and two claims, the wait is 10 minutes. This
-                // branch assumes at least one claim today, because a count of zero would index -1
-                // and throw.
+                // branch is reached only after a claim today (no claim today can receive).
                 if (min < Convert.ToInt32(m_watchADCoinDurationCollect.Split(',')[UserDataCenter.singleton.FreeCoinData.TodayReceiveTime-1])) 
                 {
                     m_TodayFreeCoinState = FreeCoinState.free;                 //冷却时间中
