@@ -114,12 +114,15 @@ namespace Host
             else if (command == "press")
             {
                 EngineHost.SetMouseButton(0, true);
+                // a phone's finger: held while pressed
+                EngineHost.SetTouches(new[] { new Touch { position = Input.mousePosition } });
                 target.gameObject.SendMessage("OnPress", true);
                 EngineHost.Step();
             }
             else if (command == "release")
             {
                 EngineHost.SetMouseButton(0, false);
+                EngineHost.SetTouches(null);
                 target.gameObject.SendMessage("OnPress", false);
                 EngineHost.Step();
             }

@@ -87,7 +87,7 @@ namespace Effect
                 effect.transform.localEulerAngles = Vector3.zero;
                 effect.transform.localScale = Vector3.one;
 
-                ParticlesScaler pScaler = effect.GetComponentInChildren<ParticlesScaler>();
+                ParticlesScaler pScaler = effect.GetComponentInChildren<ParticlesScaler>(true);
                 // The prefab must have a ParticlesScaler on itself or a child, and targetHero must
                 // be a PlayerBase.
                 pScaler.Scale = (targetHero as PlayerBase).Scale;
@@ -230,7 +230,7 @@ namespace Effect
             // 特效本地scale缩放重置
             effectObj.transform.localScale = Vector3.one;
 
-            ParticlesScaler pScaler = effectObj.GetComponentInChildren<ParticlesScaler>();
+            ParticlesScaler pScaler = effectObj.GetComponentInChildren<ParticlesScaler>(true);
             pScaler.Scale = player.Scale;       // 特效scale根据玩家scale缩放
         }
         public void StopAllEffect()

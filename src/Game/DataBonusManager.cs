@@ -449,7 +449,7 @@ namespace Game
                 // A score at or above the last row's Max always gets the last row.
                 if (score >= dataList[dataList.Count - 1].Max)
                 {
-                    id = dataList[dataList.Count - 1].Id;
+                    id = dataList.Count - 1;
                     return (uint)dataList[dataList.Count - 1].BasicBonus;
                 }
                 // Max is an exclusive upper bound: the first row whose Max exceeds the score is
@@ -457,8 +457,8 @@ namespace Game
                 // 10, score 100 gives 20, and score 350 gives 30.
                 if (score < databonus.Max)
                 {
-                    // id receives the row's Id field, not its position in the list.
-                    id = databonus.Id;
+                    // id receives the row's position in the list, as GetRandomMultiple reads it.
+                    id = dataList.IndexOf(databonus);
                     bonus = (uint)databonus.BasicBonus;
                     break;
                 }   

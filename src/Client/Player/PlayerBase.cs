@@ -557,6 +557,7 @@ namespace Client.Player
             ChangePlayerType(nPlayerTypeId);
 
             m_playerStateManager = new PlayerStateManager(this);
+            m_playerStateManager.Init();
 
             m_deadRange = Singleton<Config.ConfigManager>.singleton.GetDeadRange();
         }

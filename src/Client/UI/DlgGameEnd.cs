@@ -73,8 +73,8 @@ namespace Client.UI
 
                 uiBehaviour.m_Label_MyRank.SetVisible(true);
                 uiBehaviour.m_Sprite_MyCrown.SetVisible(false);
-                // Refresh resets MyCrown's visibility for ranks outside 1 to 3, so the hide above
-                // has to come before it.
+                // Refresh swaps the rank number for the medal for ranks 1 to 3, so these defaults
+                // have to come before it.
                 Refresh();
                 // Set after Refresh so the rank bar always starts empty.
                 uiBehaviour.m_Progress_Rank.value = 0f;
@@ -258,6 +258,7 @@ namespace Client.UI
             if (rank > 0 && rank <= 3)
             {
                 uiBehaviour.m_Label_MyRank.SetVisible(false);
+                uiBehaviour.m_Sprite_MyCrown.SetVisible(true);
                 switch (rank)
                 {
                     case 1:
@@ -272,7 +273,7 @@ namespace Client.UI
                 }
             }
             else
-                uiBehaviour.m_Sprite_MyCrown.SetVisible(true);
+                uiBehaviour.m_Sprite_MyCrown.SetVisible(false);
  
         }
 
