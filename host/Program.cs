@@ -106,10 +106,12 @@ namespace Host
             }
             if (command == "click")
             {
+                // as NGUI: the button goes down one frame, OnClick comes with its release
                 EngineHost.SetMouseButton(0, true);
-                target.gameObject.SendMessage("OnClick");
                 EngineHost.Step();
                 EngineHost.SetMouseButton(0, false);
+                target.gameObject.SendMessage("OnClick");
+                EngineHost.Step();
             }
             else if (command == "press")
             {

@@ -4,6 +4,7 @@ using System.Diagnostics;
 using System.Globalization;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Text.RegularExpressions;
 using Client.Common;
 using Client.Item;
@@ -18,8 +19,9 @@ using Xunit;
 namespace Tests
 {
     /// <summary>
-    /// The battle (jobs 10–19 and 22) from the host as a player plays it: Button_StartPlay, then the
-    /// joystick or the axes, boost, fire and item buttons, steering by what `world` shows.
+    /// The battle (jobs 10–19 and 22) as a player plays it: from the host (Button_StartPlay, then the
+    /// joystick or the axes, boost and fire), or in-process where a coin, an item or a player must be
+    /// just so, since the arena's spawns and the opponents' moves are random.
     /// </summary>
     public class BattleTests : IDisposable
     {
@@ -29,7 +31,8 @@ namespace Tests
         private static readonly string[] Forms = { "", "Stone", "Clipper", "Cloth" };
 
         /// <summary>
-        /// An in-process battle is ended while its scene is still there, so the next test starts clean.
+        /// An in-process battle is ended while its scene is still there, and the menu is left on scene 1
+        /// with items spawning, as in a fresh game, so the next test starts clean.
         /// </summary>
         public void Dispose()
         {
@@ -37,6 +40,11 @@ namespace Tests
             {
                 Client.GameMain.GameStateMachine.GetInstance().ChangeState(EnumStateType.GameStateMain);
             }
+            if (2 == DlgGameStart.singleton.CurrentLevelChoose)
+            {
+                DlgGameStart.singleton.CurrentLevelChoose = 1;
+            }
+            ItemManager.singleton.IsAllowUpdateItem = true;
         }
 
         [Fact]
@@ -80,18 +88,28 @@ namespace Tests
         [Fact]
         public void BoostSpeedsTheRoleUpUntilStaminaRunsOutWithTheNoPowerTipAndRefillsAfterRelease()
         {
-            using (Session s = new Session(TutorialDone()))
-            {
-                s.Do(Start, "frames 5", "press " + Control + "Button_ChangeSpeed", "frames 20");
-                Player boosted = s.Role();
-                Assert.True(boosted.Speed > 600 && boosted.Stamina < 1f);
+            // mid-arena, cleared of items (a coin refills, a trap stops the run), done before the first
+            // opponent (born at 2 s at the soonest) loses its 3 s shield; a finger held on the button
+            PlayerBase role = StartBattle();
+            ClearItems();
+            role.SetPosition(new Vector3(0f, role.Pos.y, 0f));
+            IXUIButton boost = DlgControl.singleton.uiBehaviour.m_Button_ChangeSpeed;
+            EngineHost.SetTouches(new[] { new Touch { position = GameScene.UICamera.WorldToScreenPoint(boost.CachedTransform.position) } });
+            boost.CachedGameObject.SendMessage("OnPress", true);
+            EngineHost.Steps(20);
+            Assert.True(role.RealSpeed > 600 && role.AddedSpeedSkillTime < 1f);
 
-                Player spent = s.Until(w => w.Role.Speed == 600, "frames 1");
-                Assert.Equal(0f, spent.Stamina);
-                Assert.Contains("RunSkillTipLabel \"Out of stamina\"", s.Do("screen"));
-                s.Do("release " + Control + "Button_ChangeSpeed", "frames 100");
-                Assert.True(s.Role().Stamina > 0f);
+            for (int i = 0; i < 200 && role.RealSpeed > 600; ++i)
+            {
+                EngineHost.Step();
             }
+            Assert.Equal(600, role.RealSpeed);
+            Assert.Equal(0f, role.AddedSpeedSkillTime);
+            Assert.Equal("Out of stamina", DlgKillShow.singleton.uiBehaviour.m_RunSkillTipLabel.GetText());
+            EngineHost.SetTouches(null);
+            boost.CachedGameObject.SendMessage("OnPress", false);
+            EngineHost.Steps(60);
+            Assert.True(role.AddedSpeedSkillTime > 0f);
         }
 
         [Fact]
@@ -132,48 +150,50 @@ namespace Tests
         [Fact]
         public void EatingCoinsRaisesThePointAndAcrossTheLevelThresholdTheLevelAndScale()
         {
-            using (Session s = new Session(TutorialDone()))
-            {
-                s.Do(Start, "frames 5");
-                // a moving coin is worth 3: level 2 at once
-                Player grown = s.Chase(w => w.Items.Where(i => i.Id == CommonDefine.MOVECOIN_ITEM_ID), w => w.Role.Point >= 3);
+            // on an arena cleared of items a moving coin, worth 3, is laid where the role runs: level 2 at once
+            PlayerBase role = StartBattle();
+            ClearItems();
+            ItemManager.singleton.CreateNewItem(CommonDefine.MOVECOIN_ITEM_ID, role.Pos, 0);
+            EngineHost.Steps(2);
 
-                string[][] levels = File.ReadAllLines(Path.Combine(HostDir(), "Assets/StreamingAssets/table/DataLevel.txt")).Skip(1).Select(l => l.Split('\t')).ToArray();
-                string[] level = levels.Last(row => int.Parse(row[1]) <= grown.Point);
-                Assert.True(grown.Level >= 2);
-                Assert.Equal(int.Parse(level[0]), grown.Level);
-                Assert.Equal(int.Parse(level[2]) / 100f, grown.Scale, 2);
-                // what was eaten comes back
-                s.Do("frames 20");
-                Assert.Equal(4, s.World().Items.Count(i => i.Id == CommonDefine.MOVECOIN_ITEM_ID));
-            }
+            DataLevel level = DataLevelManager.Instance.GetDataById(2);
+            Assert.Equal(level.Point, role.Point);
+            Assert.Equal(2, role.Level);
+            Assert.Equal(level.Scale / 100f, role.Scale, 2);
+            // what was eaten comes back once the arena is topped up again
+            Assert.Empty(ItemManager.singleton.MoveCoinItems);
+            ItemManager.singleton.IsAllowUpdateItem = true;
+            EngineHost.Steps(20);
+            Assert.NotEmpty(ItemManager.singleton.MoveCoinItems);
         }
 
         [Fact]
         public void APickedSpeedItemGoesToTheItemButtonAndUsingItSpeedsTheRoleUp()
         {
-            // scene 2 (unlocked at 50 kills) shows the item button
-            using (Session s = new Session(HostRun.NewSave(new Dictionary<string, object> { { "isTutorialFinish", "true" }, { "killtotal", 60 } })))
-            {
-                s.Do("click DlgGameStart/Anchor_Center/Button_RightSwitch", "frames 30", Start, "frames 5");
-                s.Chase(w => w.Items.Where(i => i.Id == 101), w => w.Role.Item == 101);
+            // scene 2 shows the item button; on an arena cleared of items a speed item is laid where the role runs
+            PlayerBase role = StartBattle(2);
+            ClearItems();
+            ItemManager.singleton.CreateNewItem(101, role.Pos, 0);
+            EngineHost.Steps(2);
 
-                string screen = s.Do("axis 0 0", "screen");
-                Assert.Contains("Button_Item (button)\n    Sprite_Item [item_speed]\n    Label_ItemDesc \"Speed Boots", screen);
-                s.Do("click " + Control + "Button_Item");
-                Player fast = s.Role();
-                Assert.Equal(0, fast.Item);
-                Assert.Equal(600 + 400, fast.Speed);
-                Assert.DoesNotContain("Sprite_Item", s.Do("screen"));
-            }
+            DlgControlBehaviour control = DlgControl.singleton.uiBehaviour;
+            Assert.Equal(101, role.CurrentItem.Id);
+            Assert.True(control.m_Button_Item.IsVisible() && control.m_Sprite_Item.IsVisible());
+            Assert.Equal("item_speed", ((XUISprite)control.m_Sprite_Item).spriteName);
+            Assert.StartsWith("Speed Boots", control.m_Label_ItemDesc.GetText());
+            control.m_Button_Item.CachedGameObject.SendMessage("OnClick");
+            Assert.Null(role.CurrentItem);
+            Assert.Equal(600 + 400, role.RealSpeed);
+            Assert.False(control.m_Sprite_Item.IsVisible());
         }
 
         [Fact]
         public void ADashIntoAWeakerAiKillsItDropsCoinsAndQueuesTheFirstKillTitle()
         {
-            // in-process: an opponent of the form the role beats, made as the spawner makes them, is put
-            // 4 ahead of the role (born running up); the role leads the scores, so this is no shutdown
+            // an opponent of the form the role beats, made as the spawner makes them, is put 4 ahead of the
+            // role (born running up) on an arena cleared of items; the role leads the scores, so no shutdown
             PlayerBase role = StartBattle();
+            ClearItems();
             PlayerBase prey = PlayerManager.singleton.CreatePlayerAI(role.TypeId % 3 + 1, 0);
             prey.IsInProtect = false;
             Eat(prey, 30);
@@ -185,8 +205,8 @@ namespace Tests
 
             Assert.Equal(1u, role.KillCount);
             Assert.True(prey.IsDead);
-            // 40 % of its 30 points (or a coin or two more, eaten on the way) drop as coins worth 2 each
-            Assert.InRange(prey.Point, 18, 20);
+            // 40 % of its 30 points drop as coins worth 2 each
+            Assert.Equal(18, prey.Point);
             Assert.Contains(ItemManager.singleton.CoinItems.Values, i => i.TypeId == CommonDefine.DROP_COIN_ID);
             IXUIListItem feed = DlgKillShow.singleton.uiBehaviour.m_List_Show.GetItemByIndex(0);
             Assert.Equal("First Kill", ((IXUILabel)feed.GetUIObject("Label")).GetText());
@@ -195,21 +215,39 @@ namespace Tests
         [Fact]
         public void TheTopListHeadPlatesAndMinimapHoldEveryPlayer()
         {
-            string[] parts = Split(HostRun.Run(TutorialDone(), Start + "\nframes 800\nworld\nscreen"));
-            List<Player> players = Players(parts[3]);
-            List<Player> alive = players.Where(p => p.State != "eState_Dead").ToList();
-            string screen = parts[4];
+            // the scene's seven opponents, made as the spawner makes them, 20 points apart (the role's 50 in
+            // between); all 35 apart and held still, neither dashing nor boosting, on an arena cleared of items,
+            // until the list's next refresh
+            List<PlayerBase> all = new List<PlayerBase> { StartBattle() };
+            ClearItems();
+            Eat(all[0], 50);
+            for (int i = 0; i < 7; ++i)
+            {
+                PlayerAI ai = (PlayerAI)PlayerManager.singleton.CreatePlayerAI(i % 3 + 1, 0);
+                ai.IsAIUseFireSkill = ai.IsAIUseAddSpeedSkill = false;
+                Eat(ai, 20 * i);
+                all.Add(ai);
+            }
+            for (int i = 0; i < all.Count; ++i)
+            {
+                all[i].SetPosition(new Vector3(35f * (i % 3 - 1), all[0].Pos.y, 35f * (i / 3 - 1)));
+                all[i].SetSpeed(0);
+            }
+            for (int i = 0; i < 500 && DlgBattleInfo.singleton.uiBehaviour.m_Label_MyScore.GetText() != "50"; ++i)
+            {
+                EngineHost.Step();
+            }
+            List<Player> players = Players(Print(WorldView.Print));
+            string screen = Print(() => ScreenView.Print(GameScene.UIRoot));
 
             string top = Section(screen, "DlgBattleInfo");
-            int[] scores = Regex.Matches(top, "Label_Score \"(\\d+)\"").Select(m => int.Parse(m.Groups[1].Value)).ToArray();
-            Assert.Equal(Math.Min(5, players.Count), scores.Length);
-            Assert.Equal(scores.OrderByDescending(x => x), scores);
-            int rank = int.Parse(Regex.Match(top, "Label_MyRank \"(\\d+)\"").Groups[1].Value);
-            Assert.InRange(rank, 1, players.Count);
+            Assert.Equal(players.OrderByDescending(p => p.Point).Take(5).Select(p => p.Name + " " + p.Point),
+                Regex.Matches(top, "  Label \"(.*)\"\n *Label_Score \"(\\d+)\"").Select(m => m.Groups[1].Value + " " + m.Groups[2].Value));
+            Assert.Equal("5", Regex.Match(top, "Label_MyRank \"(\\d+)\"").Groups[1].Value);
             foreach (string dlg in new[] { "DlgHeadInfo", "DlgMiniMap" })
             {
                 int[] ids = Regex.Matches(Section(screen, dlg), "Item\\d+ #(\\d+)").Select(m => int.Parse(m.Groups[1].Value)).OrderBy(x => x).ToArray();
-                Assert.Equal(alive.Select(p => p.Id).OrderBy(x => x), ids);
+                Assert.Equal(players.Select(p => p.Id).OrderBy(x => x), ids);
             }
         }
 
@@ -230,22 +268,39 @@ namespace Tests
         }
 
         /// <summary>
-        /// In-process, on the host's scene with a fresh save: Button_StartPlay, and the scene loaded. A
-        /// battle an earlier test left is ended first, while its scene is still there.
+        /// In-process, on the host's scene with a fresh save (scene 2 unlocked): the arrow to the scene
+        /// (the left one stops at 1), Button_StartPlay, and the scene loaded. A battle an earlier test
+        /// left is ended first, while its scene is still there.
         /// </summary>
-        private PlayerBase StartBattle()
+        private PlayerBase StartBattle(int scene = 1)
         {
             Dispose();
             Environment.SetEnvironmentVariable("GAME_DATA_DIR", TutorialDone());
             PlayerPrefs.DeleteAll();
             PlayerPrefs.SetString("isTutorialFinish", "true");
+            PlayerPrefs.SetInt("killtotal", 60);
             EngineHost.Reset();
+            // a new game's item pools and top list clock: an earlier battle's pooled items and its time
+            // went with the reset
+            typeof(Common.Singleton<ItemManager>).GetField("s_instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+            typeof(DlgBattleInfo).GetField("m_fLastUpdateTime", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(DlgBattleInfo.singleton, 0f);
             GameScene.Build();
             EngineHost.Steps(5);
             DlgGameStart.singleton.SetVisible(true);
-            DlgGameStart.singleton.uiBehaviour.m_Button_StartPlay.CachedGameObject.SendMessage("OnClick");
+            DlgGameStartBehaviour start = DlgGameStart.singleton.uiBehaviour;
+            (1 == scene ? start.m_Button_LeftSwitch : start.m_Button_RightSwitch).CachedGameObject.SendMessage("OnClick");
+            start.m_Button_StartPlay.CachedGameObject.SendMessage("OnClick");
             EngineHost.Steps(5);
             return PlayerRole.singleton.PlayerBase;
+        }
+
+        /// <summary>
+        /// Clears the arena of items and stops their spawning, so none lies in a run's way.
+        /// </summary>
+        private static void ClearItems()
+        {
+            ItemManager.singleton.IsAllowUpdateItem = false;
+            ItemManager.singleton.DeleteAll();
         }
 
         private static void Eat(PlayerBase player, int coins)
@@ -257,14 +312,22 @@ namespace Tests
             }
         }
 
+        /// <summary>
+        /// What one of the host's views (`world`, `screen`) prints of the in-process game.
+        /// </summary>
+        private static string Print(Action view)
+        {
+            TextWriter console = Console.Out;
+            StringWriter text = new StringWriter();
+            Console.SetOut(text);
+            view();
+            Console.SetOut(console);
+            return text.ToString();
+        }
+
         private static string TutorialDone()
         {
             return HostRun.NewSave(new Dictionary<string, object> { { "isTutorialFinish", "true" } });
-        }
-
-        private static string HostDir()
-        {
-            return Path.GetDirectoryName(typeof(GameScene).Assembly.Location);
         }
 
         /// <summary>
@@ -280,18 +343,17 @@ namespace Tests
         /// </summary>
         private static string Section(string screen, string dlg)
         {
-            return Regex.Match(screen, "\n" + dlg + "\n(  .*\n?)*").Value;
+            return Regex.Match(screen, "(?m)^" + dlg + "\n(  .*\n?)*").Value;
         }
 
         private static List<Player> Players(string world)
         {
-            return Regex.Matches(world, "  (\\d+) \"(.*)\"( role)? form=(\\d) point=(\\d+) level=(\\d+) state=(\\w+) pos=\\(([-\\d.]+),[-\\d.]+,([-\\d.]+)\\) scale=([\\d.]+) speed=(-?\\d+) kills=(\\d+) stamina=([\\d.]+) item=(\\d+) model=(\\S*)")
+            return Regex.Matches(world, "  (\\d+) \"(.*)\"( role)? form=(\\d) point=(\\d+) level=\\d+ state=(\\w+) pos=\\(([-\\d.]+),[-\\d.]+,([-\\d.]+)\\) scale=[\\d.]+ speed=(-?\\d+) kills=\\d+ stamina=[\\d.]+ item=\\d+ model=(\\S*)")
                 .Select(m => new Player
                 {
-                    Id = int.Parse(m.Groups[1].Value), Role = m.Groups[3].Success, Form = int.Parse(m.Groups[4].Value), Point = int.Parse(m.Groups[5].Value),
-                    Level = int.Parse(m.Groups[6].Value), State = m.Groups[7].Value, X = Number(m.Groups[8].Value), Z = Number(m.Groups[9].Value),
-                    Scale = Number(m.Groups[10].Value), Speed = int.Parse(m.Groups[11].Value), Kills = int.Parse(m.Groups[12].Value),
-                    Stamina = Number(m.Groups[13].Value), Item = int.Parse(m.Groups[14].Value), Model = m.Groups[15].Value,
+                    Id = int.Parse(m.Groups[1].Value), Name = m.Groups[2].Value, Role = m.Groups[3].Success, Form = int.Parse(m.Groups[4].Value),
+                    Point = int.Parse(m.Groups[5].Value), State = m.Groups[6].Value, X = Number(m.Groups[7].Value), Z = Number(m.Groups[8].Value),
+                    Speed = int.Parse(m.Groups[9].Value), Model = m.Groups[10].Value,
                 }).ToList();
         }
 
@@ -300,33 +362,18 @@ namespace Tests
             return float.Parse(text, CultureInfo.InvariantCulture);
         }
 
-        private class Position
+        private class Player
         {
             public int Id;
-            public float X;
-            public float Z;
-        }
-
-        private class Player : Position
-        {
+            public string Name;
             public bool Role;
             public int Form;
             public int Point;
-            public int Level;
             public string State;
-            public float Scale;
+            public float X;
+            public float Z;
             public int Speed;
-            public int Kills;
-            public float Stamina;
-            public int Item;
             public string Model;
-        }
-
-        private class World
-        {
-            public List<Player> Players;
-            public List<Position> Items;
-            public Player Role { get { return Players.Single(p => p.Role); } }
         }
 
         /// <summary>
@@ -338,9 +385,10 @@ namespace Tests
 
             public Session(string save)
             {
+                string host = typeof(GameScene).Assembly.Location;
                 ProcessStartInfo info = new ProcessStartInfo("dotnet");
-                info.ArgumentList.Add(typeof(GameScene).Assembly.Location);
-                info.WorkingDirectory = HostDir();
+                info.ArgumentList.Add(host);
+                info.WorkingDirectory = Path.GetDirectoryName(host);
                 info.Environment["GAME_DATA_DIR"] = save;
                 info.RedirectStandardInput = true;
                 info.RedirectStandardOutput = true;
@@ -370,67 +418,9 @@ namespace Tests
                 }
             }
 
-            public World World()
-            {
-                string world = Do("world");
-                return new World
-                {
-                    Players = Players(world),
-                    Items = Regex.Matches(world, "  item (\\d+) pos=\\(([-\\d.]+),[-\\d.]+,([-\\d.]+)\\)")
-                        .Select(m => new Position { Id = int.Parse(m.Groups[1].Value), X = Number(m.Groups[2].Value), Z = Number(m.Groups[3].Value) }).ToList(),
-                };
-            }
-
             public Player Role()
             {
-                return World().Role;
-            }
-
-            /// <summary>
-            /// Runs the command until done holds; returns the role then.
-            /// </summary>
-            public Player Until(Func<World, bool> done, string command)
-            {
-                for (int i = 0; i < 600; ++i)
-                {
-                    World w = World();
-                    if (done(w))
-                    {
-                        return w.Role;
-                    }
-                    Do(command);
-                }
-                throw new Xunit.Sdk.XunitException("never came: " + Do("world"));
-            }
-
-            /// <summary>
-            /// Steers the role with the axes every 5 frames until done holds: away from a near player of the
-            /// form that beats it, else toward the nearest target, else back to the middle of the arena;
-            /// revives the role if it is knocked out.
-            /// </summary>
-            public Player Chase(Func<World, IEnumerable<Position>> targets, Func<World, bool> done)
-            {
-                return Until(w =>
-                {
-                    Player role = w.Role;
-                    if (done(w))
-                    {
-                        return true;
-                    }
-                    if (role.State == "eState_Dead")
-                    {
-                        // knocked out: the continue prompt comes after 1.3 s, and Revive brings the role back
-                        Do("frames 70", "click DlgContinue/Button_Reborn");
-                        return false;
-                    }
-                    Func<Position, float> distance = t => (float)Math.Sqrt((t.X - role.X) * (t.X - role.X) + (t.Z - role.Z) * (t.Z - role.Z));
-                    Position threat = w.Players.Where(p => p.State != "eState_Dead" && (p.Form - role.Form + 3) % 3 == 2 && distance(p) < 8f).FirstOrDefault();
-                    Position target = targets(w).OrderBy(distance).FirstOrDefault() ?? new Position { X = 3f, Z = 3f };
-                    Position to = threat ?? target;
-                    float sign = null == threat ? 1f : -1f, d = Math.Max(distance(to), 0.1f);
-                    Do(string.Format(CultureInfo.InvariantCulture, "axis {0:0.000} {1:0.000}", sign * (to.X - role.X) / d, sign * (to.Z - role.Z) / d));
-                    return false;
-                }, "frames 5");
+                return Players(Do("world")).Single(p => p.Role);
             }
 
             public void Dispose()
