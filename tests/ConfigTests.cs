@@ -1,4 +1,3 @@
-using System;
 using System.Globalization;
 using System.IO;
 using System.Xml;
@@ -20,7 +19,9 @@ namespace Tests
         {
             ConfigManager.singleton.Init();
             ConfigData data = ConfigManager.singleton.MyConfigData;
-            XmlNode config = LoadConfig(s_configFile);
+            XmlDocument doc = new XmlDocument();
+            doc.Load(s_configFile);
+            XmlNode config = doc.SelectSingleNode("Root/Config");
 
             Assert.Equal(uint.Parse(config["playeraicount"].InnerText), data.PlayerAICount);
             Assert.Equal(int.Parse(config["gametime"].InnerText), data.GameTime);
@@ -40,7 +41,7 @@ namespace Tests
             doc.Save(file);
 
             ConfigManager manager = new ConfigManager();
-            string output = CaptureOutput(() => manager.LoadXml(file));
+            string output = InProcess.Printed(() => manager.LoadXml(file));
             File.Delete(file);
 
             Assert.Contains("ERROR ConfigManager: System.FormatException", output);
@@ -48,32 +49,6 @@ namespace Tests
             Assert.Equal(0f, manager.MyConfigData.FlyDuration);
             Assert.Equal(0f, manager.MyConfigData.AfterFlyDuration);
             Assert.Null(manager.MyConfigData.WatchADCoinDuration);
-        }
-
-        private static XmlNode LoadConfig(string file)
-        {
-            XmlDocument doc = new XmlDocument();
-            doc.Load(file);
-            return doc.SelectSingleNode("Root/Config");
-        }
-
-        /// <summary>
-        /// What the action writes to standard output, where XLog writes.
-        /// </summary>
-        internal static string CaptureOutput(Action action)
-        {
-            TextWriter stdout = Console.Out;
-            StringWriter output = new StringWriter();
-            Console.SetOut(output);
-            try
-            {
-                action();
-            }
-            finally
-            {
-                Console.SetOut(stdout);
-            }
-            return output.ToString();
         }
     }
 }

@@ -60,7 +60,7 @@ namespace Tests
             }
 
             string text = null;
-            string output = ConfigTests.CaptureOutput(() => text = language.GetLabelById(9999));
+            string output = InProcess.Printed(() => text = language.GetLabelById(9999));
             Assert.Equal(string.Empty, text);
             Assert.Contains("ERROR LanguageManager:", output);
         }

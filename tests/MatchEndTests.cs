@@ -1,18 +1,17 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using System.Text.RegularExpressions;
-using Client.Common;
-using Client.GameMain;
 using Client.Item;
 using Client.Player;
 using Client.UI;
 using Client.UI.UICommon;
 using Game;
 using Game.Data;
-using Host;
 using UnityEngine;
 using Xunit;
+using static Tests.InProcess;
 
 namespace Tests
 {
@@ -23,13 +22,9 @@ namespace Tests
     /// </summary>
     public class MatchEndTests : IDisposable
     {
-        private readonly string m_strOldDataDir = Environment.GetEnvironmentVariable("GAME_DATA_DIR");
-        private readonly string m_strSave = HostRun.NewSave();
-
         public void Dispose()
         {
-            LeaveBattle();
-            Environment.SetEnvironmentVariable("GAME_DATA_DIR", m_strOldDataDir);
+            Leave();
         }
 
         [Fact]
@@ -101,29 +96,31 @@ namespace Tests
         }
 
         [Fact]
-        public void ReviveAfterAFallKeepsTheScoreAndProtectsTheRole()
+        public void AFallKillsTheRoleWithFortyPercentFewerPointsAndReviveKeepsTheScoreAndProtectsIt()
         {
+            // born running: its Run state was entered (FAULTS.md D4); on an arena cleared of items
             PlayerBase role = StartBattle();
-            EatCoins(role, 50);
-            int point = role.Point;
-            int gained = role.LastPoint;
+            Assert.Equal("MOVE02", role.Body.Find("Model").GetComponent<Animation>().playingClip);
+            ClearItems();
+            Eat(role, 50);
             // below the arena the game's own fall rule kills the role, and the continue prompt follows
             role.SetPosition(new Vector3(role.Pos.x, -3f, role.Pos.z));
             EngineHost.Steps(60);
             Assert.True(role.IsDead);
-            Assert.Equal((int)(point * 0.6f), role.Point);
+            Assert.True(role.StateManager.CheckIsCurrentState(EnumState.eState_Dead));
+            Assert.Equal(30, role.Point);
+            Assert.Equal(5, role.Level);
 
             DlgContinueBehaviour ui = DlgContinue.singleton.uiBehaviour;
             Assert.Equal("You fell off the arena", ui.m_Label_Desc.GetText());
-            Assert.True(gained >= 50);
-            Assert.Equal(gained.ToString(), ui.m_Label_Score.GetText());
-            Assert.Matches(@"^0:0[34]$", ui.m_Label_Time.GetText());
+            Assert.Equal("50", ui.m_Label_Score.GetText());
+            Assert.Equal("0:01", ui.m_Label_Time.GetText());
             Assert.Equal(DlgBattleInfo.singleton.uiBehaviour.m_Label_TimeCount.GetText(), ui.m_Label_TimeRemain.GetText());
 
             Click(ui.m_Button_Reborn);
             Assert.False(role.IsDead);
             Assert.True(role.IsInProtect);
-            Assert.True(role.Point >= (int)(point * 0.6f));
+            Assert.Equal(30, role.Point);
             Assert.False(DlgContinue.singleton.IsVisible());
             Assert.True(DlgJoyStick.singleton.IsVisible());
         }
@@ -131,11 +128,13 @@ namespace Tests
         [Fact]
         public void ExitAfterAKnockOutSavesTheKillsAndReturnsToTheMenu()
         {
+            // two opponents held still off the role's run and the scene's born points, on an arena
+            // cleared of items: the role knocks one out, the other the role
             PlayerBase role = StartBattle();
+            ClearItems();
             PlayerPrefs.SetInt("killtotal", 49);
-            List<PlayerBase> enemies = Opponents(2);
-            PlayerBase enemy = enemies[0];
-            role.OnTriggerFight(enemies[1]);
+            PlayerBase enemy = Opponent(1, new Vector3(-15f, role.Pos.y, -15f));
+            role.OnTriggerFight(Opponent(2, new Vector3(15f, role.Pos.y, -15f)));
             EngineHost.Steps(5);
             enemy.OnTriggerFight(role);
             EngineHost.Steps(100);
@@ -148,7 +147,7 @@ namespace Tests
             Click(ui.m_Button_Exit);
             EngineHost.Steps(5);
             Assert.Equal(50, PlayerPrefs.GetInt("killtotal"));
-            Assert.Contains("key=\"killtotal\" value=\"50\"", File.ReadAllText(Path.Combine(m_strSave, "PlayerPrefs.xml")));
+            Assert.Contains("key=\"killtotal\" value=\"50\"", File.ReadAllText(Path.Combine(Environment.GetEnvironmentVariable("GAME_DATA_DIR"), "PlayerPrefs.xml")));
             Assert.Empty(PlayerManager.singleton.GetAllPlayerId());
             Assert.Empty(ItemManager.singleton.CoinItems);
             Assert.Equal(0, EngineHost.SceneIndex);
@@ -159,14 +158,17 @@ namespace Tests
         [Fact]
         public void AtZeroTheRecordsAreSavedTheTopThreeSeeTheirMedalOthersTheirNumberAndPlayAgainResetsTheClock()
         {
+            // four opponents held still off the role's run and the born points, on an arena cleared of items;
+            // the role knocks one out, and the match ends a second later
             PlayerBase role = StartBattle();
-            List<PlayerBase> enemies = Opponents(4);
-            EatCoins(role, 100);
+            ClearItems();
+            List<PlayerAI> enemies = Enumerable.Range(0, 4).Select(i => Opponent(i % 3 + 1, new Vector3(i % 2 * 30f - 15f, role.Pos.y, i / 2 * 30f - 15f))).ToList();
+            Eat(role, 100);
             role.OnTriggerFight(enemies[0]);
             PlayerRole.singleton.MatchTime = 1;
             EngineHost.Steps(1000);
             Assert.True(PlayerRole.singleton.IsGameOver);
-            Assert.True(PlayerRole.singleton.KillCount >= 1);
+            Assert.Equal(1u, PlayerRole.singleton.KillCount);
             Assert.Equal((int)PlayerRole.singleton.KillCount, PlayerPrefs.GetInt("killtotal"));
             Assert.Equal((int)PlayerRole.singleton.KillCount, PlayerPrefs.GetInt("MaxKill"));
             Assert.Equal((int)PlayerRole.singleton.Point, PlayerPrefs.GetInt("TopScore"));
@@ -197,71 +199,6 @@ namespace Tests
             EngineHost.Steps(60);
             Assert.Equal(Config.ConfigManager.singleton.MyConfigData.GameTime - 1, PlayerRole.singleton.MatchTime);
             Assert.True(DlgBattleInfo.singleton.IsVisible());
-        }
-
-        /// <summary>
-        /// A fresh player who has done the tutorial enters a battle from the menu; returns the role once the
-        /// scene is loaded.
-        /// </summary>
-        private PlayerBase StartBattle()
-        {
-            Environment.SetEnvironmentVariable("GAME_DATA_DIR", m_strSave);
-            PlayerPrefs.DeleteAll();
-            PlayerPrefs.SetString("isTutorialFinish", "true");
-            LeaveBattle();
-            EngineHost.Reset();
-            GameScene.Build();
-            EngineHost.Steps(5);
-            // players of a battle an earlier test left to a reset are dropped as GameStateBattle.Exit drops them
-            DlgHeadInfo.singleton.Load();
-            DlgHeadInfo.singleton.UnLoad();
-            PlayerManager.singleton.DeleteAll();
-            // the state machine outlives a reset: a game already in the menu is not entered again
-            DlgGameStart.singleton.SetVisible(true);
-            Click(DlgGameStart.singleton.uiBehaviour.m_Button_StartPlay);
-            EngineHost.Steps(100);
-            Assert.True(DlgBattleInfo.singleton.IsVisible());
-            return PlayerRole.singleton.PlayerBase;
-        }
-
-        /// <summary>
-        /// Opponents spawn every 2 s of the match; these come at once, as the game creates them.
-        /// </summary>
-        private static List<PlayerBase> Opponents(int count)
-        {
-            List<PlayerBase> list = new List<PlayerBase>();
-            for (int i = 0; i < count; ++i)
-            {
-                list.Add(PlayerManager.singleton.CreatePlayerAI(i % 3 + 1, 0));
-            }
-            EngineHost.Step();
-            return list;
-        }
-
-        /// <summary>
-        /// Leaves a battle (an earlier test's too) as the game does, while its objects are still there.
-        /// </summary>
-        private static void LeaveBattle()
-        {
-            if (GameStateMachine.GetInstance().IsCurrentStateEquals(EnumStateType.GameStateBattle))
-            {
-                GameStateMachine.GetInstance().ChangeState(EnumStateType.GameStateMain);
-            }
-        }
-
-        private static void EatCoins(PlayerBase role, int count)
-        {
-            DataItem coin = DataItemManager.Instance.GetDataById(CommonDefine.COIN_ITEM_ID);
-            for (int i = 0; i < count; ++i)
-            {
-                ItemManager.singleton.ProcessPlayerItem(coin, role);
-            }
-        }
-
-        private static void Click(IXUIObject widget)
-        {
-            widget.CachedGameObject.SendMessage("OnClick");
-            EngineHost.Step();
         }
     }
 }

@@ -43,7 +43,7 @@ namespace Tests
             string save = HostRun.NewSave(new Dictionary<string, object> { { "NickName", "Tester" } });
             string output = HostRun.Run(save, "frames 2\nclick DlgGameStart/Anchor_CenterFrist/Button_RandomName\nscreen");
 
-            string[] names = File.ReadAllLines(Path.Combine(Screen.HostDir, "Assets/StreamingAssets/config/names.txt"));
+            string[] names = File.ReadAllLines(Path.Combine(HostRun.Dir, "Assets/StreamingAssets/config/names.txt"));
             Assert.Contains(Screen.Text(Screen.All(output)[0], "Label_UserName"), names.Select(n => n.Trim()));
         }
 
@@ -151,40 +151,6 @@ namespace Tests
                 { "freecoinrecordday", at.Day }, { "freecoinrecordhour", at.Hour }, { "freecoinrecordmin", at.Minute },
                 { "todayreceivetime" + now.Year + now.Month + now.Day, today },
             };
-        }
-    }
-
-    /// <summary>
-    /// Reads what the host's `screen` command printed.
-    /// </summary>
-    internal static class Screen
-    {
-        public static readonly string HostDir = Path.GetDirectoryName(typeof(Host.GameScene).Assembly.Location);
-
-        /// <summary>
-        /// The output of each `screen` command, in order.
-        /// </summary>
-        public static string[] All(string output)
-        {
-            return output.Replace("\r", "").Split("> screen\n").Skip(1).Select(s => s.Split("\n> ")[0] + "\n").ToArray();
-        }
-
-        /// <summary>
-        /// The lines of one visible dialog, or null when it is not shown.
-        /// </summary>
-        public static string Dialog(string screen, string name)
-        {
-            Match match = Regex.Match(screen, "^" + name + "\n(  .*\n)*", RegexOptions.Multiline);
-            return match.Success ? match.Value : null;
-        }
-
-        /// <summary>
-        /// The text of the last visible label or input at a path ending in the widget's name, or null.
-        /// </summary>
-        public static string Text(string lines, string widget)
-        {
-            MatchCollection matches = Regex.Matches(lines, "\\b" + widget + " (?:\\(input )?\"([^\"]*)\"");
-            return matches.Count == 0 ? null : matches[matches.Count - 1].Groups[1].Value;
         }
     }
 }

@@ -13,10 +13,10 @@ using Client.Scene;
 using Client.Task;
 using Client.UI;
 using Client.UI.UICommon;
-using Host;
 using norleTia.Audio;
 using UnityEngine;
 using Xunit;
+using static Tests.InProcess;
 
 namespace Tests
 {
@@ -26,20 +26,11 @@ namespace Tests
     /// </summary>
     public class PartsTests : IDisposable
     {
-        private readonly string m_strOldDataDir = Environment.GetEnvironmentVariable("GAME_DATA_DIR");
-        private readonly string m_strSave = HostRun.NewSave();
-
-        public PartsTests()
-        {
-            Environment.SetEnvironmentVariable("GAME_DATA_DIR", m_strSave);
-            EngineHost.Reset();
-            GameScene.Build();
-            EngineHost.Steps(5);
-        }
+        private readonly string m_strSave = StartGame();
 
         public void Dispose()
         {
-            Environment.SetEnvironmentVariable("GAME_DATA_DIR", m_strOldDataDir);
+            Leave();
             AudioManager.singleton.IsMuted = false;
         }
 
@@ -69,11 +60,10 @@ namespace Tests
             IXUIList list = DlgAvatarSelect.singleton.uiBehaviour.m_List_Avatars;
             Transform stage = GameBehaviour.Instance.RenderStoreAIModel;
             Assert.Equal(3, list.Count);
-            Assert.Equal("Snips", Label(list.GetItemByIndex(1), "Label_Level"));
+            Assert.Equal("Snips", ((IXUILabel)list.GetItemByIndex(1).GetUIObject("Label_Level")).GetText());
             Assert.Equal("Player_Stone_01(Clone)", stage.GetChild(stage.childCount - 1).name);
 
             Click(list.GetItemByIndex(1));
-            EngineHost.Step();
             Assert.Equal(2, stage.childCount);
             Assert.Equal("Player_Clipper_01(Clone)", stage.GetChild(1).name);
         }
@@ -167,7 +157,6 @@ namespace Tests
             Assert.Equal("bu(Clone)", user.GetChild(0).name);
 
             Click(ui.m_Button_Stone);
-            EngineHost.Step();
             Assert.Equal("shitou(Clone)", user.GetChild(user.childCount - 1).name);
             Assert.Equal(1, user.childCount);
             Click(ui.m_Button_attack);
@@ -212,16 +201,6 @@ namespace Tests
             {
                 Ended++;
             }
-        }
-
-        private static void Click(IXUIObject widget)
-        {
-            widget.CachedGameObject.SendMessage("OnClick");
-        }
-
-        private static string Label(IXUIListItem item, string path)
-        {
-            return (item.GetUIObject(path) as IXUILabel).GetText();
         }
 
         private static string Option(XmlDocument doc, string id)

@@ -100,14 +100,12 @@ namespace Tests
         [Fact]
         public void DealShowsTheSkinsModelOnLayer19AndTheArrowsTurnIt()
         {
-            EngineHost.Reset();
-            GameBehaviour game = GameScene.Build();
-            EngineHost.Steps(2);
+            InProcess.StartGame();
             // the state machine is static: an earlier test may have left the menu's state entered
             DlgStore.singleton.SetVisible(true);
-            Click("DlgStore/Anchor_Center/Root/List_Info/Item0/Button_Deal");
+            InProcess.Click(DlgStore.singleton.uiBehaviour.m_List_Info.GetItemByIndex(0).GetUIObject("Button_Deal"));
 
-            Transform stage = game.RenderStoreModel.GetChild(0);
+            Transform stage = GameBehaviour.Instance.RenderStoreModel.GetChild(0);
             Transform model = stage.GetChild(stage.childCount - 1);
             Assert.StartsWith(DlgStore.singleton.CurrentItem.model, model.name);
             Assert.All(model.GetComponentsInChildren<Transform>(), t => Assert.Equal(19, t.gameObject.layer));
@@ -138,12 +136,6 @@ namespace Tests
         {
             JsonData items = JsonMapper.ToObject(File.ReadAllText(Path.Combine(save, "store.txt")));
             return Enumerable.Range(0, items.Count).Select(i => items[i]).ToList();
-        }
-
-        private static void Click(string path)
-        {
-            GameScene.UIRoot.Find(path).gameObject.SendMessage("OnClick");
-            EngineHost.Step();
         }
     }
 }

@@ -1,10 +1,7 @@
 using System;
-using System.Collections.Generic;
-using System.Diagnostics;
 using System.Globalization;
 using System.IO;
 using System.Linq;
-using System.Text.RegularExpressions;
 using Xunit;
 
 namespace Tests
@@ -101,110 +98,6 @@ namespace Tests
             string again = Screen.All(HostRun.Run(save, Start + "\nframes 60\nscreen"))[0];
             Assert.Contains("Button_StartTutorial", Screen.Dialog(again, "DlgTutorial"));
             Assert.Null(Screen.Dialog(again, "DlgBattleInfo"));
-        }
-
-        private class Player
-        {
-            public bool Role;
-            public int Form;
-            public int Point;
-            public string State;
-            public float X;
-            public float Z;
-            public int Speed;
-            public int Kills;
-        }
-
-        private class World
-        {
-            public List<Player> Players;
-            public int Coins;
-            public string Screen;
-            public Player Role { get { return Players.Single(p => p.Role); } }
-        }
-
-        /// <summary>
-        /// The host kept open: commands go in as the player decides them from what it last showed.
-        /// </summary>
-        private sealed class Session : IDisposable
-        {
-            private readonly Process m_process;
-
-            public Session(string save)
-            {
-                ProcessStartInfo info = new ProcessStartInfo("dotnet");
-                info.ArgumentList.Add(typeof(Host.GameScene).Assembly.Location);
-                info.WorkingDirectory = Tests.Screen.HostDir;
-                info.Environment["GAME_DATA_DIR"] = save;
-                info.RedirectStandardInput = true;
-                info.RedirectStandardOutput = true;
-                m_process = Process.Start(info);
-            }
-
-            /// <summary>
-            /// Runs the commands and returns what they printed (an empty `frames 0` marks the end).
-            /// </summary>
-            public string Do(params string[] commands)
-            {
-                m_process.StandardInput.WriteLine(string.Join("\n", commands) + "\nframes 0");
-                m_process.StandardInput.Flush();
-                List<string> lines = new List<string>();
-                while (true)
-                {
-                    System.Threading.Tasks.Task<string> read = m_process.StandardOutput.ReadLineAsync();
-                    Assert.True(read.Wait(60000) && null != read.Result, "the host stopped answering");
-                    if (read.Result == "> frames 0")
-                    {
-                        return string.Join("\n", lines) + "\n";
-                    }
-                    lines.Add(read.Result);
-                }
-            }
-
-            public World World()
-            {
-                string[] parts = Do("world", "screen").Split("> screen\n");
-                return new World
-                {
-                    Players = Regex.Matches(parts[0], "  \\d+ \".*\"( role)? form=(\\d) point=(\\d+) level=\\d+ state=(\\w+) pos=\\(([-\\d.]+),[-\\d.]+,([-\\d.]+)\\) scale=[\\d.]+ speed=(-?\\d+) kills=(\\d+)")
-                        .Select(m => new Player
-                        {
-                            Role = m.Groups[1].Success, Form = int.Parse(m.Groups[2].Value), Point = int.Parse(m.Groups[3].Value), State = m.Groups[4].Value,
-                            X = float.Parse(m.Groups[5].Value, CultureInfo.InvariantCulture), Z = float.Parse(m.Groups[6].Value, CultureInfo.InvariantCulture),
-                            Speed = int.Parse(m.Groups[7].Value), Kills = int.Parse(m.Groups[8].Value),
-                        }).ToList(),
-                    Coins = int.Parse(Regex.Match(parts[0], "\\(coins (\\d+)\\)").Groups[1].Value),
-                    Screen = parts[1],
-                };
-            }
-
-            /// <summary>
-            /// Runs what the step gives for the world seen until done holds (at most 400 times); returns that world.
-            /// </summary>
-            public World Until(Func<World, bool> done, Func<World, string> step)
-            {
-                for (int i = 0; i < 400; ++i)
-                {
-                    World w = World();
-                    if (done(w))
-                    {
-                        return w;
-                    }
-                    Do(step(w).Split('\n'));
-                }
-                throw new Xunit.Sdk.XunitException("never came: " + Do("world", "screen"));
-            }
-
-            public void Dispose()
-            {
-                m_process.StandardInput.WriteLine("quit");
-                m_process.StandardInput.Close();
-                if (!m_process.WaitForExit(30000))
-                {
-                    m_process.Kill();
-                }
-                m_process.Dispose();
-            }
         }
     }
 }

@@ -1,12 +1,11 @@
 using System;
-using System.IO;
 using System.Linq;
 using System.Reflection;
 using Client.UI;
 using Client.UI.UICommon;
-using Host;
 using UnityEngine;
 using Xunit;
+using static Tests.InProcess;
 
 namespace Tests
 {
@@ -25,7 +24,7 @@ namespace Tests
             EngineHost.Step();
             Assert.True(DlgQuit.singleton.IsVisible());
 
-            DlgQuit.singleton.uiBehaviour.m_Button_No.CachedGameObject.SendMessage("OnClick");
+            Click(DlgQuit.singleton.uiBehaviour.m_Button_No);
             Assert.False(DlgQuit.singleton.IsVisible());
         }
 
@@ -36,10 +35,7 @@ namespace Tests
             Type[] dialogs = typeof(DlgQuit).Assembly.GetTypes().Where(IsDialog).ToArray();
             Assert.Equal(26, dialogs.Length);
 
-            TextWriter stdout = Console.Out;
-            StringWriter output = new StringWriter();
-            Console.SetOut(output);
-            try
+            string output = Printed(() =>
             {
                 foreach (Type type in dialogs)
                 {
@@ -54,12 +50,8 @@ namespace Tests
                     }
                     Assert.True((bool)type.GetProperty("Prepared").GetValue(dlg), type.Name);
                 }
-            }
-            finally
-            {
-                Console.SetOut(stdout);
-            }
-            Assert.DoesNotContain("is null!", output.ToString());
+            });
+            Assert.DoesNotContain("is null!", output);
         }
 
         [Fact]
@@ -73,13 +65,6 @@ namespace Tests
 
             Assert.False(DlgGameStart.singleton.IsVisible());
             Assert.True(DlgGameEnd.singleton.IsVisible());
-        }
-
-        private static void StartGame()
-        {
-            EngineHost.Reset();
-            GameScene.Build();
-            EngineHost.Steps(5);
         }
 
         private static bool IsDialog(Type type)

@@ -1940,6 +1940,8 @@ namespace Client.Player
             // to retarget from.
             if (bChange)
             {
+                // The current state replays its animation on the new model.
+                m_playerStateManager.OnChangeModel();
                 if (this is PlayerAI)
                 {
                     SetRandomAITargetPosition();
