@@ -88,7 +88,6 @@ namespace Tests
             // mid-arena, cleared of items (a coin refills, a trap stops the run), done before the first
             // opponent (born at 2 s at the soonest) loses its 3 s shield; a finger held on the button
             PlayerBase role = StartBattle();
-            ClearItems();
             role.SetPosition(new Vector3(0f, role.Pos.y, 0f));
             IXUIButton boost = DlgControl.singleton.uiBehaviour.m_Button_ChangeSpeed;
             EngineHost.SetTouches(new[] { new Touch { position = GameScene.UICamera.WorldToScreenPoint(boost.CachedTransform.position) } });
@@ -149,7 +148,6 @@ namespace Tests
         {
             // on an arena cleared of items a moving coin, worth 3, is laid where the role runs: level 2 at once
             PlayerBase role = StartBattle();
-            ClearItems();
             ItemManager.singleton.CreateNewItem(CommonDefine.MOVECOIN_ITEM_ID, role.Pos, 0);
             EngineHost.Steps(2);
 
@@ -169,7 +167,6 @@ namespace Tests
         {
             // scene 2 shows the item button; on an arena cleared of items a speed item is laid where the role runs
             PlayerBase role = StartBattle(2);
-            ClearItems();
             ItemManager.singleton.CreateNewItem(101, role.Pos, 0);
             EngineHost.Steps(2);
 
@@ -200,7 +197,6 @@ namespace Tests
             // cleared of items; the role leads the scores, so no shutdown. The drop's coins go to random spots,
             // and one under a body is skipped: the engine's random numbers are seeded for the same spots each run.
             PlayerBase role = StartBattle();
-            ClearItems();
             UnityEngine.Random.InitState(7);
             PlayerBase prey = Opponent(role.TypeId % 3 + 1, role.Pos + new Vector3(0f, 0f, 4f));
             prey.IsInProtect = false;
@@ -225,7 +221,6 @@ namespace Tests
             // the scene's seven opponents 20 points apart (the role's 50 in between), all 35 apart and held
             // still on an arena cleared of items, until the list's next refresh
             PlayerBase role = StartBattle();
-            ClearItems();
             role.SetPosition(new Vector3(-35f, role.Pos.y, -35f));
             role.SetSpeed(0);
             Eat(role, 50);

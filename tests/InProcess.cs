@@ -44,7 +44,8 @@ namespace Tests
         /// <summary>
         /// A new game whose player has done the tutorial (and, for scene 2, made the 50 kills that open it)
         /// picks the scene with the menu's arrows (the left one stops at 1) and starts; returns the role once
-        /// the scene is loaded.
+        /// the scene is loaded, on an arena cleared of items and their spawning stopped, so none lies in a
+        /// run's way.
         /// </summary>
         public static PlayerBase StartBattle(int scene = 1)
         {
@@ -56,6 +57,8 @@ namespace Tests
             Click(1 == scene ? start.m_Button_LeftSwitch : start.m_Button_RightSwitch);
             Click(start.m_Button_StartPlay);
             EngineHost.Steps(5);
+            ItemManager.singleton.IsAllowUpdateItem = false;
+            ItemManager.singleton.DeleteAll();
             return PlayerRole.singleton.PlayerBase;
         }
 
@@ -71,15 +74,6 @@ namespace Tests
             // players made outside a battle (by a scene step) go too
             PlayerManager.singleton.DeleteAll();
             Environment.SetEnvironmentVariable("GAME_DATA_DIR", s_strDataDir);
-        }
-
-        /// <summary>
-        /// Clears the arena of items and stops their spawning, so none lies in a run's way.
-        /// </summary>
-        public static void ClearItems()
-        {
-            ItemManager.singleton.IsAllowUpdateItem = false;
-            ItemManager.singleton.DeleteAll();
         }
 
         /// <summary>

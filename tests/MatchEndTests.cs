@@ -101,7 +101,6 @@ namespace Tests
             // born running: its Run state was entered (FAULTS.md D4); on an arena cleared of items
             PlayerBase role = StartBattle();
             Assert.Equal("MOVE02", role.Body.Find("Model").GetComponent<Animation>().playingClip);
-            ClearItems();
             Eat(role, 50);
             // below the arena the game's own fall rule kills the role, and the continue prompt follows
             role.SetPosition(new Vector3(role.Pos.x, -3f, role.Pos.z));
@@ -131,7 +130,6 @@ namespace Tests
             // two opponents held still off the role's run and the scene's born points, on an arena
             // cleared of items: the role knocks one out, the other the role
             PlayerBase role = StartBattle();
-            ClearItems();
             PlayerPrefs.SetInt("killtotal", 49);
             PlayerBase enemy = Opponent(1, new Vector3(-15f, role.Pos.y, -15f));
             role.OnTriggerFight(Opponent(2, new Vector3(15f, role.Pos.y, -15f)));
@@ -161,7 +159,6 @@ namespace Tests
             // four opponents held still off the role's run and the born points, on an arena cleared of items;
             // the role knocks one out, and the match ends a second later
             PlayerBase role = StartBattle();
-            ClearItems();
             List<PlayerAI> enemies = Enumerable.Range(0, 4).Select(i => Opponent(i % 3 + 1, new Vector3(i % 2 * 30f - 15f, role.Pos.y, i / 2 * 30f - 15f))).ToList();
             Eat(role, 100);
             role.OnTriggerFight(enemies[0]);

@@ -130,13 +130,15 @@ namespace Tests
         }
 
         [Fact]
-        public void EscapeThenYesInTheMenuQuits()
+        public void EscapeOpensTheQuitPromptNoClosesItAndYesQuits()
         {
-            string output = HostRun.Run(HostRun.NewSave(), "frames 2\nkey Escape\nscreen\nclick DlgQuit/Anchor_Center/Button_Yes\nscreen");
+            string output = HostRun.Run(HostRun.NewSave(), "frames 2\nkey Escape\nscreen\nclick DlgQuit/Anchor_Center/Button_No\nscreen\n"
+                + "key Escape\nclick DlgQuit/Anchor_Center/Button_Yes\nscreen");
 
             string[] screens = Screen.All(output);
-            Assert.Single(screens);
+            Assert.Equal(2, screens.Length);
             Assert.NotNull(Screen.Dialog(screens[0], "DlgQuit"));
+            Assert.Null(Screen.Dialog(screens[1], "DlgQuit"));
         }
 
         /// <summary>

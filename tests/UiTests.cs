@@ -3,31 +3,16 @@ using System.Linq;
 using System.Reflection;
 using Client.UI;
 using Client.UI.UICommon;
-using UnityEngine;
 using Xunit;
 using static Tests.InProcess;
 
 namespace Tests
 {
     /// <summary>
-    /// The UI framework on the host's start scene: the quit prompt, every dialog's prefab and closing
-    /// dialogs by type.
+    /// The UI framework on the host's start scene: every dialog's prefab and closing dialogs by type.
     /// </summary>
     public class UiTests
     {
-        [Fact]
-        public void EscapeOpensTheQuitPromptAndNoClosesIt()
-        {
-            StartGame();
-
-            EngineHost.PressKey(KeyCode.Escape);
-            EngineHost.Step();
-            Assert.True(DlgQuit.singleton.IsVisible());
-
-            Click(DlgQuit.singleton.uiBehaviour.m_Button_No);
-            Assert.False(DlgQuit.singleton.IsVisible());
-        }
-
         [Fact]
         public void EveryDialogPrefabHoldsEveryWidgetItsBehaviourLooksUp()
         {
