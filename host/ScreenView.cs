@@ -56,11 +56,8 @@ namespace Host
             }
             else if (widget is XUIProgress)
             {
+                // a scroll bar too
                 sb.Append(" " + ((XUIProgress)widget).value.ToString("0.00", CultureInfo.InvariantCulture));
-            }
-            else if (widget is XUIScrollBar)
-            {
-                sb.Append(" " + ((XUIScrollBar)widget).value.ToString("0.00", CultureInfo.InvariantCulture));
             }
             else if (widget is XUIInput)
             {

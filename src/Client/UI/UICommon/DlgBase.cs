@@ -1,3 +1,4 @@
+using Common;
 using UnityEngine;
 using Utility.Export;
 
@@ -9,23 +10,10 @@ namespace Client.UI.UICommon
     /// SetVisible(true) loads when needed, shows and calls OnShow. UIManager updates the dialog
     /// while it is visible and closes it by Type.
     /// </summary>
-    public abstract class DlgBase<TDlg, TBehaviour> : IXUIDlg where TDlg : new() where TBehaviour : DlgBehaviourBase
+    public abstract class DlgBase<TDlg, TBehaviour> : Singleton<TDlg>, IXUIDlg where TDlg : new() where TBehaviour : DlgBehaviourBase
     {
-        private static TDlg s_singleton;
         private TBehaviour m_uiBehaviour = null;
         private IXLog m_log = XLog.GetLog<TDlg>();
-
-        public static TDlg singleton
-        {
-            get
-            {
-                if (null == s_singleton)
-                {
-                    s_singleton = new TDlg();
-                }
-                return s_singleton;
-            }
-        }
 
         public TBehaviour uiBehaviour
         {

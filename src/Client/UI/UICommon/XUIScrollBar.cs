@@ -1,18 +1,13 @@
-using UnityEngine;
-
 namespace Client.UI.UICommon
 {
     /// <summary>
-    /// A scroll bar; value is kept within 0..1.
+    /// A scroll bar: a bar as XUIProgress, starting at 0.
     /// </summary>
-    public class XUIScrollBar : XUIObjectBase, IXUIScrollBar
+    public class XUIScrollBar : XUIProgress, IXUIScrollBar
     {
-        private float m_fValue = 0f;
-
-        public float value
+        public XUIScrollBar()
         {
-            get { return m_fValue; }
-            set { m_fValue = Mathf.Clamp01(value); }
+            value = 0f;
         }
     }
 }
