@@ -44,8 +44,6 @@ namespace UnityEngine
         public float speed { get; set; } = 1f;
         public WrapMode wrapMode { get; set; }
         public float length { get { return clip.length; } }
-        public float time { get; set; }
-        public bool enabled { get; set; }
     }
 
     /// <summary>
@@ -69,15 +67,6 @@ namespace UnityEngine
         /// </summary>
         internal string[] clips
         {
-            get
-            {
-                List<string> names = new List<string>();
-                foreach (AnimationState state in m_states)
-                {
-                    names.Add(state.name);
-                }
-                return names.ToArray();
-            }
             set
             {
                 m_states.Clear();
@@ -174,11 +163,6 @@ namespace UnityEngine
             return state;
         }
 
-        public bool IsPlaying(string name)
-        {
-            return playingClip == name;
-        }
-
         public void Stop()
         {
             m_queue.Clear();
@@ -188,8 +172,6 @@ namespace UnityEngine
         private void Start(AnimationState state)
         {
             m_playing = state;
-            state.time = 0f;
-            state.enabled = true;
             m_fStartTime = Time.time;
         }
 
@@ -210,7 +192,6 @@ namespace UnityEngine
                 {
                     return;
                 }
-                m_playing.enabled = false;
                 m_playing = null;
                 if (m_queue.Count > 0)
                 {

@@ -61,8 +61,6 @@ namespace UnityEngine
         /// </summary>
         public static bool isEditor { get { return true; } }
 
-        public static bool isPlaying { get { return true; } }
-
         /// <summary>
         /// The folder named by GAME_DATA_DIR, else ./save under the working folder (created on use).
         /// </summary>
@@ -79,11 +77,6 @@ namespace UnityEngine
                 Directory.CreateDirectory(dir);
                 return dir;
             }
-        }
-
-        public static string dataPath
-        {
-            get { return Path.Combine(AppContext.BaseDirectory, "Assets"); }
         }
 
         public static string streamingAssetsPath
@@ -147,7 +140,6 @@ namespace UnityEngine
         private static double s_fixedTime = 0;
         private static double s_unscaledTime = 0;
         private static float s_deltaTime = 0f;
-        private static float s_unscaledDeltaTime = 0f;
         private static float s_fixedDeltaTime = 0.02f;
         private static float s_timeScale = 1f;
         private static int s_frameCount = 0;
@@ -156,13 +148,7 @@ namespace UnityEngine
         public static float time { get { return (float)(s_bInFixed ? s_fixedTime : s_time); } }
         public static float deltaTime { get { return s_bInFixed ? s_fixedDeltaTime : s_deltaTime; } }
         public static float unscaledTime { get { return (float)s_unscaledTime; } }
-        public static float unscaledDeltaTime { get { return s_unscaledDeltaTime; } }
         public static int frameCount { get { return s_frameCount; } }
-
-        /// <summary>
-        /// Frames are simulated, so real time is the unscaled frame time.
-        /// </summary>
-        public static float realtimeSinceStartup { get { return (float)s_unscaledTime; } }
 
         public static float fixedDeltaTime
         {
@@ -179,7 +165,6 @@ namespace UnityEngine
         internal static void BeginFrame(float dt)
         {
             s_frameCount++;
-            s_unscaledDeltaTime = dt;
             s_unscaledTime += dt;
             s_deltaTime = dt * s_timeScale;
             s_time += s_deltaTime;
@@ -211,7 +196,6 @@ namespace UnityEngine
             s_fixedTime = 0;
             s_unscaledTime = 0;
             s_deltaTime = 0f;
-            s_unscaledDeltaTime = 0f;
             s_fixedDeltaTime = 0.02f;
             s_timeScale = 1f;
             s_frameCount = 0;

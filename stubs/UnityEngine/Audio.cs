@@ -4,62 +4,35 @@ using System.Collections.Generic;
 namespace UnityEngine
 {
     /// <summary>
-    /// A sound asset; holds its name and length only.
+    /// A sound asset; holds its name only.
     /// </summary>
     public class AudioClip : Object
     {
-        public float length { get; set; } = 1f;
     }
 
     /// <summary>
-    /// Plays nothing aloud. It records every clip it was asked to play (playedClips, oldest first);
-    /// a clip that does not loop counts as playing for its length.
+    /// Plays nothing aloud. It records every clip it was asked to play (playedClips, oldest first).
     /// </summary>
     public class AudioSource : Behaviour
     {
-        private float m_fStartTime;
-        private bool m_bPlaying = false;
-
         public AudioClip clip { get; set; }
         public bool mute { get; set; }
-        public float volume { get; set; } = 1f;
         public bool loop { get; set; }
         public List<string> playedClips { get; private set; } = new List<string>();
 
-        public bool isPlaying
-        {
-            get
-            {
-                if (m_bPlaying && !loop && null != clip && Time.time >= m_fStartTime + clip.length)
-                {
-                    m_bPlaying = false;
-                }
-                return m_bPlaying && null != clip;
-            }
-        }
-
         public void Play()
         {
-            if (null == clip)
+            if (null != clip)
             {
-                return;
+                playedClips.Add(clip.name);
             }
-            playedClips.Add(clip.name);
-            m_bPlaying = true;
-            m_fStartTime = Time.time;
         }
 
         public void Stop()
         {
-            m_bPlaying = false;
         }
 
         public void PlayOneShot(AudioClip clip)
-        {
-            PlayOneShot(clip, 1f);
-        }
-
-        public void PlayOneShot(AudioClip clip, float volumeScale)
         {
             if (null != clip)
             {
@@ -71,7 +44,6 @@ namespace UnityEngine
         {
             base.CopyFrom(original, map);
             playedClips = new List<string>();
-            m_bPlaying = false;
         }
     }
 }

@@ -1,6 +1,5 @@
 // Stand-in for Unity's engine: Camera, mapping between world and screen points.
 using System;
-using System.Collections.Generic;
 
 namespace UnityEngine
 {
@@ -28,38 +27,14 @@ namespace UnityEngine
         {
             get
             {
-                foreach (Camera cam in allCameras)
+                foreach (Camera cam in FindObjectsOfType<Camera>())
                 {
-                    if (cam.CompareTag("MainCamera"))
+                    if (!cam.m_bDestroyed && cam.CompareTag("MainCamera"))
                     {
                         return cam;
                     }
                 }
                 return null;
-            }
-        }
-
-        public static Camera[] allCameras
-        {
-            get
-            {
-                List<Camera> cameras = new List<Camera>();
-                foreach (GameObject go in World.AllObjects())
-                {
-                    if (!go.activeInHierarchy)
-                    {
-                        continue;
-                    }
-                    foreach (Component c in go.m_components)
-                    {
-                        Camera cam = c as Camera;
-                        if (null != (object)cam && cam.m_bEnabled && !cam.m_bDestroyed)
-                        {
-                            cameras.Add(cam);
-                        }
-                    }
-                }
-                return cameras.ToArray();
             }
         }
 

@@ -89,11 +89,6 @@ namespace UnityEngine
             }
         }
 
-        public bool isActiveAndEnabled
-        {
-            get { return m_bEnabled && null != (object)m_gameObject && m_gameObject.activeInHierarchy; }
-        }
-
         internal virtual void OnEnabledChanged()
         {
         }

@@ -15,11 +15,22 @@ namespace UnityEngine
         /// </summary>
         public static event Action<int> SceneLoaded;
 
+        /// <summary>
+        /// An exception in a handler is logged, and the load goes on.
+        /// </summary>
         internal static void RaiseSceneLoaded(int index)
         {
-            if (null != SceneLoaded)
+            if (null == SceneLoaded)
+            {
+                return;
+            }
+            try
             {
                 SceneLoaded(index);
+            }
+            catch (Exception e)
+            {
+                Debug.LogException(e);
             }
         }
 
@@ -121,7 +132,7 @@ namespace UnityEngine
         private static List<GameObject> s_objects = new List<GameObject>();
         private static HashSet<GameObject> s_objectSet = new HashSet<GameObject>();
         private static List<MonoBehaviour> s_behaviours = new List<MonoBehaviour>();
-        private static List<KeyValuePair<Object, float>> s_destroys = new List<KeyValuePair<Object, float>>();
+        private static List<Object> s_destroys = new List<Object>();
 
         public static void Register(GameObject go)
         {
@@ -159,20 +170,15 @@ namespace UnityEngine
             return s_behaviours.ToArray();
         }
 
-        public static void ScheduleDestroy(Object obj, float delay)
+        public static void ScheduleDestroy(Object obj)
         {
-            GameObject go = obj as GameObject;
-            Component c = obj as Component;
-            if (null != (object)c)
-            {
-                go = c.m_gameObject;
-            }
+            GameObject go = Object.GameObjectOf(obj);
             if (null != (object)go && go.IsAssetTree())
             {
                 Debug.LogError("Destroying assets is not permitted to avoid data loss.");
                 return;
             }
-            s_destroys.Add(new KeyValuePair<Object, float>(obj, Time.time + delay));
+            s_destroys.Add(obj);
         }
 
         public static void DestroyNow(Object obj)
@@ -244,24 +250,12 @@ namespace UnityEngine
             RunStarts();
             while (Time.NextFixedStep())
             {
-                foreach (MonoBehaviour b in LiveBehaviours())
-                {
-                    if (IsRunning(b) && b.m_bStarted)
-                    {
-                        Messages.Call(b, "FixedUpdate");
-                    }
-                }
+                SendToStarted("FixedUpdate");
                 Physics.Step();
             }
             Time.EndFixedSteps();
             RunStarts();
-            foreach (MonoBehaviour b in LiveBehaviours())
-            {
-                if (IsRunning(b) && b.m_bStarted)
-                {
-                    Messages.Call(b, "Update");
-                }
-            }
+            SendToStarted("Update");
             Coroutines.RunFramePhase();
             Coroutines.RunEndOfFramePhase();
             RunDestroys();
@@ -271,6 +265,20 @@ namespace UnityEngine
         private static bool IsRunning(MonoBehaviour b)
         {
             return !b.m_bDestroyed && b.m_bEnabled && b.m_gameObject.activeInHierarchy;
+        }
+
+        /// <summary>
+        /// Sends the message to every running script that has had its Start.
+        /// </summary>
+        private static void SendToStarted(string message)
+        {
+            foreach (MonoBehaviour b in LiveBehaviours())
+            {
+                if (IsRunning(b) && b.m_bStarted)
+                {
+                    Messages.Call(b, message);
+                }
+            }
         }
 
         private static void RunStarts()
@@ -285,22 +293,18 @@ namespace UnityEngine
             }
         }
 
+        /// <summary>
+        /// Destroys what was scheduled up to now; what their OnDestroy schedules goes next frame.
+        /// </summary>
         private static void RunDestroys()
         {
-            List<KeyValuePair<Object, float>> due = new List<KeyValuePair<Object, float>>();
-            for (int i = s_destroys.Count - 1; i >= 0; i--)
+            Object[] due = s_destroys.ToArray();
+            s_destroys.Clear();
+            foreach (Object obj in due)
             {
-                if (s_destroys[i].Value <= Time.time)
+                if (!obj.m_bDestroyed)
                 {
-                    due.Insert(0, s_destroys[i]);
-                    s_destroys.RemoveAt(i);
-                }
-            }
-            foreach (KeyValuePair<Object, float> pair in due)
-            {
-                if (!pair.Key.m_bDestroyed)
-                {
-                    DestroyNow(pair.Key);
+                    DestroyNow(obj);
                 }
             }
         }
@@ -316,18 +320,6 @@ namespace UnityEngine
                 {
                     DestroyNow(root);
                 }
-            }
-        }
-
-        public static void RaiseSceneLoaded(int index)
-        {
-            try
-            {
-                EngineHost.RaiseSceneLoaded(index);
-            }
-            catch (Exception e)
-            {
-                Debug.LogException(e);
             }
         }
 

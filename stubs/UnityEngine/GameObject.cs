@@ -104,11 +104,20 @@ namespace UnityEngine
             }
             bool wasActive = activeInHierarchy;
             m_bActiveSelf = value;
-            if (wasActive && !value)
+            NotifyActiveChange(wasActive);
+        }
+
+        /// <summary>
+        /// After a change of activeSelf or parent: OnEnable or OnDisable down the tree if activeInHierarchy changed.
+        /// </summary>
+        internal void NotifyActiveChange(bool wasActive)
+        {
+            bool isActive = activeInHierarchy;
+            if (wasActive && !isActive)
             {
                 NotifyDeactivated();
             }
-            else if (!wasActive && activeInHierarchy)
+            else if (!wasActive && isActive)
             {
                 NotifyActivated();
             }
@@ -166,27 +175,11 @@ namespace UnityEngine
             }
         }
 
+        /// <summary>
+        /// The first active object of that name (no "a/b" paths: the game asks by name only).
+        /// </summary>
         public static GameObject Find(string name)
         {
-            if (name.Contains("/"))
-            {
-                string path = name.TrimStart('/');
-                int slash = path.IndexOf('/');
-                string rootName = slash < 0 ? path : path.Substring(0, slash);
-                foreach (GameObject root in World.Roots())
-                {
-                    if (root.name != rootName || !root.activeInHierarchy)
-                    {
-                        continue;
-                    }
-                    Transform t = slash < 0 ? root.transform : root.transform.Find(path.Substring(slash + 1));
-                    if (null != (object)t && t.gameObject.activeInHierarchy)
-                    {
-                        return t.gameObject;
-                    }
-                }
-                return null;
-            }
             foreach (GameObject go in World.AllObjects())
             {
                 if (go.name == name && go.activeInHierarchy)

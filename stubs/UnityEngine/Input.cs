@@ -17,27 +17,11 @@ namespace UnityEngine
     }
 
     /// <summary>
-    /// The stage of a touch.
-    /// </summary>
-    public enum TouchPhase
-    {
-        Began = 0,
-        Moved = 1,
-        Stationary = 2,
-        Ended = 3,
-        Canceled = 4,
-    }
-
-    /// <summary>
     /// One finger on the screen.
     /// </summary>
     public struct Touch
     {
-        public int fingerId { get; set; }
         public Vector2 position { get; set; }
-        public Vector2 deltaPosition { get; set; }
-        public TouchPhase phase { get; set; }
-        public int tapCount { get; set; }
     }
 
     /// <summary>
@@ -47,7 +31,6 @@ namespace UnityEngine
     {
         internal static Dictionary<string, float> s_axes = new Dictionary<string, float>();
         internal static HashSet<KeyCode> s_keysDown = new HashSet<KeyCode>();
-        internal static HashSet<KeyCode> s_keysUp = new HashSet<KeyCode>();
         internal static HashSet<int> s_mouseHeld = new HashSet<int>();
         internal static HashSet<int> s_mouseDown = new HashSet<int>();
         internal static HashSet<int> s_mouseUp = new HashSet<int>();
@@ -62,10 +45,6 @@ namespace UnityEngine
 
         public static bool GetKey(KeyCode key) { return s_keysDown.Contains(key); }
         public static bool GetKeyDown(KeyCode key) { return s_keysDown.Contains(key); }
-        public static bool GetKeyUp(KeyCode key) { return s_keysUp.Contains(key); }
-        public static bool GetKey(string name) { return GetKey(ParseKey(name)); }
-        public static bool GetKeyDown(string name) { return GetKeyDown(ParseKey(name)); }
-        public static bool GetKeyUp(string name) { return GetKeyUp(ParseKey(name)); }
 
         public static bool GetMouseButton(int button) { return s_mouseHeld.Contains(button); }
         public static bool GetMouseButtonDown(int button) { return s_mouseDown.Contains(button); }
@@ -106,12 +85,11 @@ namespace UnityEngine
         }
 
         /// <summary>
-        /// The frame is over: pressed keys count as released next frame, button edges end.
+        /// The frame is over: pressed keys and button edges end.
         /// </summary>
         internal static void EndFrame()
         {
-            s_keysUp = s_keysDown;
-            s_keysDown = new HashSet<KeyCode>();
+            s_keysDown.Clear();
             s_mouseDown.Clear();
             s_mouseUp.Clear();
         }
@@ -120,7 +98,6 @@ namespace UnityEngine
         {
             s_axes.Clear();
             s_keysDown.Clear();
-            s_keysUp.Clear();
             s_mouseHeld.Clear();
             s_mouseDown.Clear();
             s_mouseUp.Clear();

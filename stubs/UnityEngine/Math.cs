@@ -287,42 +287,6 @@ namespace UnityEngine
             return Normalize(q);
         }
 
-        public static Quaternion Slerp(Quaternion a, Quaternion b, float t)
-        {
-            t = Mathf.Clamp01(t);
-            float d = Dot(a, b);
-            if (d < 0f)
-            {
-                b = new Quaternion(-b.x, -b.y, -b.z, -b.w);
-                d = -d;
-            }
-            if (d > 0.9995f)
-            {
-                return Lerp(a, b, t);
-            }
-            double theta = Math.Acos(d);
-            double s = Math.Sin(theta);
-            float wa = (float)(Math.Sin((1 - t) * theta) / s);
-            float wb = (float)(Math.Sin(t * theta) / s);
-            return new Quaternion(a.x * wa + b.x * wb, a.y * wa + b.y * wb, a.z * wa + b.z * wb, a.w * wa + b.w * wb);
-        }
-
-        public static Quaternion Lerp(Quaternion a, Quaternion b, float t)
-        {
-            t = Mathf.Clamp01(t);
-            if (Dot(a, b) < 0f)
-            {
-                b = new Quaternion(-b.x, -b.y, -b.z, -b.w);
-            }
-            return Normalize(new Quaternion(a.x + (b.x - a.x) * t, a.y + (b.y - a.y) * t, a.z + (b.z - a.z) * t, a.w + (b.w - a.w) * t));
-        }
-
-        public static float Angle(Quaternion a, Quaternion b)
-        {
-            float d = Math.Min(Math.Abs(Dot(a, b)), 1f);
-            return d > 0.999999f ? 0f : (float)Math.Acos(d) * 2f * Mathf.Rad2Deg;
-        }
-
         public Vector3 eulerAngles
         {
             get
@@ -479,20 +443,6 @@ namespace UnityEngine
         public float y { get { return m_y; } set { m_y = value; } }
         public float width { get { return m_width; } set { m_width = value; } }
         public float height { get { return m_height; } set { m_height = value; } }
-        public float xMin { get { return Math.Min(m_x, m_x + m_width); } }
-        public float xMax { get { return Math.Max(m_x, m_x + m_width); } }
-        public float yMin { get { return Math.Min(m_y, m_y + m_height); } }
-        public float yMax { get { return Math.Max(m_y, m_y + m_height); } }
-
-        public bool Contains(Vector2 point)
-        {
-            return point.x >= xMin && point.x < xMax && point.y >= yMin && point.y < yMax;
-        }
-
-        public bool Contains(Vector3 point)
-        {
-            return Contains(new Vector2(point.x, point.y));
-        }
     }
 
     /// <summary>
@@ -590,21 +540,6 @@ namespace UnityEngine
                 while (true)
                 {
                     Vector3 v = new Vector3(Range(-1f, 1f), Range(-1f, 1f), Range(-1f, 1f));
-                    if (v.sqrMagnitude <= 1f)
-                    {
-                        return v;
-                    }
-                }
-            }
-        }
-
-        public static Vector2 insideUnitCircle
-        {
-            get
-            {
-                while (true)
-                {
-                    Vector2 v = new Vector2(Range(-1f, 1f), Range(-1f, 1f));
                     if (v.sqrMagnitude <= 1f)
                     {
                         return v;

@@ -107,11 +107,12 @@ namespace UnityEngine
     /// </summary>
     internal static class Messages
     {
-        private static Dictionary<string, MethodInfo> s_cache = new Dictionary<string, MethodInfo>();
+        // keyed without building a string, as Update and FixedUpdate are looked up for every script each frame
+        private static Dictionary<(Type, string, bool), MethodInfo> s_cache = new Dictionary<(Type, string, bool), MethodInfo>();
 
         public static MethodInfo Find(Type type, string name, bool withArg)
         {
-            string key = type.FullName + ":" + name + ":" + withArg;
+            (Type, string, bool) key = (type, name, withArg);
             MethodInfo found;
             if (s_cache.TryGetValue(key, out found))
             {

@@ -91,65 +91,45 @@ namespace UnityEngine
             return ReferenceEquals(o, null) || o.m_bDestroyed;
         }
 
+        /// <summary>
+        /// The object itself if it is a GameObject, else the one the component is on (null for other assets).
+        /// </summary>
+        internal static GameObject GameObjectOf(Object obj)
+        {
+            Component c = obj as Component;
+            return null != (object)c ? c.m_gameObject : obj as GameObject;
+        }
+
         public static Object Instantiate(Object original)
         {
-            return Cloner.Clone(original, null, false, Vector3.zero, Quaternion.identity);
+            return Cloner.Clone(original, false, Vector3.zero, Quaternion.identity);
         }
 
         public static Object Instantiate(Object original, Vector3 position, Quaternion rotation)
         {
-            return Cloner.Clone(original, null, true, position, rotation);
-        }
-
-        public static Object Instantiate(Object original, Transform parent)
-        {
-            return Cloner.Clone(original, parent, false, Vector3.zero, Quaternion.identity);
+            return Cloner.Clone(original, true, position, rotation);
         }
 
         public static T Instantiate<T>(T original) where T : Object
         {
-            return (T)Cloner.Clone(original, null, false, Vector3.zero, Quaternion.identity);
-        }
-
-        public static T Instantiate<T>(T original, Transform parent) where T : Object
-        {
-            return (T)Cloner.Clone(original, parent, false, Vector3.zero, Quaternion.identity);
+            return (T)Cloner.Clone(original, false, Vector3.zero, Quaternion.identity);
         }
 
         /// <summary>
-        /// The object goes at the end of the current frame (or after t seconds).
+        /// The object goes at the end of the current frame.
         /// </summary>
         public static void Destroy(Object obj)
         {
-            Destroy(obj, 0f);
-        }
-
-        public static void Destroy(Object obj, float t)
-        {
             if (IsNull(obj))
             {
                 return;
             }
-            World.ScheduleDestroy(obj, t);
-        }
-
-        public static void DestroyImmediate(Object obj)
-        {
-            if (IsNull(obj))
-            {
-                return;
-            }
-            World.DestroyNow(obj);
+            World.ScheduleDestroy(obj);
         }
 
         public static void DontDestroyOnLoad(Object target)
         {
-            GameObject go = target as GameObject;
-            Component c = target as Component;
-            if (null != (object)c)
-            {
-                go = c.m_gameObject;
-            }
+            GameObject go = GameObjectOf(target);
             if (IsNull(go))
             {
                 return;
@@ -162,25 +142,16 @@ namespace UnityEngine
             go.m_bDontDestroyOnLoad = true;
         }
 
-        public static T FindObjectOfType<T>() where T : Object
-        {
-            T[] all = FindObjectsOfType<T>();
-            return all.Length > 0 ? all[0] : null;
-        }
-
-        public static T[] FindObjectsOfType<T>() where T : Object
+        /// <summary>
+        /// The components of type T on active objects; a Behaviour only when enabled.
+        /// </summary>
+        public static T[] FindObjectsOfType<T>() where T : Component
         {
             List<T> result = new List<T>();
             foreach (GameObject go in World.AllObjects())
             {
                 if (!go.activeInHierarchy)
                 {
-                    continue;
-                }
-                T asGo = go as T;
-                if (null != (object)asGo)
-                {
-                    result.Add(asGo);
                     continue;
                 }
                 foreach (Component c in go.m_components)
@@ -204,18 +175,13 @@ namespace UnityEngine
     /// </summary>
     internal static class Cloner
     {
-        public static Object Clone(Object original, Transform parent, bool place, Vector3 position, Quaternion rotation)
+        public static Object Clone(Object original, bool place, Vector3 position, Quaternion rotation)
         {
             if (null == original)
             {
                 throw new ArgumentException("The Object you want to instantiate is null.");
             }
-            GameObject srcGo = original as GameObject;
-            Component srcComp = original as Component;
-            if (null != (object)srcComp)
-            {
-                srcGo = srcComp.m_gameObject;
-            }
+            GameObject srcGo = Object.GameObjectOf(original);
             if (null == (object)srcGo)
             {
                 // assets such as clips and materials: a shallow copy
@@ -241,10 +207,6 @@ namespace UnityEngine
                 root.transform.localPosition = position;
                 root.transform.localRotation = rotation;
             }
-            if (null != (object)parent)
-            {
-                root.transform.AttachTo(parent);
-            }
 
             // the tree joins the scene only now, so Awake sees every copied field
             List<GameObject> objects = new List<GameObject>();
@@ -257,7 +219,7 @@ namespace UnityEngine
             {
                 root.NotifyActivated();
             }
-            return null != (object)srcComp ? map[srcComp] : root;
+            return original is Component ? map[original] : root;
         }
 
         private static GameObject CopyTree(GameObject src, Dictionary<Object, Object> map)

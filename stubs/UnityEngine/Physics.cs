@@ -134,15 +134,9 @@ namespace UnityEngine
     {
         internal Collider m_collider;
         internal Vector3 m_point;
-        internal Vector3 m_normal;
-        internal float m_distance;
 
         public Collider collider { get { return m_collider; } }
-        public Transform transform { get { return null == (object)m_collider ? null : m_collider.transform; } }
-        public Rigidbody rigidbody { get { return null == (object)m_collider ? null : m_collider.attachedRigidbody; } }
-        public Vector3 point { get { return m_point; } set { m_point = value; } }
-        public Vector3 normal { get { return m_normal; } set { m_normal = value; } }
-        public float distance { get { return m_distance; } set { m_distance = value; } }
+        public Vector3 point { get { return m_point; } }
     }
 
     /// <summary>
@@ -150,53 +144,10 @@ namespace UnityEngine
     /// </summary>
     public struct LayerMask
     {
-        private int m_mask;
-
-        public int value
-        {
-            get { return m_mask; }
-            set { m_mask = value; }
-        }
-
-        public static implicit operator int(LayerMask mask) { return mask.m_mask; }
-
-        public static implicit operator LayerMask(int intVal)
-        {
-            LayerMask mask = new LayerMask();
-            mask.m_mask = intVal;
-            return mask;
-        }
-
         public static int NameToLayer(string layerName)
         {
             int layer;
             return LayerSettings.Names.TryGetValue(layerName, out layer) ? layer : -1;
-        }
-
-        public static string LayerToName(int layer)
-        {
-            foreach (KeyValuePair<string, int> pair in LayerSettings.Names)
-            {
-                if (pair.Value == layer)
-                {
-                    return pair.Key;
-                }
-            }
-            return "";
-        }
-
-        public static int GetMask(params string[] layerNames)
-        {
-            int mask = 0;
-            foreach (string name in layerNames)
-            {
-                int layer = NameToLayer(name);
-                if (layer >= 0)
-                {
-                    mask |= 1 << layer;
-                }
-            }
-            return mask;
         }
     }
 
@@ -220,7 +171,12 @@ namespace UnityEngine
         public static bool Collide(int a, int b)
         {
             Load();
-            return !s_ignored.Contains(Math.Min(a, b) * 32 + Math.Max(a, b));
+            return !s_ignored.Contains(PairKey(a, b));
+        }
+
+        private static int PairKey(int a, int b)
+        {
+            return Math.Min(a, b) * 32 + Math.Max(a, b);
         }
 
         private static void Load()
@@ -245,9 +201,7 @@ namespace UnityEngine
             }
             foreach (XmlElement e in doc.GetElementsByTagName("IgnoreCollision"))
             {
-                int a = s_names[e.GetAttribute("a")];
-                int b = s_names[e.GetAttribute("b")];
-                s_ignored.Add(Math.Min(a, b) * 32 + Math.Max(a, b));
+                s_ignored.Add(PairKey(s_names[e.GetAttribute("a")], s_names[e.GetAttribute("b")]));
             }
         }
     }
@@ -304,92 +258,57 @@ namespace UnityEngine
                 Vector3 max;
                 box.GetWorldBox(out min, out max);
                 float enter;
-                Vector3 normal;
-                if (RayBox(origin, dir, min, max, out enter, out normal) && enter <= best)
+                if (RayBox(origin, dir, min, max, out enter) && enter <= best)
                 {
                     best = enter;
                     hit = true;
                     hitInfo.m_collider = box;
-                    hitInfo.m_distance = enter;
                     hitInfo.m_point = origin + dir * enter;
-                    hitInfo.m_normal = normal;
                 }
             }
             return hit;
         }
 
-        private static bool RayBox(Vector3 o, Vector3 d, Vector3 min, Vector3 max, out float enter, out Vector3 normal)
+        private static bool RayBox(Vector3 o, Vector3 d, Vector3 min, Vector3 max, out float enter)
         {
-            enter = 0f;
-            normal = Vector3.zero;
-            float tNear = float.NegativeInfinity;
-            float tFar = float.PositiveInfinity;
-            float[] os = { o.x, o.y, o.z };
-            float[] ds = { d.x, d.y, d.z };
-            float[] mins = { min.x, min.y, min.z };
-            float[] maxs = { max.x, max.y, max.z };
-            int axis = 0;
-            float sign = 0f;
-            for (int i = 0; i < 3; i++)
-            {
-                if (Math.Abs(ds[i]) < 1E-12f)
-                {
-                    if (os[i] < mins[i] || os[i] > maxs[i])
-                    {
-                        return false;
-                    }
-                    continue;
-                }
-                float t1 = (mins[i] - os[i]) / ds[i];
-                float t2 = (maxs[i] - os[i]) / ds[i];
-                float s = -1f;
-                if (t1 > t2)
-                {
-                    float tmp = t1;
-                    t1 = t2;
-                    t2 = tmp;
-                    s = 1f;
-                }
-                if (t1 > tNear)
-                {
-                    tNear = t1;
-                    axis = i;
-                    sign = s;
-                }
-                tFar = Math.Min(tFar, t2);
-                if (tNear > tFar)
-                {
-                    return false;
-                }
-            }
-            if (tNear < 0f)
+            enter = float.NegativeInfinity;
+            float exit = float.PositiveInfinity;
+            if (!Slab(o.x, d.x, min.x, max.x, ref enter, ref exit) || !Slab(o.y, d.y, min.y, max.y, ref enter, ref exit)
+                || !Slab(o.z, d.z, min.z, max.z, ref enter, ref exit))
             {
                 return false;
             }
-            enter = tNear;
-            normal = axis == 0 ? new Vector3(sign, 0f, 0f) : (axis == 1 ? new Vector3(0f, sign, 0f) : new Vector3(0f, 0f, sign));
-            return true;
+            return enter >= 0f;
         }
 
-        private static List<BoxCollider> ActiveBoxes()
+        /// <summary>
+        /// Narrows the ray's span inside the box to one axis' slab; false when the span is empty.
+        /// </summary>
+        private static bool Slab(float o, float d, float min, float max, ref float enter, ref float exit)
         {
-            List<BoxCollider> boxes = new List<BoxCollider>();
-            foreach (GameObject go in World.AllObjects())
+            if (Math.Abs(d) < 1E-12f)
             {
-                if (!go.activeInHierarchy)
-                {
-                    continue;
-                }
-                foreach (Component c in go.m_components)
-                {
-                    BoxCollider box = c as BoxCollider;
-                    if (null != (object)box && box.m_bEnabled && !box.m_bDestroyed)
-                    {
-                        boxes.Add(box);
-                    }
-                }
+                return o >= min && o <= max;
             }
-            return boxes;
+            float t1 = (min - o) / d;
+            float t2 = (max - o) / d;
+            if (t1 > t2)
+            {
+                float tmp = t1;
+                t1 = t2;
+                t2 = tmp;
+            }
+            if (t1 > enter)
+            {
+                enter = t1;
+            }
+            exit = Math.Min(exit, t2);
+            return enter <= exit;
+        }
+
+        private static BoxCollider[] ActiveBoxes()
+        {
+            return Array.FindAll(Object.FindObjectsOfType<BoxCollider>(), box => box.m_bEnabled && !box.m_bDestroyed);
         }
 
         /// <summary>
@@ -398,15 +317,15 @@ namespace UnityEngine
         /// </summary>
         internal static void Step()
         {
-            List<BoxCollider> boxes = ActiveBoxes();
-            Vector3[] mins = new Vector3[boxes.Count];
-            Vector3[] maxs = new Vector3[boxes.Count];
-            for (int i = 0; i < boxes.Count; i++)
+            BoxCollider[] boxes = ActiveBoxes();
+            Vector3[] mins = new Vector3[boxes.Length];
+            Vector3[] maxs = new Vector3[boxes.Length];
+            for (int i = 0; i < boxes.Length; i++)
             {
                 boxes[i].GetWorldBox(out mins[i], out maxs[i]);
             }
             // in order of the boxes' left edges, a box only meets the boxes that start before its right edge
-            int[] order = new int[boxes.Count];
+            int[] order = new int[boxes.Length];
             for (int i = 0; i < order.Length; i++)
             {
                 order[i] = i;
@@ -450,30 +369,27 @@ namespace UnityEngine
                 }
             }
             s_contacts = now;
-            foreach (Contact c in entered)
+            SendContacts(entered, "OnTriggerEnter", "OnCollisionEnter");
+            SendContacts(parted, "OnTriggerExit", "OnCollisionExit");
+        }
+
+        /// <summary>
+        /// Trigger contacts send triggerMessage with the other collider, others (when a side has a Rigidbody)
+        /// collisionMessage with a Collision, to both sides in turn.
+        /// </summary>
+        private static void SendContacts(List<Contact> contacts, string triggerMessage, string collisionMessage)
+        {
+            foreach (Contact c in contacts)
             {
                 if (c.trigger)
                 {
-                    SendAll(c.a.gameObject, "OnTriggerEnter", c.b);
-                    SendAll(c.b.gameObject, "OnTriggerEnter", c.a);
+                    SendAll(c.a.gameObject, triggerMessage, c.b);
+                    SendAll(c.b.gameObject, triggerMessage, c.a);
                 }
                 else if (null != (object)c.a.attachedRigidbody || null != (object)c.b.attachedRigidbody)
                 {
-                    SendAll(c.a.gameObject, "OnCollisionEnter", new Collision { m_collider = c.b });
-                    SendAll(c.b.gameObject, "OnCollisionEnter", new Collision { m_collider = c.a });
-                }
-            }
-            foreach (Contact c in parted)
-            {
-                if (c.trigger)
-                {
-                    SendAll(c.a.gameObject, "OnTriggerExit", c.b);
-                    SendAll(c.b.gameObject, "OnTriggerExit", c.a);
-                }
-                else if (null != (object)c.a.attachedRigidbody || null != (object)c.b.attachedRigidbody)
-                {
-                    SendAll(c.a.gameObject, "OnCollisionExit", new Collision { m_collider = c.b });
-                    SendAll(c.b.gameObject, "OnCollisionExit", new Collision { m_collider = c.a });
+                    SendAll(c.a.gameObject, collisionMessage, new Collision { m_collider = c.b });
+                    SendAll(c.b.gameObject, collisionMessage, new Collision { m_collider = c.a });
                 }
             }
         }
@@ -483,17 +399,9 @@ namespace UnityEngine
         /// </summary>
         private static void SendAll(GameObject go, string message, object arg)
         {
-            if (go.m_bDestroyed || !go.activeInHierarchy)
+            if (!go.m_bDestroyed)
             {
-                return;
-            }
-            foreach (Component c in go.m_components.ToArray())
-            {
-                MonoBehaviour b = c as MonoBehaviour;
-                if (null != (object)b && !b.m_bDestroyed && b.m_bAwoken)
-                {
-                    Messages.Call(b, message, arg);
-                }
+                Messages.Send(go, message, arg, true);
             }
         }
 

@@ -9,7 +9,7 @@ namespace UnityEngine
 {
     /// <summary>
     /// Saved key/value pairs. The file is read on first use and written on Save and when the application quits:
-    /// &lt;PlayerPrefs&gt;&lt;Int key="…" value="…"/&gt;&lt;Float …/&gt;&lt;String …/&gt;&lt;/PlayerPrefs&gt;.
+    /// &lt;PlayerPrefs&gt;&lt;Int key="…" value="…"/&gt;&lt;String …/&gt;&lt;/PlayerPrefs&gt;.
     /// </summary>
     public static class PlayerPrefs
     {
@@ -45,10 +45,6 @@ namespace UnityEngine
                             {
                                 s_values[key] = int.Parse(value, CultureInfo.InvariantCulture);
                             }
-                            else if (e.Name == "Float")
-                            {
-                                s_values[key] = float.Parse(value, CultureInfo.InvariantCulture);
-                            }
                             else
                             {
                                 s_values[key] = value;
@@ -72,17 +68,13 @@ namespace UnityEngine
 
         public static int GetInt(string key) { return Get(key, 0); }
         public static int GetInt(string key, int defaultValue) { return Get(key, defaultValue); }
-        public static float GetFloat(string key) { return Get(key, 0f); }
-        public static float GetFloat(string key, float defaultValue) { return Get(key, defaultValue); }
         public static string GetString(string key) { return Get(key, ""); }
         public static string GetString(string key, string defaultValue) { return Get(key, defaultValue); }
 
         public static void SetInt(string key, int value) { Values[key] = value; }
-        public static void SetFloat(string key, float value) { Values[key] = value; }
         public static void SetString(string key, string value) { Values[key] = value ?? ""; }
 
         public static bool HasKey(string key) { return Values.ContainsKey(key); }
-        public static void DeleteKey(string key) { Values.Remove(key); }
         public static void DeleteAll() { Values.Clear(); }
 
         public static void Save()
@@ -92,7 +84,7 @@ namespace UnityEngine
             doc.AppendChild(root);
             foreach (KeyValuePair<string, object> pair in Values)
             {
-                string kind = pair.Value is int ? "Int" : (pair.Value is float ? "Float" : "String");
+                string kind = pair.Value is int ? "Int" : "String";
                 XmlElement e = doc.CreateElement(kind);
                 e.SetAttribute("key", pair.Key);
                 e.SetAttribute("value", Convert.ToString(pair.Value, CultureInfo.InvariantCulture));

@@ -70,7 +70,7 @@ namespace UnityEngine.SceneManagement
                 }
                 s_nLoadedIndex = load.m_nIndex;
                 load.m_op.m_bDone = true;
-                World.RaiseSceneLoaded(load.m_nIndex);
+                EngineHost.RaiseSceneLoaded(load.m_nIndex);
                 foreach (MonoBehaviour b in World.LiveBehaviours())
                 {
                     if (!b.m_bDestroyed && b.m_gameObject.activeInHierarchy)

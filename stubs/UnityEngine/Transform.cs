@@ -78,15 +78,6 @@ namespace UnityEngine
             get { return null == (object)m_parent ? m_localScale : Vector3.Scale(m_parent.lossyScale, m_localScale); }
         }
 
-        public Vector3 forward
-        {
-            get { return rotation * Vector3.forward; }
-            set { rotation = Quaternion.LookRotation(value); }
-        }
-
-        public Vector3 right { get { return rotation * Vector3.right; } }
-        public Vector3 up { get { return rotation * Vector3.up; } }
-
         public Transform parent
         {
             get { return m_parent; }
@@ -169,11 +160,6 @@ namespace UnityEngine
             return false;
         }
 
-        public void SetParent(Transform parent)
-        {
-            SetParent(parent, true);
-        }
-
         public void SetParent(Transform parent, bool worldPositionStays)
         {
             if (ReferenceEquals(parent, m_parent))
@@ -197,15 +183,7 @@ namespace UnityEngine
                 Vector3 parentScale = null == (object)parent ? Vector3.one : parent.lossyScale;
                 m_localScale = new Vector3(Div(scale.x, parentScale.x), Div(scale.y, parentScale.y), Div(scale.z, parentScale.z));
             }
-            bool isActive = gameObject.activeInHierarchy;
-            if (wasActive && !isActive)
-            {
-                gameObject.NotifyDeactivated();
-            }
-            else if (!wasActive && isActive)
-            {
-                gameObject.NotifyActivated();
-            }
+            gameObject.NotifyActiveChange(wasActive);
         }
 
         private static float Div(float a, float b)
@@ -256,11 +234,6 @@ namespace UnityEngine
             return rotation * direction;
         }
 
-        public Vector3 InverseTransformDirection(Vector3 direction)
-        {
-            return Quaternion.Inverse(rotation) * direction;
-        }
-
         public void LookAt(Vector3 worldPosition)
         {
             Vector3 dir = worldPosition - position;
@@ -291,11 +264,6 @@ namespace UnityEngine
             {
                 rotation = q * rotation;
             }
-        }
-
-        public void Translate(Vector3 translation)
-        {
-            Translate(translation, Space.Self);
         }
 
         public void Translate(Vector3 translation, Space relativeTo)
