@@ -226,7 +226,7 @@ namespace Client.UI
                 }
                 else
                 {
-                    minuteValue = System.Convert.ToString(test.Minutes + 1);
+                    minuteValue = System.Convert.ToString(test.Minutes);
                 }
                 if (test.Hours < 10)
                 {
@@ -381,8 +381,9 @@ namespace Client.UI
             // GetNextReceiveMin returns minutes, and the countdown runs in seconds. For example, 5
             // minutes gives 300.
             m_countDownFreeCoinTime = Singleton<FreeCoinManager>.singleton.GetNextReceiveMin()*60;
-            // The enumerator is kept in m_currentFreeCoinProcess so the running countdown can be
-            // referenced later.
+            // The enumerator is kept in m_currentFreeCoinProcess so the running countdown is
+            // stopped before a new one starts.
+            if (m_currentFreeCoinProcess != null) GameBehaviour.Instance.StopCoroutine(m_currentFreeCoinProcess);
             m_currentFreeCoinProcess = TimePass();
             GameBehaviour.Instance.StartCoroutine(m_currentFreeCoinProcess);
         }
