@@ -1,4 +1,4 @@
-// Stand-in for Unity's engine: colliders, contacts and raycasts without a solver, and the layer table.
+// Stand-in for Unity's engine: colliders, contacts, gravity and raycasts without a solver, and the layer table.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -90,7 +90,7 @@ namespace UnityEngine
     }
 
     /// <summary>
-    /// Holds its values; there is no solver and no gravity.
+    /// Falls under gravity unless kinematic or useGravity is off; there is no other solver.
     /// </summary>
     public class Rigidbody : Component
     {
@@ -207,11 +207,12 @@ namespace UnityEngine
     }
 
     /// <summary>
-    /// Contacts between BoxColliders each fixed step, and raycasts against their boxes.
+    /// Gravity and contacts between BoxColliders each fixed step, and raycasts against their boxes.
     /// </summary>
     public static class Physics
     {
         public const int DefaultRaycastLayers = ~(1 << 2);
+        private const float Gravity = -9.81f;
 
         /// <summary>
         /// A pair of colliders now touching, and whether their contact is a trigger one.
@@ -312,12 +313,58 @@ namespace UnityEngine
         }
 
         /// <summary>
-        /// One fixed step: enter messages for pairs that start to overlap, exit messages for pairs that part.
+        /// Gravity for one fixed step: a falling body gains speed downwards and moves by it; when its own solid box
+        /// comes down onto another object's solid box, it rests on that box's top.
+        /// </summary>
+        private static void Fall(BoxCollider[] boxes)
+        {
+            float dt = Time.fixedDeltaTime;
+            foreach (Rigidbody body in Object.FindObjectsOfType<Rigidbody>())
+            {
+                if (body.m_bDestroyed || body.isKinematic || !body.useGravity)
+                {
+                    continue;
+                }
+                Vector3 velocity = body.velocity;
+                velocity.y += Gravity * dt;
+                float drop = velocity.y * dt;
+                BoxCollider own = body.GetComponent<BoxCollider>();
+                if (null != (object)own && own.m_bEnabled && !own.isTrigger)
+                {
+                    Vector3 min;
+                    Vector3 max;
+                    own.GetWorldBox(out min, out max);
+                    foreach (BoxCollider box in boxes)
+                    {
+                        if (box.isTrigger || ReferenceEquals(box.attachedRigidbody, body) || !LayerSettings.Collide(own.gameObject.layer, box.gameObject.layer))
+                        {
+                            continue;
+                        }
+                        Vector3 boxMin;
+                        Vector3 boxMax;
+                        box.GetWorldBox(out boxMin, out boxMax);
+                        // the highest top that the box's bottom reaches or passes this step holds it
+                        if (min.x < boxMax.x && max.x > boxMin.x && min.z < boxMax.z && max.z > boxMin.z
+                            && boxMax.y <= min.y + 0.001f && boxMax.y >= min.y + drop)
+                        {
+                            drop = boxMax.y - min.y;
+                            velocity.y = 0f;
+                        }
+                    }
+                }
+                body.velocity = velocity;
+                body.transform.position += new Vector3(0f, drop, 0f);
+            }
+        }
+
+        /// <summary>
+        /// One fixed step: gravity, then enter messages for pairs that start to overlap, exit messages for pairs that part.
         /// A pair whose collider went away (disabled, inactive, destroyed) is dropped silently, as in Unity 5.
         /// </summary>
         internal static void Step()
         {
             BoxCollider[] boxes = ActiveBoxes();
+            Fall(boxes);
             Vector3[] mins = new Vector3[boxes.Length];
             Vector3[] maxs = new Vector3[boxes.Length];
             for (int i = 0; i < boxes.Length; i++)
