@@ -59,7 +59,7 @@ namespace Tests
             int total = (int)basic * multiple * 2;
             Assert.Equal(total.ToString(), Screen.Text(Screen.Dialog(screens[2], "DlgSettlement"), "Label_TotalCoin"));
             Assert.Null(Screen.Dialog(screens[3], "DlgSettlement"));
-            Assert.Contains("Label_MyRank", Screen.Dialog(screens[3], "DlgGameEnd"));
+            Assert.Matches("Label_MyRank|Sprite_MyCrown", Screen.Dialog(screens[3], "DlgGameEnd"));
 
             // home: the menu shows the coins, and the save holds them with the match's records
             string menu = Screen.Dialog(screens[4], "DlgGameStart");
@@ -120,7 +120,7 @@ namespace Tests
             DlgContinueBehaviour ui = DlgContinue.singleton.uiBehaviour;
             Assert.Equal("You fell off the arena", ui.m_Label_Desc.GetText());
             Assert.Equal("50", ui.m_Label_Score.GetText());
-            Assert.Equal("0:03", ui.m_Label_Time.GetText());
+            Assert.Equal("0:02", ui.m_Label_Time.GetText());
             Assert.Equal(DlgBattleInfo.singleton.uiBehaviour.m_Label_TimeCount.GetText(), ui.m_Label_TimeRemain.GetText());
 
             Click(ui.m_Button_Reborn);

@@ -52,9 +52,11 @@ namespace Tests
                 Assert.DoesNotContain("Button_Fire", boost);
                 s.Do("press " + Boost, "frames 20", "release " + Boost);
 
-                // FireSkill: the fire button and, ahead, a practice AI of the form the role beats, which dies (the
-                // placeholder bodies are wide enough that it dies on contact as it is placed)
+                // FireSkill: the fire button and, ahead, a practice AI of the form the role beats, untouched until
+                // the dash kills it
                 s.Until(w => w.Screen.Contains("Button_Fire"), w => "frames 5");
+                s.Do("frames 150");
+                Assert.Equal("eState_Run", s.World().Players.Single(p => !p.Role).State);
                 s.Do("press " + Fire, "release " + Fire);
                 World fired = s.Until(w => w.Players.Any(p => !p.Role && p.State == "eState_Dead"), w => "frames 5");
                 Assert.Equal(2, fired.Players.Single(p => !p.Role).Form);
