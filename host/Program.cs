@@ -10,7 +10,7 @@ namespace Host
     /// The start: builds the start scene, runs frames, and plays the commands read from standard input
     /// (or from the file named by the first argument), one a line, each echoed as "> command":
     /// frames N · click PATH · press PATH · release PATH · drag PATH DX DY · type PATH TEXT · axis H V ·
-    /// key NAME · screen · world · quit. PATH is a path under the UI root, e.g. DlgGameStart/Button_StartPlay.
+    /// key NAME · screen · world · quit. PATH is a path under the UI root, e.g. DlgGameStart/Anchor_CenterFrist/Button_StartPlay.
     /// The end of the input quits as `quit` does; so does the game calling Application.Quit. Exit code 0.
     /// </summary>
     public static class Program

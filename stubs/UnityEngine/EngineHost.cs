@@ -85,7 +85,7 @@ namespace UnityEngine
         }
 
         /// <summary>
-        /// Holds or releases a mouse button; its down or up edge lasts one frame.
+        /// Holds or releases a mouse button; its down edge lasts one frame.
         /// </summary>
         public static void SetMouseButton(int button, bool held)
         {
@@ -94,9 +94,9 @@ namespace UnityEngine
                 Input.s_mouseHeld.Add(button);
                 Input.s_mouseDown.Add(button);
             }
-            else if (!held && Input.s_mouseHeld.Remove(button))
+            else if (!held)
             {
-                Input.s_mouseUp.Add(button);
+                Input.s_mouseHeld.Remove(button);
             }
         }
 

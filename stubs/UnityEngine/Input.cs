@@ -33,7 +33,6 @@ namespace UnityEngine
         internal static HashSet<KeyCode> s_keysDown = new HashSet<KeyCode>();
         internal static HashSet<int> s_mouseHeld = new HashSet<int>();
         internal static HashSet<int> s_mouseDown = new HashSet<int>();
-        internal static HashSet<int> s_mouseUp = new HashSet<int>();
         internal static Vector3 s_mousePosition = Vector3.zero;
         internal static Touch[] s_touches = new Touch[0];
 
@@ -43,12 +42,10 @@ namespace UnityEngine
             return s_axes.TryGetValue(axisName, out value) ? value : 0f;
         }
 
-        public static bool GetKey(KeyCode key) { return s_keysDown.Contains(key); }
         public static bool GetKeyDown(KeyCode key) { return s_keysDown.Contains(key); }
 
         public static bool GetMouseButton(int button) { return s_mouseHeld.Contains(button); }
         public static bool GetMouseButtonDown(int button) { return s_mouseDown.Contains(button); }
-        public static bool GetMouseButtonUp(int button) { return s_mouseUp.Contains(button); }
 
         public static Vector3 mousePosition { get { return s_mousePosition; } }
         public static int touchCount { get { return s_touches.Length; } }
@@ -91,7 +88,6 @@ namespace UnityEngine
         {
             s_keysDown.Clear();
             s_mouseDown.Clear();
-            s_mouseUp.Clear();
         }
 
         internal static void Reset()
@@ -100,7 +96,6 @@ namespace UnityEngine
             s_keysDown.Clear();
             s_mouseHeld.Clear();
             s_mouseDown.Clear();
-            s_mouseUp.Clear();
             s_mousePosition = Vector3.zero;
             s_touches = new Touch[0];
         }

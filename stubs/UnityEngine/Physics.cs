@@ -123,8 +123,6 @@ namespace UnityEngine
         public Collider collider { get { return m_collider; } }
         public GameObject gameObject { get { return m_collider.gameObject; } }
         public Transform transform { get { return m_collider.transform; } }
-        public Rigidbody rigidbody { get { return m_collider.attachedRigidbody; } }
-        public Vector3 relativeVelocity { get { return Vector3.zero; } }
     }
 
     /// <summary>

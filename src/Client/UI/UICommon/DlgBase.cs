@@ -108,7 +108,7 @@ namespace Client.UI.UICommon
                 return;
             }
             GameObject go = GameObject.Instantiate(prefab) as GameObject;
-            // UI paths such as "DlgGameStart/Button_StartPlay" name the dialog by its file name.
+            // UI paths such as "DlgGameStart/Anchor_CenterFrist/Button_StartPlay" name the dialog by its file name.
             go.name = fileName;
             go.SetActive(false);
             go.transform.parent = UIManager.singleton.UIRoot;
