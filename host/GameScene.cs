@@ -77,7 +77,9 @@ namespace Host
 
         /// <summary>
         /// A battle scene (1 or 2) holds a floor: a thin box on layer ItemArea covering x and z from -45 to 42,
-        /// its top at y 0, so the downward raycasts land on it.
+        /// its top at y 0, so the downward raycasts land on it. Under it lies a box on layer DangerArea reaching
+        /// 3 units further each way, its top just below the floor's: the ray over the floor hits the floor, the
+        /// one over the band around it the band, where the AI turns back, and players fall past the band's edge.
         /// </summary>
         private static void OnSceneLoaded(int index)
         {
@@ -90,6 +92,11 @@ namespace Host
             BoxCollider box = floor.AddComponent<BoxCollider>();
             box.center = new Vector3(-1.5f, -0.5f, -1.5f);
             box.size = new Vector3(87f, 1f, 87f);
+            GameObject band = new GameObject("DangerArea");
+            band.layer = LayerMask.NameToLayer("DangerArea");
+            box = band.AddComponent<BoxCollider>();
+            box.center = new Vector3(-1.5f, -0.501f, -1.5f);
+            box.size = new Vector3(93f, 1f, 93f);
         }
 
         private static GameObject AddChild(Transform parent, string name)

@@ -216,6 +216,46 @@ namespace Tests
         }
 
         [Fact]
+        public void AnAiRunningPastTheFloorsEdgeIsTurnedBackByTheDangerBandAndLives()
+        {
+            // eight opponents that neither chase, flee nor dash run out over the four edges of an arena cleared of
+            // items. The band turns each one back on its reversed heading, but a probe made while the body still
+            // faces out reverses it again, so only some come back, and which ones the seeded random numbers
+            // decide; without the band all of them fall.
+            PlayerBase role = StartBattle();
+            UnityEngine.Random.InitState(7);
+            role.SetPosition(Vector3.zero);
+            Vector2[] outward = { new Vector2(0.6f, 0.8f), new Vector2(-0.8f, 0.6f), new Vector2(-0.6f, -0.8f), new Vector2(0.8f, -0.6f) };
+            List<PlayerAI> ais = new List<PlayerAI>();
+            for (int i = 0; i < 8; ++i)
+            {
+                PlayerAI ai = (PlayerAI)PlayerManager.singleton.CreatePlayerAI(1 + i % 3, 0);
+                ai.IsAIUseFireSkill = ai.IsAIUseAddSpeedSkill = false;
+                ai.SearchRange = ai.WarningRange = 0f;
+                Vector2 dir = outward[i % 4];
+                Vector2 pos = dir * 40f + new Vector2(-dir.y, dir.x) * (i < 4 ? 12f : -12f);
+                ai.SetPosition(new Vector3(pos.x, 0f, pos.y));
+                ai.SetDirection(dir);
+                ais.Add(ai);
+            }
+            bool[] onBand = new bool[8];
+            bool[] died = new bool[8];
+            for (int step = 0; step < 400; ++step)
+            {
+                EngineHost.Step();
+                for (int i = 0; i < 8; ++i)
+                {
+                    Vector3 pos = ais[i].Pos;
+                    died[i] |= ais[i].IsDead;
+                    onBand[i] |= !ais[i].IsDead && pos.y > -0.01f && (pos.x < -45f || pos.x > 42f || pos.z < -45f || pos.z > 42f);
+                }
+            }
+
+            // past the floor's edge on the band, then back on the floor, never having fallen
+            Assert.Contains(Enumerable.Range(0, 8), i => onBand[i] && !died[i] && Mathf.Max(Mathf.Abs(ais[i].Pos.x + 1.5f), Mathf.Abs(ais[i].Pos.z + 1.5f)) < 43.5f);
+        }
+
+        [Fact]
         public void TheTopListHeadPlatesAndMinimapHoldEveryPlayer()
         {
             // the scene's seven opponents 20 points apart (the role's 50 in between), all 35 apart and held

@@ -102,15 +102,16 @@ namespace Tests
             PlayerBase role = StartBattle();
             Assert.Equal("MOVE02", role.Body.Find("Model").GetComponent<Animation>().playingClip);
             Eat(role, 50);
-            // run off the arena's edge (z 42) the role falls, and below it the game's own fall rule kills it;
-            // the continue prompt follows. An opponent past the edge falls too, and is reborn 5 s later.
+            // run off the danger band's edge (z 45, 3 past the floor's) the role falls, and below it the game's
+            // own fall rule kills it; the continue prompt follows. An opponent past the band falls too, and is
+            // reborn 5 s later.
             PlayerBase enemy = Opponent(1, new Vector3(20f, role.Pos.y, 50f));
             role.SetPosition(new Vector3(0f, role.Pos.y, 38f));
             EngineHost.SetAxis("Vertical", 1f);
             EngineHost.Steps(20);
             Assert.False(role.IsDead);
             Assert.Equal(0f, role.Pos.y);
-            EngineHost.Steps(100);
+            EngineHost.Steps(160);
             Assert.True(enemy.IsDead);
             Assert.True(role.IsDead);
             Assert.True(role.StateManager.CheckIsCurrentState(EnumState.eState_Dead));
@@ -120,7 +121,7 @@ namespace Tests
             DlgContinueBehaviour ui = DlgContinue.singleton.uiBehaviour;
             Assert.Equal("You fell off the arena", ui.m_Label_Desc.GetText());
             Assert.Equal("50", ui.m_Label_Score.GetText());
-            Assert.Equal("0:02", ui.m_Label_Time.GetText());
+            Assert.Equal("0:03", ui.m_Label_Time.GetText());
             Assert.Equal(DlgBattleInfo.singleton.uiBehaviour.m_Label_TimeCount.GetText(), ui.m_Label_TimeRemain.GetText());
 
             Click(ui.m_Button_Reborn);
