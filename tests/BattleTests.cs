@@ -238,6 +238,8 @@ namespace Tests
                 ai.SetDirection(dir);
                 ais.Add(ai);
             }
+            // how far a point lies from the floor's centre (-1.5, -1.5), along x or z; the floor reaches 43.5
+            Func<Vector3, float> fromCentre = p => Mathf.Max(Mathf.Abs(p.x + 1.5f), Mathf.Abs(p.z + 1.5f));
             bool[] onBand = new bool[8];
             bool[] died = new bool[8];
             for (int step = 0; step < 400; ++step)
@@ -247,12 +249,12 @@ namespace Tests
                 {
                     Vector3 pos = ais[i].Pos;
                     died[i] |= ais[i].IsDead;
-                    onBand[i] |= !ais[i].IsDead && pos.y > -0.01f && (pos.x < -45f || pos.x > 42f || pos.z < -45f || pos.z > 42f);
+                    onBand[i] |= !ais[i].IsDead && pos.y > -0.01f && fromCentre(pos) > 43.5f;
                 }
             }
 
             // past the floor's edge on the band, then back on the floor, never having fallen
-            Assert.Contains(Enumerable.Range(0, 8), i => onBand[i] && !died[i] && Mathf.Max(Mathf.Abs(ais[i].Pos.x + 1.5f), Mathf.Abs(ais[i].Pos.z + 1.5f)) < 43.5f);
+            Assert.Contains(Enumerable.Range(0, 8), i => onBand[i] && !died[i] && fromCentre(ais[i].Pos) < 43.5f);
         }
 
         [Fact]
