@@ -80,6 +80,8 @@ namespace Host
         /// its top at y 0, so the downward raycasts land on it. Under it lies a box on layer DangerArea reaching
         /// 3 units further each way, its top just below the floor's: the ray over the floor hits the floor, the
         /// one over the band around it the band, where the AI turns back, and players fall past the band's edge.
+        /// Everything further out, 600 units each way, is a DangerArea trigger under the band, which no one stands
+        /// on: a moving coin that crossed the band between two probes is still turned back.
         /// </summary>
         private static void OnSceneLoaded(int index)
         {
@@ -97,6 +99,12 @@ namespace Host
             box = band.AddComponent<BoxCollider>();
             box.center = new Vector3(-1.5f, -0.501f, -1.5f);
             box.size = new Vector3(93f, 1f, 93f);
+            GameObject beyond = new GameObject("DangerAreaBeyond");
+            beyond.layer = band.layer;
+            box = beyond.AddComponent<BoxCollider>();
+            box.isTrigger = true;
+            box.center = new Vector3(-1.5f, -0.502f, -1.5f);
+            box.size = new Vector3(1200f, 1f, 1200f);
         }
 
         private static GameObject AddChild(Transform parent, string name)

@@ -238,8 +238,6 @@ namespace Tests
                 ai.SetDirection(dir);
                 ais.Add(ai);
             }
-            // how far a point lies from the floor's centre (-1.5, -1.5), along x or z; the floor reaches 43.5
-            Func<Vector3, float> fromCentre = p => Mathf.Max(Mathf.Abs(p.x + 1.5f), Mathf.Abs(p.z + 1.5f));
             bool[] onBand = new bool[8];
             bool[] died = new bool[8];
             for (int step = 0; step < 400; ++step)
@@ -249,12 +247,54 @@ namespace Tests
                 {
                     Vector3 pos = ais[i].Pos;
                     died[i] |= ais[i].IsDead;
-                    onBand[i] |= !ais[i].IsDead && pos.y > -0.01f && fromCentre(pos) > 43.5f;
+                    onBand[i] |= !ais[i].IsDead && pos.y > -0.01f && FromCentre(pos) > 43.5f;
                 }
             }
 
             // past the floor's edge on the band, then back on the floor, never having fallen
-            Assert.Contains(Enumerable.Range(0, 8), i => onBand[i] && !died[i] && fromCentre(ais[i].Pos) < 43.5f);
+            Assert.Contains(Enumerable.Range(0, 8), i => onBand[i] && !died[i] && FromCentre(ais[i].Pos) < 43.5f);
+        }
+
+        [Fact]
+        public void AMovingCoinThatRanPastTheBandIsTurnedBackOverTheFloor()
+        {
+            // a moving coin probes the ground 2 ahead only every 2 s, so it may cross the 3-unit band in between.
+            // Sixteen are laid on an arena cleared of items, then put 2.5 past the band's edges running on out, the
+            // players held still in the middle: only the DangerArea beyond the band turns them, each time at
+            // random, so a few of them come back over the floor within 30 s.
+            PlayerBase role = StartBattle();
+            UnityEngine.Random.InitState(7);
+            foreach (PlayerBase player in PlayerManager.singleton.ListAllPlayer)
+            {
+                player.SetPosition(new Vector3(0f, 0f, player == role ? 0f : 5f));
+                player.SetSpeed(0);
+            }
+            for (int i = 0; i < 16; ++i)
+            {
+                ItemManager.singleton.CreateNewItem(CommonDefine.MOVECOIN_ITEM_ID, new Vector3(i, 0f, 0f), i);
+            }
+            List<ItemBehaviour> coins = ItemManager.singleton.MoveCoinItems.Values.Select(item => item.Behaviour).ToList();
+            for (int i = 0; i < 16; ++i)
+            {
+                // four 49 out from the floor's centre (-1.5, -1.5) over each edge, 10 apart, turned a quarter each edge
+                Vector2 pos = new Vector2(i / 4 * 10f - 15f, 49f);
+                Vector2 dir = new Vector2(0.6f, 0.8f);
+                for (int turn = 0; turn < i % 4; ++turn)
+                {
+                    pos = new Vector2(-pos.y, pos.x);
+                    dir = new Vector2(-dir.y, dir.x);
+                }
+                coins[i].TransCached.position = new Vector3(pos.x - 1.5f, 0f, pos.y - 1.5f);
+                coins[i].SetDirection(dir);
+            }
+            bool backOnFloor = false;
+            for (int step = 0; step < 1500 && !backOnFloor; ++step)
+            {
+                EngineHost.Step();
+                backOnFloor = coins.Exists(coin => FromCentre(coin.TransCached.position) < 43.5f);
+            }
+
+            Assert.True(backOnFloor);
         }
 
         [Fact]
@@ -286,6 +326,15 @@ namespace Tests
                 int[] ids = Regex.Matches(Screen.Dialog(screen, dlg), "Item\\d+ #(\\d+)").Select(m => int.Parse(m.Groups[1].Value)).OrderBy(x => x).ToArray();
                 Assert.Equal(players.Select(p => p.Id).OrderBy(x => x), ids);
             }
+        }
+
+        /// <summary>
+        /// How far a point lies from the floor's centre (-1.5, -1.5), along x or z: the floor reaches 43.5, the
+        /// DangerArea band around it 46.5.
+        /// </summary>
+        private static float FromCentre(Vector3 pos)
+        {
+            return Mathf.Max(Mathf.Abs(pos.x + 1.5f), Mathf.Abs(pos.z + 1.5f));
         }
 
         private static string TutorialDone()
