@@ -89,22 +89,22 @@ namespace Host
             {
                 return;
             }
-            GameObject floor = new GameObject("Floor");
-            floor.layer = LayerMask.NameToLayer("ItemArea");
-            BoxCollider box = floor.AddComponent<BoxCollider>();
-            box.center = new Vector3(-1.5f, -0.5f, -1.5f);
-            box.size = new Vector3(87f, 1f, 87f);
-            GameObject band = new GameObject("DangerArea");
-            band.layer = LayerMask.NameToLayer("DangerArea");
-            box = band.AddComponent<BoxCollider>();
-            box.center = new Vector3(-1.5f, -0.501f, -1.5f);
-            box.size = new Vector3(93f, 1f, 93f);
-            GameObject beyond = new GameObject("DangerAreaBeyond");
-            beyond.layer = band.layer;
-            box = beyond.AddComponent<BoxCollider>();
-            box.isTrigger = true;
-            box.center = new Vector3(-1.5f, -0.502f, -1.5f);
-            box.size = new Vector3(1200f, 1f, 1200f);
+            AddGround("Floor", "ItemArea", 0f, 87f);
+            AddGround("DangerArea", "DangerArea", -0.001f, 93f);
+            AddGround("DangerAreaBeyond", "DangerArea", -0.002f, 1200f).isTrigger = true;
+        }
+
+        /// <summary>
+        /// A square box 1 unit thick around the floor's centre (-1.5, -1.5), width units across, its top at y top.
+        /// </summary>
+        private static BoxCollider AddGround(string name, string layer, float top, float width)
+        {
+            GameObject go = new GameObject(name);
+            go.layer = LayerMask.NameToLayer(layer);
+            BoxCollider box = go.AddComponent<BoxCollider>();
+            box.center = new Vector3(-1.5f, top - 0.5f, -1.5f);
+            box.size = new Vector3(width, 1f, width);
+            return box;
         }
 
         private static GameObject AddChild(Transform parent, string name)
