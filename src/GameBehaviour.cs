@@ -154,8 +154,8 @@ public class GameBehaviour : MonoBehaviour
     }
 
     /// <summary>
-    /// Outside the editor the process is killed straight after GameMain.Exit, so Unity's normal
-    /// shutdown never runs after this point.
+    /// Outside the editor the process is killed straight after GameMain.Exit and closing the log,
+    /// so Unity's normal shutdown never runs after this point.
     /// </summary>
     void OnApplicationQuit()
     {
@@ -163,7 +163,11 @@ public class GameBehaviour : MonoBehaviour
         {
             GameMain.singleton.Exit();
             // remember: not call here if in editor
-            if (!Application.isEditor) System.Diagnostics.Process.GetCurrentProcess().Kill();
+            if (!Application.isEditor)
+            {
+                XLog.Close();
+                System.Diagnostics.Process.GetCurrentProcess().Kill();
+            }
         }
         catch (System.Exception e)
         {

@@ -29,6 +29,19 @@ namespace Tests
             Assert.Equal(float.Parse(config["recovervalue"].InnerText, CultureInfo.InvariantCulture), data.RecoverAddSpeedValue);
             Assert.Equal(config["watchadcoinduration"].InnerText, data.WatchADCoinDuration);
             Assert.Equal(config["winnamecolor"].InnerText, data.winNameColor);
+
+            // a device whose locale writes a decimal comma reads the same values
+            CultureInfo culture = CultureInfo.CurrentCulture;
+            CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+            try
+            {
+                ConfigManager.singleton.Init();
+            }
+            finally
+            {
+                CultureInfo.CurrentCulture = culture;
+            }
+            Assert.Equal(float.Parse(config["flyduration"].InnerText, CultureInfo.InvariantCulture), ConfigManager.singleton.MyConfigData.FlyDuration);
         }
 
         [Fact]

@@ -157,7 +157,7 @@ namespace Tests
             {
                 { "freecoinisrecord", 1 }, { "freecoinrecordyear", at.Year }, { "freecoinrecordmonth", at.Month },
                 { "freecoinrecordday", at.Day }, { "freecoinrecordhour", at.Hour }, { "freecoinrecordmin", at.Minute },
-                { "todayreceivetime" + now.Year + now.Month + now.Day, today },
+                { "todayreceivetime" + now.ToString("yyyyMMdd"), today },
             };
         }
     }

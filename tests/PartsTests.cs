@@ -44,6 +44,7 @@ namespace Tests
 
             Click(ui.m_Checkbox_Sound);
             Assert.True(AudioManager.singleton.IsMuted);
+            norleTia.UserOptions.Singleton.ReachedStepId.Add(7);
             Click(ui.m_Button_Play);
 
             XmlDocument doc = new XmlDocument();
@@ -51,6 +52,11 @@ namespace Tests
             Assert.Equal(name, Option(doc, "userid"));
             Assert.Equal("1", Option(doc, "mutesound"));
             Assert.Equal(EnumStateType.GameStateBattle, GameStateMachine.GetInstance().CurrentState);
+
+            // the reached steps come back on the next start
+            norleTia.UserOptions loaded = new norleTia.UserOptions();
+            loaded.Init();
+            Assert.Contains(7, loaded.ReachedStepId);
         }
 
         [Fact]
@@ -78,6 +84,12 @@ namespace Tests
             string goods = File.ReadAllText(Path.Combine(m_strSave, "goods.txt"));
             Assert.Contains("\"GoodsId\":100,\"GoodsNumber\":1", goods);
             Assert.True(File.Exists(Path.Combine(m_strSave, "finishTasks.txt")));
+
+            // a saved record below the task's number of completions gives the reward until it is reached
+            File.WriteAllText(Path.Combine(m_strSave, "finishTasks.txt"), "[{\"taskId\":1,\"Number\":0,\"ConditionNumber\":0}]");
+            TaskInfoManager.singleton.LoadFinishedTask();
+            Assert.True(TaskManager.singleton.FinishTask(1));
+            Assert.False(TaskManager.singleton.FinishTask(1));
         }
 
         [Fact]

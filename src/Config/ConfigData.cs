@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.Xml;
 
 namespace Config
@@ -562,27 +563,27 @@ namespace Config
                         GameTime = Convert.ToInt32(node.InnerText);
                         break;
                     case "protecttime":
-                        ProtectTime = (float)Convert.ToDouble(node.InnerText);
+                        ProtectTime = (float)Convert.ToDouble(node.InnerText, CultureInfo.InvariantCulture);
                         break;
                     case "flydistance":
-                        FlyDistance = (float)Convert.ToDouble(node.InnerText);
+                        FlyDistance = (float)Convert.ToDouble(node.InnerText, CultureInfo.InvariantCulture);
                         break;
                     case "flyduration":
-                        FlyDuration = (float)Convert.ToDouble(node.InnerText);
+                        FlyDuration = (float)Convert.ToDouble(node.InnerText, CultureInfo.InvariantCulture);
                         break;
                     case "afterflyduration":
-                        AfterFlyDuration = (float)Convert.ToDouble(node.InnerText);
+                        AfterFlyDuration = (float)Convert.ToDouble(node.InnerText, CultureInfo.InvariantCulture);
                         break;
                     case "stiffduration":
                         // this. here has the same effect as the plain property assignments in the
                         // other cases.
-                        this.StiffDuration = (float)Convert.ToDouble(node.InnerText);
+                        this.StiffDuration = (float)Convert.ToDouble(node.InnerText, CultureInfo.InvariantCulture);
                         break;
                     case "turnduration":
-                        TurnDuration = (float)Convert.ToDouble(node.InnerText);
+                        TurnDuration = (float)Convert.ToDouble(node.InnerText, CultureInfo.InvariantCulture);
                         break;
                     case "animspeedfactor":
-                        AnimSpeedFactor = (float)Convert.ToDouble(node.InnerText);
+                        AnimSpeedFactor = (float)Convert.ToDouble(node.InnerText, CultureInfo.InvariantCulture);
                         break;
                     case "speedskillvalue":
                         SpeedSkillValue = Convert.ToInt32( node.InnerText);
@@ -615,7 +616,7 @@ namespace Config
                         AIWarningRange = Convert.ToInt32(node.InnerText);
                         break;
                     case "aiwarningduration":
-                        AIWarningDuration = (float)Convert.ToDouble(node.InnerText);
+                        AIWarningDuration = (float)Convert.ToDouble(node.InnerText, CultureInfo.InvariantCulture);
                         break;
                     // The element name differs from the property: "coincount" fills CoinItemCount.
                     // Renaming either side alone stops the value from loading.
@@ -628,7 +629,7 @@ namespace Config
                         MoveCoinItemCount = Convert.ToInt32(node.InnerText);
                         break;
                     case "movecoinspeed":
-                        MoveCoinItemSpeed = (float)Convert.ToDouble(node.InnerText);
+                        MoveCoinItemSpeed = (float)Convert.ToDouble(node.InnerText, CultureInfo.InvariantCulture);
                         break;
                     case "randomitemcount":
                         RandomItemCount = Convert.ToInt32(node.InnerText);
@@ -639,19 +640,19 @@ namespace Config
                         break;
 
                     case "dropgoldratio":
-                        DropGoldRatio = (float)Convert.ToDouble(node.InnerText);
+                        DropGoldRatio = (float)Convert.ToDouble(node.InnerText, CultureInfo.InvariantCulture);
                         break;
                     case "dropgoldrange":
-                        DropGoldRange = (float)Convert.ToDouble(node.InnerText);
+                        DropGoldRange = (float)Convert.ToDouble(node.InnerText, CultureInfo.InvariantCulture);
                         break;
                     case "dropgoldspeed":
-                        DropGoldSpeed = (float)Convert.ToDouble(node.InnerText);
+                        DropGoldSpeed = (float)Convert.ToDouble(node.InnerText, CultureInfo.InvariantCulture);
                         break;
                     case "dropgoldhigh":
-                        DropGoldHigh = (float)Convert.ToDouble(node.InnerText);
+                        DropGoldHigh = (float)Convert.ToDouble(node.InnerText, CultureInfo.InvariantCulture);
                         break;
                     case "itemspeed":
-                        ItemSpeed = (float)Convert.ToDouble(node.InnerText);
+                        ItemSpeed = (float)Convert.ToDouble(node.InnerText, CultureInfo.InvariantCulture);
                         break;
                     case "itemhp":
                         ItemHP = Convert.ToInt32(node.InnerText);
@@ -698,42 +699,42 @@ namespace Config
                         break;
 
                     case "screenratio":
-                        ScreenRatio = (float)Convert.ToDouble(node.InnerText);
+                        ScreenRatio = (float)Convert.ToDouble(node.InnerText, CultureInfo.InvariantCulture);
                         break;
 
                     case "maxenergyvalue":
-                        MaxEnergyValue = (float)Convert.ToDouble(node.InnerText);
+                        MaxEnergyValue = (float)Convert.ToDouble(node.InnerText, CultureInfo.InvariantCulture);
                         break;
                     case "addspeedconsume":
-                        AddSpeedConsume = (float)Convert.ToDouble(node.InnerText);
+                        AddSpeedConsume = (float)Convert.ToDouble(node.InnerText, CultureInfo.InvariantCulture);
                         break;
                     case "initaddedspeed":
-                        InitAddedSpeed = (float)Convert.ToDouble(node.InnerText);
+                        InitAddedSpeed = (float)Convert.ToDouble(node.InnerText, CultureInfo.InvariantCulture);
                         break;
                     case "addedspeed":
-                        AddedSpeed = (float)Convert.ToDouble(node.InnerText);
+                        AddedSpeed = (float)Convert.ToDouble(node.InnerText, CultureInfo.InvariantCulture);
                         break;
                     // The matched name is "attackturndurarion", spelled exactly this way. An
                     // element spelled "attackturnduration" falls through and leaves
                     // AttackTurnDuration unchanged.
                     case "attackturndurarion":
-                        AttackTurnDuration = (float)Convert.ToDouble(node.InnerText);
+                        AttackTurnDuration = (float)Convert.ToDouble(node.InnerText, CultureInfo.InvariantCulture);
                         break;
                     // "recovervalue" fills RecoverAddSpeedValue, which is a public field, not a
                     // property.
                     case "recovervalue":
-                        RecoverAddSpeedValue = (float)Convert.ToDouble(node.InnerText);
+                        RecoverAddSpeedValue = (float)Convert.ToDouble(node.InnerText, CultureInfo.InvariantCulture);
                         break;
                     // "mutilkillduration" is matched as spelled, to fit the MutilKillDuration
                     // property.
                     case "mutilkillduration":
-                        MutilKillDuration = (float)Convert.ToDouble(node.InnerText);
+                        MutilKillDuration = (float)Convert.ToDouble(node.InnerText, CultureInfo.InvariantCulture);
                         break;
                     case "doublekillduration":
-                        DoubleKillDuration = (float)Convert.ToDouble(node.InnerText);
+                        DoubleKillDuration = (float)Convert.ToDouble(node.InnerText, CultureInfo.InvariantCulture);
                         break;
                     case "triplekillduration":
-                        TripleKillDuration = (float)Convert.ToDouble(node.InnerText);
+                        TripleKillDuration = (float)Convert.ToDouble(node.InnerText, CultureInfo.InvariantCulture);
                         break;
                     // Colours are kept as the raw text. No format check happens here, so any
                     // string is accepted.
@@ -744,16 +745,16 @@ namespace Config
                         deathNameColor = node.InnerText;
                         break;
                     case "selfmapiconsize":
-                        SelfMapIconSize = (float)Convert.ToDouble(node.InnerText);
+                        SelfMapIconSize = (float)Convert.ToDouble(node.InnerText, CultureInfo.InvariantCulture);
                         break;
                     case "othermapiconsize":
-                        OtherMapIconSize = (float)Convert.ToDouble(node.InnerText);
+                        OtherMapIconSize = (float)Convert.ToDouble(node.InnerText, CultureInfo.InvariantCulture);
                         break;
                     case "enemymapiconsize":
-                        EnemyMapIconSize = (float)Convert.ToDouble(node.InnerText);
+                        EnemyMapIconSize = (float)Convert.ToDouble(node.InnerText, CultureInfo.InvariantCulture);
                         break;
                     case "rotatingdistance":
-                        RotatingDistance = (float)Convert.ToDouble(node.InnerText);
+                        RotatingDistance = (float)Convert.ToDouble(node.InnerText, CultureInfo.InvariantCulture);
                         break;
                     // The denominator is read as an integer. A zero value is stored as it is,
                     // because Load does no range check.
@@ -761,10 +762,10 @@ namespace Config
                         DropGolddenominator = Convert.ToInt32(node.InnerText);
                         break;
                     case "dropgoldminscale":
-                        DropGoldMinScale = (float)Convert.ToDouble(node.InnerText);
+                        DropGoldMinScale = (float)Convert.ToDouble(node.InnerText, CultureInfo.InvariantCulture);
                         break;
                     case "dropgoldmaxscale":
-                        DropGoldMaxScale = (float)Convert.ToDouble(node.InnerText);
+                        DropGoldMaxScale = (float)Convert.ToDouble(node.InnerText, CultureInfo.InvariantCulture);
                         break;
                     case "tutorialbattletime":
                         TutorialBattleTime = Convert.ToInt32(node.InnerText);

@@ -65,8 +65,10 @@ namespace Config
                 XmlDocument xmlDoc = new XmlDocument();
                 // Logs the same resolved path that the next line opens.
                 m_log.Debug(UnityAssetEx.Export.ResourceManager.GetFullPath(strConfigFile, false));
-                System.IO.Stream stream = CustomFileReader.OpenFile(UnityAssetEx.Export.ResourceManager.GetFullPath(strConfigFile, false));
-                xmlDoc.Load(stream);
+                using (System.IO.Stream stream = CustomFileReader.OpenFile(UnityAssetEx.Export.ResourceManager.GetFullPath(strConfigFile, false)))
+                {
+                    xmlDoc.Load(stream);
+                }
                 // The document must have a top-level Root element. Without one, nothing is loaded.
                 XmlNode root = xmlDoc.SelectSingleNode("Root");
                 if (null == root)

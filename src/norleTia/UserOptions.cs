@@ -196,9 +196,13 @@ namespace norleTia
                                 m_nPlayerId = Convert.ToInt32(strValue);
                                 break;
                             case "firstlogintime":
-                                // The "stepids" element has no case here, so ReachedStepId always
-                                // starts empty after a load.
                                 m_dateTimeFirstLogin = DateTime.Parse(strValue);
+                                break;
+                            case "stepids":
+                                foreach (string stepId in strValue.Split(new char[] { ',' }, StringSplitOptions.RemoveEmptyEntries))
+                                {
+                                    m_hashSetStepId.Add(Convert.ToInt32(stepId));
+                                }
                                 break;
                             default:
                                 break;

@@ -65,8 +65,9 @@ namespace Client.Data
             // Throws KeyNotFoundException unless LoadLocalData or OperationLocalData has already
             // created the list for this type.
             string strJson = JsonMapper.ToJson(m_dicSaveDataList[saveType]);
-            // Returns true whatever SaveString reports.
-            FileManager.SaveString(saveType,strJson);
+            // A failed write returns false without calling saveEvent.
+            if (!FileManager.SaveString(saveType,strJson))
+                return false;
             if (saveEvent != null)
                 saveEvent(m_dicSaveDataList[saveType]);            
             return true;

@@ -65,7 +65,10 @@ namespace Client.Data
                         {
                             line = line.Trim();
 
-                            m_listNames.Add(line);
+                            if (line.Length > 0)
+                            {
+                                m_listNames.Add(line);
+                            }
                         }
                     }
                 }

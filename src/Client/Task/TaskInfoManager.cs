@@ -37,9 +37,9 @@ namespace Client.Task
                     // A task with no saved record gives false.
                     if (x.taskId == dataTask.TaskId)
                     {
-                        // The record counts as finished while its Number is at or below
-                        // TaskNumber. Otherwise both counters go up by one.
-                        if (x.Number <= dataTask.TaskNumber)
+                        // The record counts as finished once its Number reaches TaskNumber.
+                        // Otherwise both counters go up by one.
+                        if (x.Number >= dataTask.TaskNumber)
                         {
                             isFinish = true;
                         }

@@ -55,8 +55,10 @@ namespace Game.Data
                 XmlDocument xmlDoc = new XmlDocument();
 
                 //将配置文件从Resources包中移到Download包
-                System.IO.Stream stream = Client.Data.CustomFileReader.OpenFile(UnityAssetEx.Export.ResourceManager.GetFullPath(file));
-                xmlDoc.Load(stream);
+                using (System.IO.Stream stream = Client.Data.CustomFileReader.OpenFile(UnityAssetEx.Export.ResourceManager.GetFullPath(file)))
+                {
+                    xmlDoc.Load(stream);
+                }
 
                 OnLoadFinishEventHandler(xmlDoc);
             }

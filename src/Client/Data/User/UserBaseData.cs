@@ -23,7 +23,7 @@ namespace Client.Data.User
             {
                 // Until a nickname is saved, each read draws and removes a new random name without
                 // storing it, so successive reads can differ.
-                return PlayerPrefs.GetString("NickName", NameConfigMgr.singleton.GetRandomName());
+                return PlayerPrefs.HasKey("NickName") ? PlayerPrefs.GetString("NickName") : NameConfigMgr.singleton.GetRandomName();
             }
             set
             {

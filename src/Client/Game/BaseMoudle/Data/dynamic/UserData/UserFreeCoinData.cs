@@ -81,10 +81,10 @@ namespace Client.Game.BaseMoudle.Data.@dynamic.UserData
         {
             get
             {
-                // The key is the prefix plus today's local year, month and day joined with no
-                // separator, so the count starts again at 0 each local day. Earlier days' keys
-                // stay stored. This key must match the one built in AddTodayReceiveTime.
-                return PlayerPrefs.GetInt(m_todayReceiveTimeKeyHead + DateTime.Now.Year + DateTime.Now.Month + DateTime.Now.Day, 0);
+                // The key is the prefix plus today's local year and two-digit month and day, so
+                // the count starts again at 0 each local day. Earlier days' keys stay stored.
+                // This key must match the one built in AddTodayReceiveTime.
+                return PlayerPrefs.GetInt(m_todayReceiveTimeKeyHead + DateTime.Now.Year + DateTime.Now.Month.ToString("00") + DateTime.Now.Day.ToString("00"), 0);
 
             }
             
@@ -97,9 +97,9 @@ namespace Client.Game.BaseMoudle.Data.@dynamic.UserData
         {
             // Reads, adds one and writes back, rebuilding the key the same way as TodayReceiveTime
             // does.
-            int todayTimes =PlayerPrefs.GetInt(m_todayReceiveTimeKeyHead + DateTime.Now.Year + DateTime.Now.Month + DateTime.Now.Day, 0);
+            int todayTimes =PlayerPrefs.GetInt(m_todayReceiveTimeKeyHead + DateTime.Now.Year + DateTime.Now.Month.ToString("00") + DateTime.Now.Day.ToString("00"), 0);
             todayTimes += 1;
-            PlayerPrefs.SetInt(m_todayReceiveTimeKeyHead + DateTime.Now.Year + DateTime.Now.Month + DateTime.Now.Day, todayTimes);
+            PlayerPrefs.SetInt(m_todayReceiveTimeKeyHead + DateTime.Now.Year + DateTime.Now.Month.ToString("00") + DateTime.Now.Day.ToString("00"), todayTimes);
             
         }
 
