@@ -160,6 +160,10 @@ namespace Tests
             ItemManager.singleton.IsAllowUpdateItem = true;
             EngineHost.Steps(20);
             Assert.NotEmpty(ItemManager.singleton.MoveCoinItems);
+            // and the random items are topped up to the scene's count beside the moving coins
+            EngineHost.Steps(100);
+            string world = Printed(WorldView.Print);
+            Assert.Equal(DataSceneManager.Instance.GetDataBySceneId(1).ItemCount, Regex.Matches(world, "item (\\d+) ").Count(m => m.Groups[1].Value != "302"));
         }
 
         [Fact]
@@ -167,6 +171,7 @@ namespace Tests
         {
             // scene 2 shows the item button; on an arena cleared of items a speed item is laid where the role runs
             PlayerBase role = StartBattle(2);
+            int form = role.TypeId;
             ItemManager.singleton.CreateNewItem(101, role.Pos, 0);
             EngineHost.Steps(2);
 
@@ -188,6 +193,24 @@ namespace Tests
             Click(control.m_Button_Item);
             Assert.Equal("Player_Star_01(Clone)", role.Body.name);
             Assert.Matches("^MOVE0[123]$", role.Body.Find("Model").GetComponent<Animation>().playingClip);
+
+            // a second star while the first lasts, and a second shield 2 s into the first: the second shield
+            // lasts its own time, and the star ends in the form the role had before the first
+            foreach (int item in new[] { 106, 103 })
+            {
+                ItemManager.singleton.CreateNewItem((uint)item, role.Pos, 0);
+                EngineHost.Steps(2);
+                Click(control.m_Button_Item);
+            }
+            role.SetPosition(Vector3.zero);
+            EngineHost.Steps(100);
+            ItemManager.singleton.CreateNewItem(103, role.Pos, 0);
+            EngineHost.Steps(2);
+            Click(control.m_Button_Item);
+            role.SetPosition(Vector3.zero);
+            EngineHost.Steps(175);
+            Assert.True(role.IsInProtect);
+            Assert.Equal(form, role.TypeId);
         }
 
         [Fact]
@@ -202,6 +225,8 @@ namespace Tests
             prey.IsInProtect = false;
             Eat(prey, 30);
             Eat(role, 50);
+            // a drop speed that is no whole number steps past the landing point's window
+            Config.ConfigManager.singleton.MyConfigData.DropGoldSpeed = 20.5f;
 
             DlgControl.singleton.uiBehaviour.m_Button_Fire.CachedGameObject.SendMessage("OnPress", true);
             EngineHost.Steps(20);
@@ -211,6 +236,9 @@ namespace Tests
             // 40 % of its 30 points drop as coins worth 2 each
             Assert.Equal(18, prey.Point);
             Assert.Contains(ItemManager.singleton.CoinItems.Values, i => i.TypeId == CommonDefine.DROP_COIN_ID);
+            EngineHost.Steps(100);
+            Assert.Contains(ItemManager.singleton.CoinItems.Values, i => i.TypeId == CommonDefine.DROP_COIN_ID);
+            Assert.All(ItemManager.singleton.CoinItems.Values, i => Assert.Equal(0f, i.Behaviour.TransCached.position.y, 2));
             IXUIListItem feed = DlgKillShow.singleton.uiBehaviour.m_List_Show.GetItemByIndex(0);
             Assert.Equal("First Kill", ((IXUILabel)feed.GetUIObject("Label")).GetText());
         }

@@ -135,6 +135,13 @@ namespace Tests
             Assert.True(effect.activeSelf);
             Assert.Equal(new Vector3(5f, 0f, 5f), effect.transform.position);
             Assert.Single(EngineHost.RootObjects(), go => go.name.StartsWith("Fire_Hit"));
+
+            // once hidden, the scene change destroys it; the next shot shows a new one
+            EngineHost.Steps(15);
+            GameSceneManager.singleton.LoadScene(EnumScene.BattleLevel1, UnityEngine.SceneManagement.LoadSceneMode.Single);
+            EngineHost.Steps(3);
+            BulletEffectController.singleton.ShotOnce(new Vector3(5f, 0f, 5f), Vector3.forward);
+            Assert.True(EngineHost.RootObjects().Single(go => go.name.StartsWith("Fire_Hit")).activeSelf);
         }
 
         [Fact]
@@ -143,13 +150,14 @@ namespace Tests
             GameSceneManager.singleton.LoadScene(EnumScene.BattleLevel1, UnityEngine.SceneManagement.LoadSceneMode.Single);
             EngineHost.Steps(3);
             XmlDocument doc = new XmlDocument();
-            doc.LoadXml("<step type=\"EnemyBorn\" time=\"1\"><typeid>2</typeid><pos>0,0</pos></step>");
+            doc.LoadXml("<step type=\"EnemyBorn\" time=\"1\"><typeid>2</typeid><pos>5,7</pos></step>");
             SceneStepBase step = SceneStepBase.CreateSceneStep(doc.DocumentElement, null);
             List<uint> before = PlayerManager.singleton.GetAllPlayerId();
             step.Start();
             PlayerBase enemy = PlayerManager.singleton.GetPlayer(PlayerManager.singleton.GetAllPlayerId().Except(before).Single());
             Assert.IsType<PlayerAI>(enemy);
             Assert.Equal(2, enemy.TypeId);
+            Assert.Equal(new Vector2(5f, 7f), new Vector2(enemy.Pos.x, enemy.Pos.z));
 
             Pet pet = PetManager.singleton.CreateNewPet(1, 1);
             pet.ChangeTarget(enemy);

@@ -65,6 +65,7 @@ namespace Effect
                 {
                     if (!targetHero.IsPlayerExist())
                     {
+                        StopEffect(id, effect);
                         return null;
                     }
                     Transform anchorTransform = targetHero.Body.FindChild(dataEffect.AnchorPoint);

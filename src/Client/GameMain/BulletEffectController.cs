@@ -43,7 +43,13 @@ namespace Client.GameMain
 
         private BulletEffectBehaviour GetBulletEffectInstance()
         {
-            // Null only before the first shot.
+            // A scene change destroys the effects; they are the oldest, so they leave from the tail.
+            while (null != m_linkedListBulletEffect.Last && null == m_linkedListBulletEffect.Last.Value)
+            {
+                m_linkedListBulletEffect.RemoveLast();
+            }
+
+            // Null only before the first shot, or when a scene change destroyed every effect.
             LinkedListNode<BulletEffectBehaviour> node = m_linkedListBulletEffect.Last;
 
             //如果总的量过大，则循环利用

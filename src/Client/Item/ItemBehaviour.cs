@@ -91,6 +91,7 @@ namespace Client.Item
         //Set ItemEnable
         public void SetEnable(bool enabled)
         {
+            if (null == m_xuiSprite) return;
             if (!enabled)
             {
                 // Disabled items show the sprite name with "_gray" appended, so a matching gray

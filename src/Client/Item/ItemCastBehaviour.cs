@@ -32,9 +32,9 @@ namespace Client.Item
             for (int i = 0; ; ++i)
             {
                 // Each frame moves the curve parameter by 1/tSpeed. With tSpeed 30 the arc takes
-                // about 30 frames. Nothing clamps curTime at 1, so the loop depends on the
-                // distance check below to end.
-                float curTime = i / tSpeed;
+                // about 30 frames. curTime stops at 1, the landing point, so the distance check
+                // below ends the loop even when a step jumps past its window.
+                float curTime = Mathf.Min(i / tSpeed, 1f);
                 // The curve gets one control point at the midpoint raised by the configured
                 // height, so the path arcs up and lands on endPosition.
                 transform.position = Effect.BezierUtil.CalculateCubicBezierPoint(

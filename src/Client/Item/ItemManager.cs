@@ -165,9 +165,9 @@ namespace Client.Item
         {
             if (m_nItemCount == 0)
                 return;
-            // Random items are the live items that are not in the coin dictionary. Moving coins
-            // are not left out here, so they count against the random item quota.
-            if (m_dicAllItem.Count - m_dicCoinItem.Count < m_nItemCount)
+            // Random items are the live items that are neither coins nor moving coins. Nothing is
+            // made once every grid spot is taken, or the spot search would spin forever.
+            if (m_dicAllItem.Count - m_dicCoinItem.Count - m_dicMoveCoinItem.Count < m_nItemCount && m_dicAllItem.Count < itemRanges.Count)
             {
                 RandomCreateItem();
             }
@@ -175,9 +175,9 @@ namespace Client.Item
 
         private void CheckCoinItem()
         {
-            if (m_dicCoinItem.Count < m_nCoinCount)
+            if (m_dicCoinItem.Count < m_nCoinCount && m_dicAllItem.Count < itemRanges.Count)
                 CreateCoinItem();
-            if (m_dicMoveCoinItem.Count < m_nMoveCoinCount)
+            if (m_dicMoveCoinItem.Count < m_nMoveCoinCount && m_dicAllItem.Count < itemRanges.Count)
                 CreateMoveCoinItem();
         }
 
@@ -211,7 +211,7 @@ namespace Client.Item
             // rand is in 1..100 and the Precent values are summed until they reach it. For
             // example, Precents 30, 50 and 20 give 1-30 to the first item, 31-80 to the second and
             // 81-100 to the third. If the Precents add up to less than rand, no entry matches and
-            // rand stays as that number when it is used as an index below.
+            // no item is made.
             int rand = UnityEngine.Random.Range(1, 101);
             int i = 0;
             int precent = 0;
@@ -224,7 +224,7 @@ namespace Client.Item
                     break;
                 }
             }
-            DataItem dataItem = m_randomDataItems[rand];
+            DataItem dataItem = i < m_randomDataItems.Count ? m_randomDataItems[i] : null;
             if (dataItem == null)
             {
                 m_log.Error("dataItem == null:" + rand);

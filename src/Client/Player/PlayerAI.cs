@@ -322,7 +322,7 @@ namespace Client.Player
                         dir.x = dir.x * UnityEngine.Random.Range(0f, 10f);
                         dir.y = dir.y * UnityEngine.Random.Range(0f, 10f);
                         // 随机方向跑
-                        SetDirection(offset.normalized);
+                        SetDirection(dir.normalized);
                         SetRandomReverseDir();
                         SetRandomAITargetPosition();
                         UseFireSkill();

@@ -520,6 +520,8 @@ namespace Client.Player
 
 
         UnityEngine.Coroutine protectCoroutine = null;
+        UnityEngine.Coroutine m_changeTypeCoroutine = null;
+        int m_nTypeIdBeforeChange = 0;
         bool m_bIsReverseDir = false;
         GameObject curseEffect = null;
         UnityEngine.Coroutine curseCoroutine = null;
@@ -633,6 +635,11 @@ namespace Client.Player
                 protectEffect = null;
             }
             protectEffect = Singleton<EffectManager>.singleton.PlayEffect((int)EnumPlayerEffect.eEffect_Player_Protect, this);
+            // An earlier protection's timer would end this one before its duration.
+            if (null != protectCoroutine)
+            {
+                GameBehaviour.Instance.StopCoroutine(protectCoroutine);
+            }
             protectCoroutine= GameBehaviour.Instance.StartCoroutine(DelayExitProtect(duration));
         }
 
@@ -662,9 +669,24 @@ namespace Client.Player
         public void ChangePlayerTypeDuration(int playerTypeId, float duration)
         {
             // The current type is captured before switching so the coroutine restores it after the
-            // duration. The restore is skipped if the player has died by then.
-            GameBehaviour.Instance.StartCoroutine(ChangePlayerTypeDelay(m_nTypeId, duration));
+            // duration. A change made while an earlier one runs replaces that one's timer and
+            // restores the type it captured. The restore is skipped if the player has died by then.
+            if (null != m_changeTypeCoroutine)
+            {
+                GameBehaviour.Instance.StopCoroutine(m_changeTypeCoroutine);
+            }
+            else
+            {
+                m_nTypeIdBeforeChange = m_nTypeId;
+            }
+            m_changeTypeCoroutine = GameBehaviour.Instance.StartCoroutine(ChangePlayerTypeDurationDelay(duration));
             ChangePlayerType(playerTypeId);
+        }
+
+        System.Collections.IEnumerator ChangePlayerTypeDurationDelay(float delay)
+        {
+            yield return ChangePlayerTypeDelay(m_nTypeIdBeforeChange, delay);
+            m_changeTypeCoroutine = null;
         }
 
         System.Collections.IEnumerator ChangePlayerTypeDelay(int playerTypeId, float delay) 
@@ -1289,9 +1311,8 @@ namespace Client.Player
                     //点击加速技能，需要打开这个开关
                     if (m_bIsRecoverEnery)
                     {
-                        // The refill rate is read from the local role's level for every player,
-                        // not from this player's level.
-                        m_fAddedSpeedSkillTime += Time.deltaTime * Singleton<PlayerRole>.singleton.PlayerBase.GetRecoverEneryValue();
+                        // The refill rate is read from this player's level.
+                        m_fAddedSpeedSkillTime += Time.deltaTime * GetRecoverEneryValue();
 
                         if (m_fAddedSpeedSkillTime >= 1.0f)
                         {

@@ -83,7 +83,7 @@ namespace Client.Scene
 
                     if (elementStep.HasAttribute("time"))
                     {
-                        newStep.Time = (float)Convert.ToDouble(elementStep.GetAttribute("time"));
+                        newStep.Time = (float)Convert.ToDouble(elementStep.GetAttribute("time"), System.Globalization.CultureInfo.InvariantCulture);
                     }
 
                     // If Load fails, the step is discarded and null is returned.

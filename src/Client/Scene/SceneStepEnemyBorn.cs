@@ -83,6 +83,7 @@ namespace Client.Scene
             }
 
             enemy.SetActive(true);
+            enemy.SetPosition(m_vec2Pos);
         }
     }
 }

@@ -15,12 +15,13 @@ namespace Client.Item.Builder
         {
             // coin
             m_coinItemBuilder.InitBuildData();
-            m_coinItemBuilder.ResLoad();
+            if (!m_coinItemBuilder.ResLoad())
+                return false;
             m_coinItemBuilder.SetPosition();
             m_coinItemBuilder.SetScale();
             m_coinItemBuilder.AddBehaviour();
 
-            // Step results are not checked, so this always returns true.
+            // Only the resource load is checked; the later steps' results are not.
             return true;
         }
 
