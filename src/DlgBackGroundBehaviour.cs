@@ -33,6 +33,7 @@ using UnityEngine;
 			m_transformSpriteCached = transform.Find("Sprite");
 			m_transformListCloudCached = transform.Find("List_Cloud");
 			m_transformMaskRedCached = transform.Find("maskRed");
+			m_xuiSprite_GameZoneRed = GetUIObject("maskRed") as IXUISprite;
 		}
 
 

@@ -49,10 +49,10 @@ public class DlgStoreBehaviour : DlgBehaviourBase
             Debug.Log("Anchor_TopLeft/Button_ClipperSkin is null!");
             m_Button_ClipperSkin = WidgetFactory.CreateWidget<IXUIButton>();
         }
-        m_Button_ClothSkin = GetUIObject("Anchor_Left/Button_ClothSkin") as IXUIButton;
+        m_Button_ClothSkin = GetUIObject("Anchor_TopLeft/Button_ClothSkin") as IXUIButton;
         if (null == m_Button_ClothSkin)
         {
-            Debug.Log("Anchor_Left/Button_ClothSkin is null!");
+            Debug.Log("Anchor_TopLeft/Button_ClothSkin is null!");
             m_Button_ClothSkin = WidgetFactory.CreateWidget<IXUIButton>();
         }
         m_Button_Quit = GetUIObject("Anchor_TopRight/Button_Quit") as IXUIButton;
@@ -95,10 +95,10 @@ public class DlgStoreBehaviour : DlgBehaviourBase
         }
         // These icon sprites are looked up under the tab buttons, and each lookup has its own
         // fallback.
-        m_Sprite_StoneIcon = GetUIObject("Anchor_TopLeft/Button_ClothSkin/Sprite2") as IXUISprite;
+        m_Sprite_StoneIcon = GetUIObject("Anchor_TopLeft/Button_StoneSkin/Sprite2") as IXUISprite;
         if (null == m_Sprite_StoneIcon)
         {
-            Debug.Log("Anchor_TopLeft/Button_ClothSkin/Sprite2 is null!");
+            Debug.Log("Anchor_TopLeft/Button_StoneSkin/Sprite2 is null!");
             m_Sprite_StoneIcon = WidgetFactory.CreateWidget<IXUISprite>();
         }
         m_Sprite_ClipperIcon = GetUIObject("Anchor_TopLeft/Button_ClipperSkin/Sprite3") as IXUISprite;

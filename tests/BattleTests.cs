@@ -80,6 +80,15 @@ namespace Tests
                 Assert.True(way * (right.X - before.X) > 2f && way * (right.X - before.X) > 2f * Math.Abs(right.Z - before.Z));
                 Assert.True(way * (right.Z - down.Z) > 2f && way * (right.Z - down.Z) > 2f * Math.Abs(down.X - right.X));
             }
+
+            // a press beside the stick's centre puts the knob under the finger
+            StartBattle();
+            DlgJoyStickBehaviour joy = DlgJoyStick.singleton.uiBehaviour;
+            Vector3 finger = GameScene.UICamera.WorldToScreenPoint(joy.m_Sprite_Mask.CachedTransform.position) + new Vector3(10f, 0f, 0f);
+            EngineHost.SetMousePosition(finger);
+            joy.m_Sprite_Mask.CachedGameObject.SendMessage("OnPress", true);
+            EngineHost.Step();
+            Assert.Equal(finger.x, GameScene.UICamera.WorldToScreenPoint(joy.m_Sprite_Joy.CachedTransform.position).x, 1);
         }
 
         [Fact]

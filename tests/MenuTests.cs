@@ -70,13 +70,15 @@ namespace Tests
             const string storeVisit = "click DlgGameStart/Anchor_BottomRight/Button_GoShop\nframes 5\nclick DlgStore/Anchor_TopRight/Button_Quit\nframes 5\n";
             ConfigManager.singleton.Init();
             string save = HostRun.NewSave();
-            string[] screens = Screen.All(HostRun.Run(save, "frames 2\nclick DlgGameStart/Anchor_TopRight/Button_FreeCoin\nframes 2\nscreen\n" + storeVisit + storeVisit + "frames 3000\nscreen"));
+            string[] screens = Screen.All(HostRun.Run(save, "frames 2\nclick DlgGameStart/Anchor_TopRight/Button_FreeCoin\nframes 2\nscreen\n" + storeVisit + storeVisit + "frames 3000\nscreen\nframes 25500\nscreen"));
             string claimed = screens[0];
             string restarted = Screen.All(HostRun.Run(save, "frames 2\nscreen"))[0];
 
             // the first wait in full, then one countdown (not three) after two store visits and 60 s
             Assert.Equal("00:" + ConfigManager.singleton.MyConfigData.WatchADCoinDuration.Split(',')[0], Screen.Text(claimed, "Label_FreeCoinTime"));
             Assert.Matches("^00:0[89]$", Screen.Text(screens[1], "Label_FreeCoinTime"));
+            // under a minute left, the countdown runs on to its end
+            Assert.Equal("00:00", Screen.Text(screens[2], "Label_FreeCoinTime"));
 
             foreach (string menu in new[] { claimed, restarted })
             {

@@ -184,6 +184,9 @@ namespace Tests
             Transform ai = GameBehaviour.Instance.RenderStoreAIModel.GetChild(0);
             Assert.Equal("DEATH", ai.GetChild(0).Find("Model").GetComponent<Animation>().playingClip);
             Assert.Equal("SKILL02", user.GetChild(0).Find("Model").GetComponent<Animation>().playingClip);
+            // a second attack puts a new opponent in the old one's place
+            Click(ui.m_Button_attack);
+            Assert.Equal(1, ai.childCount);
         }
 
         [Fact]
@@ -200,12 +203,17 @@ namespace Tests
             Click(ui.m_Button_Handler);
             Assert.True(ReplayKitManager.singleton.IsRecording);
             Assert.True(ui.m_Sprite_Stop.IsVisible());
+            // hidden and shown again while recording, it still offers to stop
+            DlgReplayKit.singleton.SetVisible(false);
+            DlgReplayKit.singleton.SetVisible(true);
+            Assert.False(ui.m_Sprite_Record.IsVisible());
             Click(ui.m_Button_Handler);
             Assert.False(ReplayKitManager.singleton.IsRecording);
             Assert.True(ui.m_Sprite_Record.IsVisible());
             Assert.False(ReplayKitManager.singleton.IsSupportReplayKit);
 
             DlgBackGround.singleton.SetVisible(true);
+            Assert.False(DlgBackGround.singleton.uiBehaviour.IsRed());
             IXUIList clouds = DlgBackGround.singleton.uiBehaviour.m_List_Cloud;
             Vector3 before = clouds.GetItemByIndex(0).CachedTransform.localPosition;
             EngineHost.Steps(10);

@@ -30,7 +30,8 @@ namespace Tests
         {
             DataManager.singleton.Init();
             List<DataStore> shown = DataStoreManager.Instance.GetDataListByIsshow(true);
-            string output = HostRun.Run(HostRun.NewSave(), GoShop + "screen\nclick DlgStore/Anchor_TopLeft/Button_StoneSkin\nscreen\nclick DlgStore/Anchor_TopRight/Button_Quit\nscreen");
+            string output = HostRun.Run(HostRun.NewSave(), GoShop + "screen\nclick DlgStore/Anchor_TopLeft/Button_StoneSkin\nscreen\nclick DlgStore/Anchor_TopRight/Button_Quit\nscreen\n"
+                + GoShop + "click DlgStore/Anchor_TopLeft/Button_ClothSkin\nscreen");
 
             string[] screens = Screen.All(output);
             string all = Screen.Dialog(screens[0], "DlgStore");
@@ -40,6 +41,7 @@ namespace Tests
             Assert.Equal(shown.Count(row => row.Commoditycounter == (int)commoditycounter.Stone), Items(Screen.Dialog(screens[1], "DlgStore")).Length);
             Assert.Null(Screen.Dialog(screens[2], "DlgStore"));
             Assert.NotNull(Screen.Dialog(screens[2], "DlgGameStart"));
+            Assert.Equal(shown.Count(row => row.Commoditycounter == (int)commoditycounter.Cloth), Items(Screen.Dialog(screens[3], "DlgStore")).Length);
         }
 
         [Fact]

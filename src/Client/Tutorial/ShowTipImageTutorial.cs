@@ -26,6 +26,7 @@ namespace Client.Tutorial
 
             // After a 0.5 second wait, input is accepted, so the touch that caused this state
             // cannot skip the picture at once.
+            m_bIsAllowNext = false;
             GameBehaviour.Instance.StartCoroutine(AllowNext());
         }
 

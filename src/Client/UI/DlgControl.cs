@@ -216,7 +216,7 @@ namespace Client.UI
                             m_addSpeedFireTouchPos = Input.GetTouch(0).position;
                         }
                     }
-                    else
+                    else if (Input.touchCount > 0)
                     {
                         m_addSpeedFireTouchPos = Input.GetTouch(0).position;
                     }

@@ -236,9 +236,9 @@ namespace Client.UI
                 {
                     hourValue = System.Convert.ToString(test.Hours);
                 }
-                // Once both hours and minutes show "00", the button state is re-evaluated from
+                // Once the countdown has run out, the button state is re-evaluated from
                 // FreeCoinManager instead of updating the label.
-                if (minuteValue == "00" && hourValue == "00")
+                if (m_countDownFreeCoinTime <= 0)
                 {
                     RefreshFreeCoinButton();
                 }
@@ -527,6 +527,7 @@ namespace Client.UI
                         uiBehaviour.m_Sprite_CanReceive.SetVisible(false);
                         uiBehaviour.m_Label_NextInFreeCoin.SetVisible(true);
                         uiBehaviour.m_Label_FreeCoinTime.SetVisible(true);
+                        uiBehaviour.m_Label_Tomorrow.SetVisible(false);
                         LaunchFreeCoinTimeProgress();
                     }
                     break;
@@ -538,6 +539,7 @@ namespace Client.UI
                         uiBehaviour.m_Sprite_CanReceive.SetVisible(true);
                         uiBehaviour.m_Label_NextInFreeCoin.SetVisible(false);
                         uiBehaviour.m_Label_FreeCoinTime.SetVisible(false);
+                        uiBehaviour.m_Label_Tomorrow.SetVisible(false);
                     }
                     break;
                 case FreeCoinState.ReceiveEnough:

@@ -287,14 +287,14 @@ namespace Client.UI
                 IXUILabel label_ID = headInfo.HeadInfoItem.GetUIObject("Label_ID") as IXUILabel;
                 IXUISprite level_National = headInfo.HeadInfoItem.GetUIObject("Level_National") as IXUISprite;
                 
-                // An empty nation name hides the flag. Nothing shows it again if a name later
-                // appears, so SetSprite alone does not bring it back.
+                // An empty nation name hides the flag; a name shows it again.
                 if(headInfo.Player.NationalName.Equals(""))
                 {
                     level_National.SetVisible(false);
                 }
                 else
                 {
+                    level_National.SetVisible(true);
                     level_National.SetSprite(headInfo.Player.NationalName);
                 }
 

@@ -120,9 +120,10 @@ namespace Client.UI
 
             // A press within MaxDistance of the centre keeps the base at the mask. A farther press
             // moves the base so that it sits 2 × MaxDistance from the touch, on the side toward
-            // the mask.
+            // the mask. Either way the start becomes the base, so the knob sits under the finger.
             if (m_touchToCenterDir.magnitude < MaxDistance)
             {
+                m_touchPosStart += m_touchToCenterDir;
                 m_totalDelta = UIManager.singleton.CurrentTouch.TotalDelta + m_touchPosStart - m_touchToCenterDir;
 
                 uiBehaviour.m_Sprite_BG.CachedTransform.position = uiBehaviour.m_Sprite_Mask.CachedTransform.position;

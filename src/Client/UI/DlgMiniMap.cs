@@ -199,8 +199,9 @@ namespace Client.UI
                     uiSprite.CachedTransform.localScale = new Vector3(ConfigManager.singleton.GetSelfMapIconSize(), ConfigManager.singleton.GetSelfMapIconSize());
                     foreach (MiniMapInfoEntity entity in m_dicPlayerInfo.Values)
                     {
-                        // Skips the role so the recursion cannot loop back into this branch.
-                        if (entity.Player.IsRole)continue;
+                        // Skips the role so the recursion cannot loop back into this branch, and a
+                        // player who has left.
+                        if (null == entity.Player || entity.Player.IsRole)continue;
                         Refresh(entity.Player);
                     }
                 }

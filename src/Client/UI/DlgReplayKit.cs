@@ -11,8 +11,7 @@ namespace Client.UI
         public override string fileName { get { return "DlgReplayKit"; } }
 
         /// <summary>
-        /// Local toggle state. It is reset on every show, so it tracks only this dialog's clicks,
-        /// not the recorder's real state.
+        /// Local toggle state. Every show takes it from the recorder.
         /// </summary>
         EnumReplayKitState m_buttonState = EnumReplayKitState.IDLE;
 
@@ -33,10 +32,10 @@ namespace Client.UI
         protected override void OnShow()
         {
             base.OnShow();
-            // Showing the dialog resets it to idle with the record icon visible, even if a
-            // recording started before it was hidden.
-            m_buttonState = EnumReplayKitState.IDLE;
-            uiBehaviour.m_Sprite_Record.SetVisible(true);
+            // A recording started before the dialog was hidden still shows the stop icon.
+            m_buttonState = Singleton<ReplayKitManager>.singleton.IsRecording ? EnumReplayKitState.RECORDING : EnumReplayKitState.IDLE;
+            uiBehaviour.m_Sprite_Record.SetVisible(m_buttonState == EnumReplayKitState.IDLE);
+            uiBehaviour.m_Sprite_Stop.SetVisible(m_buttonState == EnumReplayKitState.RECORDING);
         }
 
         bool OnButton_HandlerClick(IXUIObject xuiobject)

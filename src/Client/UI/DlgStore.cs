@@ -374,6 +374,7 @@ namespace Client.UI
                 uiBehaviour.m_Label_TicketsCount.SetText(current.ToString());
                 yield return new WaitForSeconds(0.05f);
             }
+            uiBehaviour.m_Label_TicketsCount.SetText(target.ToString());
             
             
         }

@@ -180,7 +180,7 @@ namespace Client.UI
             // Turns at 90 degrees per second around the up axis whatever the frame rate. At 60
             // fps, deltaTime is about 0.0167, which gives about 1.5 degrees per frame. Left turns
             // in the positive direction.
-            if (m_isRotate)
+            if (m_isRotate && null != m_cachedModel)
             {
                 if (m_isLeft)
                     m_cachedModel.transform.Rotate(Vector3.up * Time.deltaTime * 90);
@@ -302,8 +302,10 @@ namespace Client.UI
             m_cachedModel.GetComponent<BoxCollider>().enabled = false;
             m_cachedModel.GetComponent<Rigidbody>().useGravity = false;
 
-            //此处存在隐患 仅适用于MoonMan 已知小兵模型无阴影部分
-            m_cachedModel.transform.Find("Shadow").gameObject.SetActive(false);
+            // Models without a Shadow child (the minions) have none to hide.
+            Transform shadow = m_cachedModel.transform.Find("Shadow");
+            if (null != shadow)
+                shadow.gameObject.SetActive(false);
 
             // The root and every child go to layer 19. GetComponentsInChildren also returns the
             // root's own transform.

@@ -99,8 +99,13 @@ namespace Client.UI
       private bool Button_attackHandler(IXUIObject uiobject)
       {
           uiBehaviour.m_Sprite_unknown.SetVisible(false);
-          // The opponent always gets the clipper model, whatever the player picked. Each click
-          // adds another opponent model, and nothing in this class removes the old ones.
+          // The opponent always gets the clipper model, whatever the player picked. An earlier
+          // attack's opponent is removed first, so one model stands under the render root.
+          Transform aiModelRoot = GameBehaviour.Instance.RenderStoreAIModel.GetChild(0);
+          for (int i = 0; i < aiModelRoot.childCount; ++i)
+          {
+              UnityEngine.Object.Destroy(aiModelRoot.GetChild(i).gameObject);
+          }
           LoadAIModel(AIModelType.Clipper);
           UIManager.singleton.BeginTweenPosition(uiBehaviour.m_Label_attack.CachedGameObject, 1.0f,
               new Vector3(50f, 100, -0.5f));
