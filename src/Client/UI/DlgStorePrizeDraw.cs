@@ -273,8 +273,7 @@ namespace Client.UI
 
             Animation anim = tr.GetComponent<Animation>();
             anim.Stop();
-            // Only the newest opponent's Animation is kept, so earlier copies from repeat attacks
-            // are never animated.
+            // The opponent's Animation is kept for the attack's delayed clips.
             m_AIAnimation = anim;
         }
 
