@@ -561,11 +561,11 @@ namespace Client.Item
                         // A Param of 4 picks a random type from 1 to 3. A Param of 9 uses the
                         // timed change and returns early, so the using effect and audio below are
                         // skipped.
-                        if (val == 4)
+                        if (val == PlayerBase.PLAYER_TYPE_RANDOM)
                         {
                             val = UnityEngine.Random.Range(1, 4);
                         }
-                        else if (val == 9)
+                        else if (val == PlayerBase.PLAYER_TYPE_WUDI)
                         {
                             player.ChangePlayerTypeDuration(val, dataItem.Duration);
                             return;
@@ -658,7 +658,7 @@ namespace Client.Item
                 {
                     // Item 301 only advances the audio index through 0, 1 and 2 and plays nothing
                     // here.
-                    if (dataItem.Id == 301)
+                    if (dataItem.Id == COIN_ITEM_ID)
                     {
                         curAudioIndex = (curAudioIndex + 1) % 3;
                     }
