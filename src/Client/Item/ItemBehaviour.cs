@@ -292,8 +292,8 @@ namespace Client.Item
         IEnumerator ResetItemObject(PlayerBase player)
         {
             var item = gameObject.transform;
-            var DropGoldSpeed = (float)ConfigManager.singleton.GetDropGoldSpeed();
-            var DropGoldHigh = (float)ConfigManager.singleton.GetDropGoldHigh();
+            var DropGoldSpeed = ConfigManager.singleton.GetDropGoldSpeed();
+            var DropGoldHigh = ConfigManager.singleton.GetDropGoldHigh();
             Vector3 oldPos = m_transformCached.position;//初始位置   
 
             int i = 0; //用于记录循环次数

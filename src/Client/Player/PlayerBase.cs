@@ -732,7 +732,7 @@ namespace Client.Player
                 // first type change, so later form switches keep the score.
                 if (m_playerBehaviour == null)
                     m_nPoint = dataPlayer.Point;
-                m_fInitSpeedValue = (int)dataPlayer.Speed;
+                m_fInitSpeedValue = dataPlayer.Speed;
 
                 m_baseSpeed = m_fInitSpeedValue;
 
@@ -1213,7 +1213,7 @@ namespace Client.Player
             if (null != dataPlayer)
             {
                 Point = dataPlayer.Point;
-                m_fInitSpeedValue = (int)dataPlayer.Speed;
+                m_fInitSpeedValue = dataPlayer.Speed;
                 m_baseSpeed = m_fInitSpeedValue;
             }
         }
@@ -1582,7 +1582,7 @@ namespace Client.Player
         {
             yield return new WaitForSeconds(dealyTime);
             int nDataId = 113;
-            DataItem item = DataItemManager.Instance.GetDataById(nDataId) as DataItem;
+            DataItem item = DataItemManager.Instance.GetDataById(nDataId);
             if (null == item)
             {
                 yield break;

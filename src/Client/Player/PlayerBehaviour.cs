@@ -251,7 +251,7 @@ namespace Client.Player
         public void InitAgent()
         {
             if (agent == null) return;
-            if ((object)PlayerBase is PlayerAI)
+            if (PlayerBase is PlayerAI)
             {
                 agent.enabled = true;
                 // This assumes any object with a NavMeshAgent also has a Rigidbody, since the null
@@ -391,7 +391,7 @@ namespace Client.Player
                         }
                         break;
                     case EnumAnimType.eAnimType_SetUp:
-                        if (m_anim.GetClip("SKILL02") != (AnimationClip)null)
+                        if (m_anim.GetClip("SKILL02") != null)
                         {
                             state = m_anim["SKILL02"];
                             if (state != null)
@@ -403,7 +403,7 @@ namespace Client.Player
                         }
                         break;
 					case EnumAnimType.eAnimType_SWITCH:
-						if(m_anim.GetClip("SWITCH") != (AnimationClip)null)
+						if(m_anim.GetClip("SWITCH") != null)
 						{
                             state = m_anim["SWITCH"];
                             if (state != null)
@@ -476,7 +476,7 @@ namespace Client.Player
                         }
                         break;
 					case EnumAnimType.eAnimType_SWITCH:
-						if(m_anim.GetClip("SWITCH") != (AnimationClip)null)
+						if(m_anim.GetClip("SWITCH") != null)
 						{
                             state = m_anim["SWITCH"];
                             if (state != null)
