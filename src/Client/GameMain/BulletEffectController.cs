@@ -82,9 +82,7 @@ namespace Client.GameMain
 
             GameObject bulleteffectGameObject = UnityEngine.Object.Instantiate(bulletEffectPrefab, Vector3.zero, Quaternion.identity) as GameObject;
             bulleteffectGameObject.transform.localScale = Vector3.one;
-            BulletEffectBehaviour bulletBehaviour = bulleteffectGameObject.AddComponent<BulletEffectBehaviour>();
-
-            return bulletBehaviour;
+            return bulleteffectGameObject.AddComponent<BulletEffectBehaviour>();
         }
     }
 }

@@ -511,8 +511,7 @@ namespace Client.Item
         {
             foreach (KeyValuePair<uint, Item> item in m_dicAllItem)
             {
-                Item tmpVal = item.Value;
-                tmpVal.Behaviour.SetEnable(enabled);
+                item.Value.Behaviour.SetEnable(enabled);
             }
         }
 

@@ -63,9 +63,7 @@ namespace Client.Pet
             itemTransform.localScale = Vector3.one;
             itemTransform.localEulerAngles = Vector3.zero;
 
-            PetBehaviour petBehaviour = itemGameObject.AddComponent<PetBehaviour>();
-
-            return petBehaviour;
+            return itemGameObject.AddComponent<PetBehaviour>();
         }
 
         public void Update()

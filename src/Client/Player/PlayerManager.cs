@@ -114,8 +114,7 @@ namespace Client.Player
             // minimap views are refreshed so the new opponent shows up.
             player.SetRandomPos();
             player.SetRandomDir();
-            string name = Singleton<NameConfigMgr>.singleton.GetRandomName();
-            player.Name = name;
+            player.Name = Singleton<NameConfigMgr>.singleton.GetRandomName();
             DlgBase<DlgHeadInfo, DlgHeadInfoBehaviour>.singleton.Refresh();
             DlgBase<DlgMiniMap, DlgMiniMapBehaviour>.singleton.Refresh();
 
