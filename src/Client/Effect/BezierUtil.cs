@@ -50,10 +50,10 @@ namespace Client.Effect
         public static Vector3 BezierCurve(Vector3 P0, Vector3 P1, float t)
         {
             Vector3 BezierV3 = Vector3.zero;
-            float tempV3 = 1 - t;
+            float u = 1 - t;
             // Straight-line interpolation from P0 to P1. A t outside 0..1 extrapolates past the
             // ends.
-            BezierV3 = tempV3 * P0 + P1 * t;
+            BezierV3 = u * P0 + P1 * t;
             return BezierV3;
         }
     }

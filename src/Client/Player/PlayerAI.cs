@@ -257,10 +257,10 @@ namespace Client.Player
             List<PlayerBase> allplayer = Singleton<PlayerManager>.singleton.ListAllPlayer;
 
             PlayerBase friendPlayer = null;
-            float friendDistanceSqr = 1000;
+            float friendDistance = 1000;
 
             PlayerBase enemyPlayer = null;
-            float enemyDistanceSqr = 1000;
+            float enemyDistance = 1000;
 
             foreach (PlayerBase player in allplayer)
             {
@@ -273,23 +273,23 @@ namespace Client.Player
                 if (distance < m_aiWarningRange * 2f)
                 {
                     // 自己能赢的敌人
-                    if (GetFightResult(player) > 0 && distance < friendDistanceSqr)
+                    if (GetFightResult(player) > 0 && distance < friendDistance)
                     {
                         friendPlayer = player;
-                        friendDistanceSqr = distance;
+                        friendDistance = distance;
                     }
                     // 能赢自己的敌人
-                    else if (GetFightResult(player) < 0 && distance < enemyDistanceSqr)
+                    else if (GetFightResult(player) < 0 && distance < enemyDistance)
                     {
                         enemyPlayer = player;
-                        enemyDistanceSqr = distance;
+                        enemyDistance = distance;
                     }
                     // 双方不分胜负
-                    else if (GetFightResult(player) == 0 && distance < friendDistanceSqr)
+                    else if (GetFightResult(player) == 0 && distance < friendDistance)
                     {
                         // A rival that ends in a draw and is closer than the current best beatable
                         // rival clears that pick. A later, farther beatable rival can still become
-                        // the pick, because friendDistanceSqr is left unchanged.
+                        // the pick, because friendDistance is left unchanged.
                         friendPlayer = null;//如果为Friends则取消为Friend
                     }
                 }

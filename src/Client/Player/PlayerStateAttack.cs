@@ -63,9 +63,9 @@ namespace Client.Player
             Vector2 direction2d = this.m_stateManager.Enemy.GetDirection().normalized;
             this.m_direction = direction2d;
             this.m_tempTarget = this.m_stateManager.Enemy.Pos;
-            Vector2 v2 = direction2d * this.m_stateManager.Enemy.FlyDistance;
-            this.m_targetPosition.x = this.m_tempTarget.x + v2.x;
-            this.m_targetPosition.z = this.m_tempTarget.z + v2.y;
+            Vector2 offset = direction2d * this.m_stateManager.Enemy.FlyDistance;
+            this.m_targetPosition.x = this.m_tempTarget.x + offset.x;
+            this.m_targetPosition.z = this.m_tempTarget.z + offset.y;
 
             // The returned effect is kept so OnLeave can stop this same instance.
             attackEffect = global::Common.Singleton < EffectManager>.singleton.PlayEffect(1, this.m_stateManager.Enemy);
