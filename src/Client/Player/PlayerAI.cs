@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using UnityEngine;
 using Config;
 using Common;
+using Client.Common;
 using Client.Item;
 
 namespace Client.Player
@@ -174,7 +175,7 @@ namespace Client.Player
                 // to use the item at once instead of attacking. In every other case ranValue stays
                 // 0, so the AI attacks and uses its item only when the target is within
                 // FlyDistance.
-                if (CurrentItem != null && CurrentItem.TypeID == 2
+                if (CurrentItem != null && CurrentItem.TypeID == (int)EnumFightItemType.ReverseCoordinate
                     && CurrentItem.Param > 0)
                     ranValue = UnityEngine.Random.Range(0, 2);
 

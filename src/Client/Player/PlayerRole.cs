@@ -2,6 +2,7 @@ using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
 using Common;
+using Client.Common;
 using Client.Data.User;
 using Client.UI;
 using Client.GameMain;
@@ -288,7 +289,7 @@ namespace Client.Player
             if (PlayerBase.CurrentItem != null)
             {
                 // Only item types 2 and 8 need a target in range. Every other case reports true.
-                if (PlayerBase.CurrentItem.TypeID == 2 || PlayerBase.CurrentItem.TypeID == 8)
+                if (PlayerBase.CurrentItem.TypeID == (int)EnumFightItemType.ReverseCoordinate || PlayerBase.CurrentItem.TypeID == (int)EnumFightItemType.SteadyWonderLand)
                 {
                     var tempPlayer = PlayerBase.GetNearestPlayer(PlayerBase.CurrentItem.Range);
                     if (tempPlayer == null)
