@@ -366,7 +366,7 @@ namespace Client.Player
 
             // Scene index 1 and scene index 2 report the same statistics under different event
             // names. Other scenes send none.
-            if (GameSceneManager.singleton.SceneIndex == 1)
+            if (GameSceneManager.singleton.SceneIndex == (int)eSCENE_SERVER_ID.SCENE_ID_NELAKE)
             {
                 PluginToolWrapper.singleton.ToggleUMEvent("event_finishgame");
                 PluginToolWrapper.singleton.ToggleUMEvent("NL_kill", (int)PlayerRole.singleton.KillCount);
@@ -378,7 +378,7 @@ namespace Client.Player
                 PluginToolWrapper.singleton.ToggleUMEvent("event_addSpeedSkillCount", (int)PlayerRole.singleton.PlayerBase.TotalAddedSpeedSkillTime);
                 PluginToolWrapper.singleton.ToggleUMEvent("NL_end");
             }
-            else if (GameSceneManager.singleton.SceneIndex == 2)
+            else if (GameSceneManager.singleton.SceneIndex == (int)eSCENE_SERVER_ID.SCENE_ID_VALLEY)
             {
                 PluginToolWrapper.singleton.ToggleUMEvent("event_Hfinishgame");
                 PluginToolWrapper.singleton.ToggleUMEvent("HL_kill", (int)PlayerRole.singleton.KillCount);
