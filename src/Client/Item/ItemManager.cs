@@ -640,7 +640,7 @@ namespace Client.Item
                             Vector3 pos = player.Pos;
                             // This uses the same packed grid key as InitItemRange, taken from the
                             // player's position floored to 3-unit cells.
-                            int index = Mathf.FloorToInt(pos.x / 3) * 10000 + Mathf.FloorToInt(pos.z / 3);
+                            int index = Mathf.FloorToInt(pos.x / ITEM_GAP) * 10000 + Mathf.FloorToInt(pos.z / ITEM_GAP);
                             CreateNewItem((uint)dataItem.Param, pos, index, dataItem.Duration);
                         }
                         break;
