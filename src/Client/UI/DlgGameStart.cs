@@ -67,10 +67,10 @@ namespace Client.UI
             // because 1f / 0 would otherwise give infinity.
             if (m_maxLevelCount == 1)
             {
-                m_levelProcess = (float)(1.0f);
+                m_levelProcess = 1.0f;
             }
             else
-                m_levelProcess = (float)(1f / (m_maxLevelCount - 1u));
+                m_levelProcess = 1f / (m_maxLevelCount - 1u);
         }
 
         public override void Reset()

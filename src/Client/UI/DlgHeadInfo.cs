@@ -325,7 +325,7 @@ namespace Client.UI
 		{
 			if (null != player && null != uiListItem)
 			{
-				IXUIListItem uiListItemHeadInfo = uiListItem as IXUIListItem;
+				IXUIListItem uiListItemHeadInfo = uiListItem;
 
 				if (null == uiListItemHeadInfo)
 				{

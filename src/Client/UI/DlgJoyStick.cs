@@ -148,7 +148,7 @@ namespace Client.UI
             m_touchPosStart = r;
 
             //箭头超出的点击位置角度
-            SetArrowSpriteDir((Vector2)touchPosCur - m_touchPosStart);
+            SetArrowSpriteDir(touchPosCur - m_touchPosStart);
             //based on touch start
             m_totalDelta = UIManager.singleton.CurrentTouch.TotalDelta + m_touchPosStart - m_touchToCenterDir;
             Singleton<PluginToolWrapper>.singleton.LogBehaviour((int)BehaviourType.B_Area6);

@@ -232,19 +232,19 @@ namespace Client.UI
                 SetItemStatus(dsi, uiItem);
 
                 //资源图片
-                IXUISprite sp_icon1 = ((IXUIObject)uiItem).GetUIObject("Sprite_Icon") as IXUISprite;
+                IXUISprite sp_icon1 = uiItem.GetUIObject("Sprite_Icon") as IXUISprite;
                 sp_icon1.SetSprite(dsi.icon);
 
                 //资源名字
-                IXUILabel la_name2 = ((IXUIObject)uiItem).GetUIObject("Label_Name") as IXUILabel;
+                IXUILabel la_name2 = uiItem.GetUIObject("Label_Name") as IXUILabel;
                 // Names are looked up by the key "Skin" + id.
                 la_name2.SetText(LanguageManager.singleton.GetLabelByDesc("Skin"+dsi.id));
 
 
-                IXUIButton btn_deal = ((IXUIObject)uiItem).GetUIObject("Button_Deal") as IXUIButton;
+                IXUIButton btn_deal = uiItem.GetUIObject("Button_Deal") as IXUIButton;
                 m_buttonDic.Add(btn_deal, dsi);
                 btn_deal.RegisterClickEventHandler(this.OnDealButtonClick);//按钮点击绑定
-                ((IXUIObject)uiItem).CachedTransform.localPosition = new Vector3(tempPos, i / 3 * -240+70, 0);//调整位置
+                uiItem.CachedTransform.localPosition = new Vector3(tempPos, i / 3 * -240+70, 0);//调整位置
                 tempPos += 350;
                 if (tempPos > 340) tempPos = -360;
 
@@ -258,7 +258,7 @@ namespace Client.UI
         private void SetItemStatus(DlgStoreItem thisItem, IXUIListItem uiItem)
         { 
             //按钮
-            IXUILabel la_btn = ((IXUIObject)uiItem).GetUIObject("Label_Deal") as IXUILabel;
+            IXUILabel la_btn = uiItem.GetUIObject("Label_Deal") as IXUILabel;
             // btnstate: 1 means use, 2 means locked, 3 means bought. The label shows a price, or
             // the free text when the price is 0. Any other state leaves the label as it was.
             switch (thisItem.btnstate)
@@ -279,7 +279,7 @@ namespace Client.UI
 
 
            //货币icon显示
-            IXUISprite Sprite_Coin = ((IXUIObject)uiItem).GetUIObject("Sprite_Coin") as IXUISprite;
+            IXUISprite Sprite_Coin = uiItem.GetUIObject("Sprite_Coin") as IXUISprite;
            // The coin icon shows only for state 1 with a nonzero price.
            if (thisItem.btnstate != 1 || (thisItem.btnstate == 1 && thisItem.useamount == 0))
             {
@@ -338,8 +338,8 @@ namespace Client.UI
                 // Each id must have been built in InitAllItems. An id added to the data afterwards
                 // makes the lookup throw.
                 IXUIListItem uiItem = m_showItemDic[m_showItemList[i].id];
-                ((IXUIObject)uiItem).SetVisible(true);
-                ((IXUIObject)uiItem).CachedTransform.localPosition = new Vector3(tempPos, i / 3 * -240+70, 0);//调整位置
+                uiItem.SetVisible(true);
+                uiItem.CachedTransform.localPosition = new Vector3(tempPos, i / 3 * -240+70, 0);//调整位置
                 tempPos += 350;
                 if (tempPos > 340) tempPos = -360;
                 
@@ -398,7 +398,7 @@ namespace Client.UI
         {
             for (int i = 0; i < uiBehaviour.m_List_Info.Count; i++)
             {
-                ((IXUIObject)uiBehaviour.m_List_Info.GetItemByIndex(i)).SetVisible(false);
+                uiBehaviour.m_List_Info.GetItemByIndex(i).SetVisible(false);
             }  
         }
 
