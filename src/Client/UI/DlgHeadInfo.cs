@@ -65,8 +65,7 @@ namespace Client.UI
             {
                 get
                 {
-                    var player = Singleton<PlayerManager>.singleton.GetPlayer(m_unPlayerId);
-                    return player;
+                    return Singleton<PlayerManager>.singleton.GetPlayer(m_unPlayerId);
                 }
             }
 

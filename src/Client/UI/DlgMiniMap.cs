@@ -56,8 +56,7 @@ namespace Client.UI
             {
                 get
                 {
-                    PlayerBase player = PlayerManager.singleton.GetPlayer(m_unPlayerId);
-                    return player;
+                    return PlayerManager.singleton.GetPlayer(m_unPlayerId);
                 }
             }
         }
