@@ -43,7 +43,7 @@ namespace Client.UI
         {
             get
             {
-                return 1u;
+                return (uint)EnumDlgType.eDlgType_Login;
             }
         }
         public override void Init()

@@ -124,13 +124,13 @@ namespace Client.UI
             // total from zero.
             PlayerPrefs.SetInt( "killtotal", PlayerPrefs.GetInt("killtotal")+ (int)Singleton<PlayerRole>.singleton.KillCount );
             PlayerPrefs.Save();
-            if(Singleton<GameSceneManager>.singleton.SceneIndex == 1)
+            if(Singleton<GameSceneManager>.singleton.SceneIndex == (int)eSCENE_SERVER_ID.SCENE_ID_NELAKE)
             {
                 Singleton<PluginToolWrapper>.singleton.ToggleUMEvent("NL_disconnect");
                 Singleton<PluginToolWrapper>.singleton.ToggleUMEvent("NL_dis_kill",(int)Singleton<PlayerRole>.singleton.KillCount);
                 Singleton<PluginToolWrapper>.singleton.ToggleUMEvent("NL_dis_death",(int)Singleton<PlayerRole>.singleton.DeathCount);
             }
-            else if(Singleton<GameSceneManager>.singleton.SceneIndex == 2)
+            else if(Singleton<GameSceneManager>.singleton.SceneIndex == (int)eSCENE_SERVER_ID.SCENE_ID_VALLEY)
             {
                 Singleton<PluginToolWrapper>.singleton.ToggleUMEvent("HL_disconnect");
                 Singleton<PluginToolWrapper>.singleton.ToggleUMEvent("HL_dis_kill",(int)Singleton<PlayerRole>.singleton.KillCount);

@@ -28,7 +28,7 @@ namespace Client.UI
         {
             get
             {
-                return 1;
+                return (uint)EnumDlgType.eDlgType_Login;
             }
         }
 

@@ -52,7 +52,7 @@ namespace Client.UI
 
         public override uint Type
         {
-            get { return 2u; }
+            get { return (uint)EnumDlgType.eDlgType_GameMain; }
         }
 
         public override void Init()

@@ -30,7 +30,7 @@ namespace Client.UI
 
         public override System.UInt32 Type
         {
-            get { return 1; }
+            get { return (uint)UICommon.EnumDlgType.eDlgType_Login; }
         }
 
         public override void Init()
