@@ -46,11 +46,11 @@ namespace Client.UI
 
             // Depends on three levels of first children under the root. Slides that node from y
             // 141 to y -108 each time the overlay is shown.
-            GameObject gameObjectt = uiBehaviour.gameObject.transform.GetChild(0).GetChild(0).GetChild(0).gameObject;
-            if (gameObjectt != null)
+            GameObject tweenObj = uiBehaviour.gameObject.transform.GetChild(0).GetChild(0).GetChild(0).gameObject;
+            if (tweenObj != null)
             {
-                gameObjectt.transform.localPosition = new Vector3(-71, 141, 0);
-                UIManager.singleton.BeginTweenPosition(gameObjectt, 1, new Vector3(-71, -108, 0));
+                tweenObj.transform.localPosition = new Vector3(-71, 141, 0);
+                UIManager.singleton.BeginTweenPosition(tweenObj, 1, new Vector3(-71, -108, 0));
             }
 
             // Update throttles itself, so this call returns early if a refresh happened less than

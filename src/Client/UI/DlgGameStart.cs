@@ -219,22 +219,22 @@ namespace Client.UI
                 string minuteValue = "";
                 // m_countDownFreeCoinTime is in seconds and is split into hours and minutes for
                 // the label. For example, 3700 seconds gives 1 hour and 1 minute.
-                System.TimeSpan test = new System.TimeSpan(0, 0, m_countDownFreeCoinTime);
-                if (test.Minutes < 10)
+                System.TimeSpan remainTime = new System.TimeSpan(0, 0, m_countDownFreeCoinTime);
+                if (remainTime.Minutes < 10)
                 {
-                    minuteValue = "0" + System.Convert.ToString(test.Minutes);
+                    minuteValue = "0" + System.Convert.ToString(remainTime.Minutes);
                 }
                 else
                 {
-                    minuteValue = System.Convert.ToString(test.Minutes);
+                    minuteValue = System.Convert.ToString(remainTime.Minutes);
                 }
-                if (test.Hours < 10)
+                if (remainTime.Hours < 10)
                 {
-                    hourValue = "0" + System.Convert.ToString(test.Hours);
+                    hourValue = "0" + System.Convert.ToString(remainTime.Hours);
                 }
                 else
                 {
-                    hourValue = System.Convert.ToString(test.Hours);
+                    hourValue = System.Convert.ToString(remainTime.Hours);
                 }
                 // Once the countdown has run out, the button state is re-evaluated from
                 // FreeCoinManager instead of updating the label.

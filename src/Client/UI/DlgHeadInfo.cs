@@ -337,10 +337,10 @@ namespace Client.UI
 
 				Vector3 screenPoint = UnityEngine.Camera.main.WorldToScreenPoint(headpos);
 				Vector3 angularPos = UIManager.singleton.UICamera.ScreenToWorldPoint(screenPoint + new Vector3(0.0f, player.HeadUIHeight, 0.0f));
-				Vector3 orankPos = uiListItemHeadInfo.CachedGameObject.transform.position;
+				Vector3 oldPos = uiListItemHeadInfo.CachedGameObject.transform.position;
 				// With bSmooth the plate covers 60% of the remaining gap each call, so a 10-unit
 				// jump is done as 6, then 2.4, then 0.96 and so on over later frames.
-				Vector3 currentPos = bSmooth ? Vector3.Lerp(orankPos, angularPos, 0.6f) : angularPos;
+				Vector3 currentPos = bSmooth ? Vector3.Lerp(oldPos, angularPos, 0.6f) : angularPos;
 
 				uiListItemHeadInfo.CachedTransform.position = currentPos;
 

@@ -106,11 +106,11 @@ namespace Client.UI
             m_touchPosStart = UIManager.singleton.CurrentTouch.Pos;
             touchPosCur = m_touchPosStart;
 
-            Vector3 r = new Vector3(m_touchPosStart.x, m_touchPosStart.y, 0);
+            Vector3 screenPos = new Vector3(m_touchPosStart.x, m_touchPosStart.y, 0);
             // Screen-space vector from the touch point to the mask's centre.
-            m_touchToCenterDir = UIManager.singleton.UICamera.WorldToScreenPoint(new Vector3(uiBehaviour.m_Sprite_Mask.CachedTransform.position.x, uiBehaviour.m_Sprite_Mask.CachedTransform.position.y, 0f)) - r;
+            m_touchToCenterDir = UIManager.singleton.UICamera.WorldToScreenPoint(new Vector3(uiBehaviour.m_Sprite_Mask.CachedTransform.position.x, uiBehaviour.m_Sprite_Mask.CachedTransform.position.y, 0f)) - screenPos;
 
-            Vector3 dir = UIManager.singleton.UICamera.ScreenToWorldPoint(r);
+            Vector3 dir = UIManager.singleton.UICamera.ScreenToWorldPoint(screenPos);
             uiBehaviour.m_Sprite_Joy.CachedTransform.position = dir;
 
             //声明边界后用来，决定移动方向
@@ -135,17 +135,17 @@ namespace Client.UI
                 m_touchToCenterDir = 2 * MaxDistance * m_touchToCenterDir.normalized;
             }
 
-            Vector2 realengdata = touchPosCur + m_touchToCenterDir;
+            Vector2 basePos = touchPosCur + m_touchToCenterDir;
 
-            r = new Vector3(realengdata.x, realengdata.y, 0);
+            screenPos = new Vector3(basePos.x, basePos.y, 0);
 
-            Vector3 dirr = UIManager.singleton.UICamera.ScreenToWorldPoint(r);
+            Vector3 baseWorldPos = UIManager.singleton.UICamera.ScreenToWorldPoint(screenPos);
 
             //根据点击的屏幕位置决定,BG伸到点击位置的距离
-            uiBehaviour.m_Sprite_BG.CachedTransform.position = dirr;
+            uiBehaviour.m_Sprite_BG.CachedTransform.position = baseWorldPos;
 
             //以点击位置开始坐标
-            m_touchPosStart = r;
+            m_touchPosStart = screenPos;
 
             //箭头超出的点击位置角度
             SetArrowSpriteDir(touchPosCur - m_touchPosStart);
@@ -159,15 +159,15 @@ namespace Client.UI
         {
             Vector2 backup = 2 * MaxDistance * m_touchToCenterDir.normalized;
 
-            Vector2 realengdata = touchPosCur + backup;
+            Vector2 basePos = touchPosCur + backup;
 
-            Vector3 r = new Vector3(realengdata.x, realengdata.y, 0);
+            Vector3 screenPos = new Vector3(basePos.x, basePos.y, 0);
 
-            Vector3 dirr = UIManager.singleton.UICamera.ScreenToWorldPoint(r);
+            Vector3 baseWorldPos = UIManager.singleton.UICamera.ScreenToWorldPoint(screenPos);
 
             // The length of this vector is 2 × MaxDistance. Update uses it as the radius that the
             // knob is clamped to.
-            m_joyMovelimitDir = UIManager.singleton.CurrentTouch.Pos - new Vector2(r.x, r.y);
+            m_joyMovelimitDir = UIManager.singleton.CurrentTouch.Pos - new Vector2(screenPos.x, screenPos.y);
         }
 
         public void SetArrowSpriteDir(Vector2 arrowSpriteDir)

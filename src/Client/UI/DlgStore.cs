@@ -232,13 +232,13 @@ namespace Client.UI
                 SetItemStatus(dsi, uiItem);
 
                 //资源图片
-                IXUISprite sp_icon1 = uiItem.GetUIObject("Sprite_Icon") as IXUISprite;
-                sp_icon1.SetSprite(dsi.icon);
+                IXUISprite sp_icon = uiItem.GetUIObject("Sprite_Icon") as IXUISprite;
+                sp_icon.SetSprite(dsi.icon);
 
                 //资源名字
-                IXUILabel la_name2 = uiItem.GetUIObject("Label_Name") as IXUILabel;
+                IXUILabel la_name = uiItem.GetUIObject("Label_Name") as IXUILabel;
                 // Names are looked up by the key "Skin" + id.
-                la_name2.SetText(LanguageManager.singleton.GetLabelByDesc("Skin"+dsi.id));
+                la_name.SetText(LanguageManager.singleton.GetLabelByDesc("Skin"+dsi.id));
 
 
                 IXUIButton btn_deal = uiItem.GetUIObject("Button_Deal") as IXUIButton;

@@ -210,15 +210,15 @@ namespace Client.UI
 				tra.gameObject.layer = 19;
 			}
 
-			Transform trans1 = obj.transform;
-			trans1.parent = GameBehaviour.Instance.RenderStoreUserModel.GetChild(0).transform;
-			trans1.localPosition = Vector3.zero;
+			Transform root = obj.transform;
+			root.parent = GameBehaviour.Instance.RenderStoreUserModel.GetChild(0).transform;
+			root.localPosition = Vector3.zero;
 			// This world rotation is overwritten two lines down by a zero local rotation, so the
 			// parent's orientation is what counts.
-			trans1.eulerAngles = new Vector3(10, 320, 0);
-			trans1.localScale = Vector3.one;
-			trans1.localEulerAngles = Vector3.zero;
-			Transform tr = trans1.Find("Model");
+			root.eulerAngles = new Vector3(10, 320, 0);
+			root.localScale = Vector3.one;
+			root.localEulerAngles = Vector3.zero;
+			Transform tr = root.Find("Model");
 			
 			Animation anim = tr.GetComponent<Animation>();
             // The clip is stopped so the model stays still until the attack coroutines play SWITCH
@@ -263,13 +263,13 @@ namespace Client.UI
                 tra.gameObject.layer = 19;
             }
 
-            Transform trans1 = obj.transform;
-            trans1.parent = GameBehaviour.Instance.RenderStoreAIModel.GetChild(0).transform;
-            trans1.localPosition = Vector3.zero;
-            trans1.eulerAngles = new Vector3(10, 320, 0);
-            trans1.localScale = Vector3.one;
-            trans1.localEulerAngles = Vector3.zero;
-            Transform tr = trans1.Find("Model");
+            Transform root = obj.transform;
+            root.parent = GameBehaviour.Instance.RenderStoreAIModel.GetChild(0).transform;
+            root.localPosition = Vector3.zero;
+            root.eulerAngles = new Vector3(10, 320, 0);
+            root.localScale = Vector3.one;
+            root.localEulerAngles = Vector3.zero;
+            Transform tr = root.Find("Model");
 
             Animation anim = tr.GetComponent<Animation>();
             anim.Stop();
