@@ -133,10 +133,10 @@ namespace Client.UI
         /// </summary>
         void RestRotatingPosition(UICommon.IXUIObject roleGameObj)
         {
-            Vector2 mousePos = UIManager.singleton.UICamera.WorldToScreenPoint(roleGameObj.CachedTransform.position);
+            Vector2 iconPos = UIManager.singleton.UICamera.WorldToScreenPoint(roleGameObj.CachedTransform.position);
             Vector2 centerPos = UIManager.singleton.UICamera.WorldToScreenPoint(uiBehaviour.m_Sprite_Round.CachedTransform.position);
 
-            Vector2 rotationPos = (mousePos - centerPos).normalized * (UIManager.singleton.UICamera.pixelHeight / ConfigManager.singleton.GetRotatingDistance());
+            Vector2 rotationPos = (iconPos - centerPos).normalized * (UIManager.singleton.UICamera.pixelHeight / ConfigManager.singleton.GetRotatingDistance());
             rotationPos = centerPos + rotationPos;
 
             roleGameObj.CachedTransform.position = UIManager.singleton.UICamera.ScreenToWorldPoint(new Vector3(rotationPos.x, rotationPos.y, 0));

@@ -317,16 +317,16 @@ namespace Client.UI
                 t.gameObject.layer = 19;
             }
 
-            Transform parent = m_cachedModel.transform;
+            Transform root = m_cachedModel.transform;
             // Parented under the first child of the store render root, with the local position,
             // rotation and scale reset so the model sits at that child's origin.
-            parent.parent = GameBehaviour.Instance.RenderStoreModel.GetChild(0).transform;
-            parent.localPosition = Vector3.zero;
-            parent.localScale = Vector3.one;
-            parent.localEulerAngles = Vector3.zero;
+            root.parent = GameBehaviour.Instance.RenderStoreModel.GetChild(0).transform;
+            root.localPosition = Vector3.zero;
+            root.localScale = Vector3.one;
+            root.localEulerAngles = Vector3.zero;
 
             // The prefab needs a "Model" child that has an Animation with a clip named IDLE01.
-            Transform model = parent.Find("Model");
+            Transform model = root.Find("Model");
             Animation animation = model.GetComponent<Animation>();
             animation.Play("IDLE01");
         }

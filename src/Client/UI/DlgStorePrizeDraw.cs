@@ -136,8 +136,8 @@ namespace Client.UI
 			// The first child of the user render root is the holder for the model.
 			// GetComponentsInChildren includes that holder itself, so the name check has to spare
 			// it.
-			Transform anim = GameBehaviour.Instance.RenderStoreUserModel.GetChild(0).transform;
-			Transform[] trans = anim.GetComponentsInChildren<Transform>();
+			Transform holder = GameBehaviour.Instance.RenderStoreUserModel.GetChild(0).transform;
+			Transform[] trans = holder.GetComponentsInChildren<Transform>();
 
 			if (trans != null && trans.Length > 0)
 			{
