@@ -112,32 +112,32 @@ namespace norleTia
             xmlDoc.AppendChild(xmlEle);
 
             //创建子子元素<element id="" value=""></element>
-            XmlElement childNode1 = xmlDoc.CreateElement("element");
-            childNode1.SetAttribute("id", "userid");
-            childNode1.SetAttribute("value", m_strUserId);
-            xmlEle.AppendChild(childNode1);
+            XmlElement userIdNode = xmlDoc.CreateElement("element");
+            userIdNode.SetAttribute("id", "userid");
+            userIdNode.SetAttribute("value", m_strUserId);
+            xmlEle.AppendChild(userIdNode);
 
-            XmlElement childNode2 = xmlDoc.CreateElement("element");
-            childNode2.SetAttribute("id", "mutesound");
+            XmlElement muteSoundNode = xmlDoc.CreateElement("element");
+            muteSoundNode.SetAttribute("id", "mutesound");
             // Written as 1 when muted and 0 otherwise; the loader treats any nonzero value as
             // muted.
-            childNode2.SetAttribute("value", (!m_bMuteSound ? 0 : 1).ToString());
-            xmlEle.AppendChild(childNode2); 
+            muteSoundNode.SetAttribute("value", (!m_bMuteSound ? 0 : 1).ToString());
+            xmlEle.AppendChild(muteSoundNode); 
 
-            XmlElement childNode4 = xmlDoc.CreateElement("element");
-            childNode4.SetAttribute("id", "playerid");
-            childNode4.SetAttribute("value", m_nPlayerId.ToString());
-            xmlEle.AppendChild(childNode4);
+            XmlElement playerIdNode = xmlDoc.CreateElement("element");
+            playerIdNode.SetAttribute("id", "playerid");
+            playerIdNode.SetAttribute("value", m_nPlayerId.ToString());
+            xmlEle.AppendChild(playerIdNode);
 
-            XmlElement childNode5 = xmlDoc.CreateElement("element");
-            childNode5.SetAttribute("id", "firstlogintime");
+            XmlElement firstLoginTimeNode = xmlDoc.CreateElement("element");
+            firstLoginTimeNode.SetAttribute("id", "firstlogintime");
             // Saved in local time with no zone. For example, 2:05:09 PM on the 3rd of March 2020
             // is written as "2020-03-03 14:05:09".
-            childNode5.SetAttribute("value", m_dateTimeFirstLogin.ToLocalTime().ToString("yyyy-MM-dd HH:mm:ss"));
-            xmlEle.AppendChild(childNode5);
+            firstLoginTimeNode.SetAttribute("value", m_dateTimeFirstLogin.ToLocalTime().ToString("yyyy-MM-dd HH:mm:ss"));
+            xmlEle.AppendChild(firstLoginTimeNode);
 
-            XmlElement childNode6 = xmlDoc.CreateElement("element");
-            childNode6.SetAttribute("id", "stepids");
+            XmlElement stepIdsNode = xmlDoc.CreateElement("element");
+            stepIdsNode.SetAttribute("id", "stepids");
 
             // Step ids are joined with commas in set order, for example {3, 7, 12} gives "3,7,12".
             // An empty set gives an empty string.
@@ -153,8 +153,8 @@ namespace norleTia
                     stepIds = string.Format("{0},{1}", stepIds, stepId.ToString());
                 }
             }
-            childNode6.SetAttribute("value", stepIds);
-            xmlEle.AppendChild(childNode6);
+            stepIdsNode.SetAttribute("value", stepIds);
+            xmlEle.AppendChild(stepIdsNode);
 
             xmlDoc.Save(strFileName);
         }
