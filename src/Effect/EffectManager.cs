@@ -45,10 +45,10 @@ namespace Effect
             if (effect == null)
             {
                 string path = string.Format(effectPath, dataEffect.Name);
-                GameObject obj = Resources.Load(path) as GameObject;
-                if (obj != null)
+                GameObject prefab = Resources.Load(path) as GameObject;
+                if (prefab != null)
                 {
-                    effect = GameObject.Instantiate(obj) as GameObject;
+                    effect = GameObject.Instantiate(prefab) as GameObject;
                 }
                 else
                 {
@@ -140,10 +140,10 @@ namespace Effect
             if (effect == null)
             {
                 string path = string.Format(effectPath, dataEffect.Name);
-                GameObject obj = Resources.Load(path) as GameObject;
-                if (obj != null)
+                GameObject prefab = Resources.Load(path) as GameObject;
+                if (prefab != null)
                 {
-                    effect = GameObject.Instantiate(obj) as GameObject;
+                    effect = GameObject.Instantiate(prefab) as GameObject;
                 }
                 else
                 {
@@ -197,10 +197,10 @@ namespace Effect
             if (effect == null)
             {
                 string path = string.Format(effectPath, dataEffect.Name);
-                GameObject obj = Resources.Load(path) as GameObject;
-                if (obj != null)
+                GameObject prefab = Resources.Load(path) as GameObject;
+                if (prefab != null)
                 {
-                    effect = GameObject.Instantiate(obj) as GameObject;
+                    effect = GameObject.Instantiate(prefab) as GameObject;
                 }
                 else
                 {
