@@ -85,7 +85,6 @@ namespace Config
                 }
                 foreach (XmlNode node in nodeList)
                 {
-                    ConfigData configData = new ConfigData();
                     // All nodes load into the same m_ConfigData, so several Config elements feed
                     // one instance rather than one each.
                     m_ConfigData.Load(node);
