@@ -11,7 +11,7 @@ namespace Host
 {
     /// <summary>
     /// Prints the world: one line per player (id, name, form, point, level, state, position, and the
-    /// scale, speed, kills, stamina, held item and model the jobs change), then the count of items
+    /// scale, speed, kills, stamina, held item and model), then the count of items
     /// lying in the arena and a line for each that is not a plain coin.
     /// </summary>
     public static class WorldView
