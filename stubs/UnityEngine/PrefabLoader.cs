@@ -109,8 +109,7 @@ namespace UnityEngine
         {
             XmlDocument doc = new XmlDocument();
             doc.Load(file);
-            GameObject root = Build(doc.DocumentElement, file);
-            return root;
+            return Build(doc.DocumentElement, file);
         }
 
         private static GameObject Build(XmlElement e, string file)
