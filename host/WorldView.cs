@@ -18,18 +18,18 @@ namespace Host
     {
         public static void Print()
         {
-            CultureInfo c = CultureInfo.InvariantCulture;
+            CultureInfo culture = CultureInfo.InvariantCulture;
             List<uint> ids = Singleton<PlayerManager>.singleton.GetAllPlayerId();
             Console.WriteLine("players: " + ids.Count);
             foreach (uint id in ids)
             {
-                PlayerBase p = Singleton<PlayerManager>.singleton.GetPlayer(id);
-                Vector3 pos = p.Pos;
-                Console.WriteLine(string.Format(c,
+                PlayerBase player = Singleton<PlayerManager>.singleton.GetPlayer(id);
+                Vector3 pos = player.Pos;
+                Console.WriteLine(string.Format(culture,
                     "  {0} \"{1}\"{2} form={3} point={4} level={5} state={6} pos=({7:0.00},{8:0.00},{9:0.00}) scale={10:0.00} speed={11} kills={12} stamina={13:0.00} item={14} model={15}",
-                    p.Id, p.Name, p.IsRole ? " role" : "", p.TypeId, p.Point, p.Level, p.StateManager.GetCurrent(),
-                    pos.x, pos.y, pos.z, p.Scale, p.RealSpeed, p.KillCount, p.AddedSpeedSkillTime,
-                    null == p.CurrentItem ? 0 : p.CurrentItem.Id, null == p.Body ? "" : p.Body.name.Replace("(Clone)", "")));
+                    player.Id, player.Name, player.IsRole ? " role" : "", player.TypeId, player.Point, player.Level, player.StateManager.GetCurrent(),
+                    pos.x, pos.y, pos.z, player.Scale, player.RealSpeed, player.KillCount, player.AddedSpeedSkillTime,
+                    null == player.CurrentItem ? 0 : player.CurrentItem.Id, null == player.Body ? "" : player.Body.name.Replace("(Clone)", "")));
             }
             // the arena's items; the plain coins only counted, the others listed by DataItem id
             List<string> others = new List<string>();
@@ -47,7 +47,7 @@ namespace Host
                     if (item.Item.TypeId != CommonDefine.COIN_ITEM_ID)
                     {
                         Vector3 pos = item.TransCached.position;
-                        others.Add(string.Format(c, "  item {0} pos=({1:0.00},{2:0.00},{3:0.00})", item.Item.TypeId, pos.x, pos.y, pos.z));
+                        others.Add(string.Format(culture, "  item {0} pos=({1:0.00},{2:0.00},{3:0.00})", item.Item.TypeId, pos.x, pos.y, pos.z));
                     }
                 }
             }
