@@ -60,8 +60,8 @@ namespace UnityEngine
         /// </summary>
         public static KeyCode ParseKey(string name)
         {
-            string n = name.Trim().ToLowerInvariant();
-            switch (n)
+            string lowerName = name.Trim().ToLowerInvariant();
+            switch (lowerName)
             {
                 case "up": return KeyCode.UpArrow;
                 case "down": return KeyCode.DownArrow;
@@ -69,12 +69,12 @@ namespace UnityEngine
                 case "right": return KeyCode.RightArrow;
                 case "enter": return KeyCode.Return;
             }
-            if (n.Length == 1 && char.IsDigit(n[0]))
+            if (lowerName.Length == 1 && char.IsDigit(lowerName[0]))
             {
-                return KeyCode.Alpha0 + (n[0] - '0');
+                return KeyCode.Alpha0 + (lowerName[0] - '0');
             }
             KeyCode key;
-            if (Enum.TryParse(n.Replace(" ", ""), true, out key))
+            if (Enum.TryParse(lowerName.Replace(" ", ""), true, out key))
             {
                 return key;
             }
